@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Fenremex.App;
+using Fenremex.App.Mission;
+using Fenremex.App.UI;
+using Fenremex.App.Arcade.Builder;
+using Fenremex.Core.AssetPacker;
+using Fenremex.Core;
+using Fenremex.Core.UnityGUI;
+using Fenremex.Core.ZeroQ;
+using Fenremex.Core.IOC;
+using Fenremex.App.QuestionType_Choice;
+using Fenremex.App.Catapult;
+
+namespace Fenremex.TDD {
+  /// <summary>
+  /// Loads the catapult-boards test case and shows it on the boards controller.
+  /// </summary>
+  public class ux_BoardsTester : ComponentTester<SimpleJson.JsonObject> {
+    
+    public BoardsDisplayTypeController controller;
+    
+    [Inject]
+    private ChoiceQuestionModelBuilder builder;
+    
+    protected override string TestCaseURL {
+      get { return "/mission/question-type/catapult-boards"; }
+    }
+    
+    private void ApplyModel(SimpleJson.JsonObject json) {
+      // Converts the API question_type string into the QuestionType object that the builder reads.
+      json["question_type_impl"] = QuestionType.FromApiQType((string)json["question_type"]);
+
+      var choiceModel = this.builder.Build(json);
+      
+      controller.ApplyModel(choiceModel);
+    }
+  }
+}
