@@ -48,7 +48,7 @@ namespace Fenremex.TDD
         { 
             get 
             {
-                return this.isTablet ? ScreenSize.Tablet : ScreenSize.Phone; 
+                return this.isTablet ? ScreenSize.tablet : ScreenSize.phone; 
             }
         }
 
@@ -112,7 +112,7 @@ namespace Fenremex.TDD
         /// </summary>
         void Awake()
         {
-            isTablet = this.screenSize == ScreenSize.Tablet;
+            isTablet = this.screenSize == ScreenSize.tablet;
 
             SetupCameraAndCanvas();
 

@@ -2,7 +2,7 @@ using Fenremex.Core.IOC;
 using Fenremex.Core.JSON;
 using Fenremex.App.Arcade.Builder;
 using Fenremex.App.Arcade;
-using Signals = Fenremex.App.Mission.Signals;
+using Signals = Fenremex.App.MissionSignals;
 using Fenremex.App.QuestionType_ExtremeMultiSelect;
 
 namespace Fenremex.TDD

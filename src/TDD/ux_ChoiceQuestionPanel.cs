@@ -6,7 +6,7 @@ using Fenremex.Core.IOC;
 using Fenremex.Core.Logging;
 using Fenremex.App.Arcade;
 using Fenremex.App.Context;
-using Fenremex.App.Core;
+using Fenremex.Core;
 using Fenremex.App.Mission;
 using Fenremex.App.QuestionType_Basic;
 using Fenremex.App.QuestionType_Choice;

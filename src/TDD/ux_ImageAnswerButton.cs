@@ -5,9 +5,9 @@ using Fenremex.TDD;
 using Fenremex.App;
 using Fenremex.App.Arcade;
 using Fenremex.App.Context;
-using Fenremex.App.Core;
+using Fenremex.Core;
 using Fenremex.App.Mission;
-using Fenremex.Babel;
+using Fenremex.Core.i18n;
 using Fenremex.Core;
 using Fenremex.App.Login;
 

@@ -22,7 +22,7 @@ namespace Fenremex.TheApp {
 		private ILoginManager loginManager;
 
 		[Inject] internal Core.Network.ScreenHUD screenHUD;
-		[Inject] private Core.NavigationStackV2 navStack;
+		[Inject] private NavigationStackV2 navStack;
 
 		[Inject] private Lazy<RefreshManager> refreshManager;
 
@@ -118,6 +118,7 @@ namespace Fenremex.TheApp {
 		public void WhenRefreshRequired() {
 			
 			// we don't inject the current layer based manager because the object is only available at Inject-time
+			if(currentLayer == null) return;
 			var workFlowManager = currentLayer.Resolve<IWorkflowManager>(); // this does the trick
 			workFlowManager.RefreshWorkflow();
 		}
@@ -156,8 +157,8 @@ namespace Fenremex.TheApp {
 
 		#region app-life cycle management
 		void OnApplicationPause(bool pause) {
-			// currentLayer is only set once a workflow starts, so a pause before that point would
-			// dereference null.
+			// currentLayer is only set once a workflow starts; before that there is no layer to tell.
+			if(currentLayer == null) return;
 			var workflowManager = currentLayer.Resolve<IWorkflowManager>();
 			if (pause) {
 				notificationManager.OnLoseFocus();

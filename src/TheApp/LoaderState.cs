@@ -5,6 +5,7 @@ using Fenremex.App.Mission;
 using Fenremex.Core.Network;
 using Fenremex.Core.ZeroQ;
 using Fenremex.Core.IOC;
+using Fenremex.Core.IOC.Builder;
 using Fenremex.TheApp;
 using UnityEngine;
 using Fenremex.App.NotificationMessage;

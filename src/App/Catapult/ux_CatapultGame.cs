@@ -8,7 +8,7 @@ using Fenremex.App.Login;
 
 using Fenremex.App.Mission;
 using Fenremex.Core.Logging;
-using Fenremex.App.Core;
+using Fenremex.Core;
 using SimpleJson;
 
 namespace Fenremex.App.Catapult

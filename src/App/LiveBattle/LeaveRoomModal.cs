@@ -1,5 +1,6 @@
 using UnityEngine;
 using Fenremex.Core.IOC;
+using Fenremex.Core.ZeroQ;
 using UnityEngine.UI;
 using Fenremex.Core.Communicators;
 using Fenremex.Core.i18n;

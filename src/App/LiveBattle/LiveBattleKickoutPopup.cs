@@ -1,5 +1,6 @@
 using UnityEngine;
 using Fenremex.Core.IOC;
+using Fenremex.Core.ZeroQ;
 using Fenremex.Core.DynamicScreen;
 using Fenremex.Core.Logging;
 using Fenremex.Core.Communicators;

@@ -187,7 +187,7 @@ namespace Fenremex.App.LiveBattle
 		{
 			bus.Publish("cmd://audio-sfx/play", "sfx://live-battle/end-screen/loop/waiting-for-players");
 
-			logger.Debug("OnCurrentPlayerUpdated");
+			lh.Debug("OnCurrentPlayerUpdated");
 			// Unblocks the player-update path for the current player and one of the conditions in
 			// MoveToNextQuestionIfPossible.
 			isXpAbsorbed = true;
@@ -196,8 +196,8 @@ namespace Fenremex.App.LiveBattle
 			PlayerModel pModel = UpdatePlayerModel( currentPlayerUpdateModel);
 			PreparePlayerUpdatedAnimation(pModel);
 
-			logger.Debug("RoomManager: Current player update model with delta coins: {0}", model.delta_coins);
-			logger.Debug("RoomManager: Current player model with delta points: {0}", model.delta_points);
+			lh.Debug("RoomManager: Current player update model with delta coins: {0}", model.delta_coins);
+			lh.Debug("RoomManager: Current player model with delta points: {0}", model.delta_points);
 
 			// Model is returned to its pool here; its fields must not be read after this call.
 			model.Release();
@@ -245,7 +245,7 @@ namespace Fenremex.App.LiveBattle
 
 			if (!roomModel.TryGetPlayer(playerId, out player))
 			{
-				logger.Warning("We could not delete the player, because the id is not present in cache id: {0}", playerId);
+				lh.Warning("We could not delete the player, because the id is not present in cache id: {0}", playerId);
 				return;
 			}
 
@@ -313,7 +313,7 @@ namespace Fenremex.App.LiveBattle
 		[Subscribe ("cmd://live-battle/room-all-answered")]
 		public void OnAllPlayersAnswered ()
 		{
-			logger.Debug("RoomManager - setting all answered to true");
+			lh.Debug("RoomManager - setting all answered to true");
 			allAnswered = true;
 			MoveToNextQuestionIfPossible();
 		}
@@ -334,16 +334,16 @@ namespace Fenremex.App.LiveBattle
 		/// </summary>
 		void MoveToNextQuestionIfPossible()
 		{
-			logger.Debug("allAnswered {0}", allAnswered);
-			logger.Debug("queueManager.IsEmpty {0}", queueManager.IsEmpty);
-			logger.Debug("isXpAbsorbed {0}", isXpAbsorbed);
+			lh.Debug("allAnswered {0}", allAnswered);
+			lh.Debug("queueManager.IsEmpty {0}", queueManager.IsEmpty);
+			lh.Debug("isXpAbsorbed {0}", isXpAbsorbed);
 			
 			if (!allAnswered || !queueManager.IsEmpty || !isXpAbsorbed)
 			{
 				return;
 			}
 
-			logger.Debug("MoveToNextQuestionIfPossible");
+			lh.Debug("MoveToNextQuestionIfPossible");
 
 			// Flags are cleared before the delayed call is scheduled, so a second trigger cannot
 			// schedule it again.
@@ -368,7 +368,7 @@ namespace Fenremex.App.LiveBattle
 
 			if (!roomModel.TryGetPlayer(model.id, out player))
 			{
-				logger.Warning("OnPlayerUpdated: Player {0} not found in list of players", model.id);
+				lh.Warning("OnPlayerUpdated: Player {0} not found in list of players", model.id);
 				return null;
 			}
 

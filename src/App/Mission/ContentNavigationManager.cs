@@ -35,7 +35,7 @@ namespace Fenremex.App.Mission
     Action onCompletedCallback;
 
     [Inject]
-    Lazy<ContentAPIResponseHandler> responseHandler;
+    Core.IOC.Lazy<ContentAPIResponseHandler> responseHandler;
 
     Dictionary<string, string> specialFeaturedMissionsSignalsDict;
 

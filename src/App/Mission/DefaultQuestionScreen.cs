@@ -17,7 +17,6 @@ using Fenremex.App.Arcade;
 using Fenremex.App.Character;
 using Fenremex.App.UI;
 
-using Fenremex.App.Environment;
 using Fenremex.App.Question;
 using Fenremex.App.World.Balloon;
 

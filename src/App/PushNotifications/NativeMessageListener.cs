@@ -30,7 +30,7 @@ namespace Fenremex.App.PushNotifications
             if (json.TryGetValue ("token", out object token))
             {
                 logger.Debug ("deviceToken: {0}", (string)token);
-                bus.Publish (WorkflowSignalsPushNotifications.cmd_PushNotifications_Registered, (string)token);
+                bus.Publish (PushNotificationSignals.cmd_Registered, (string)token);
             }
         }
 
@@ -78,21 +78,21 @@ namespace Fenremex.App.PushNotifications
                 logger.Debug("Enquing notification of type: {0}", notification.notification_type);
                 logger.Debug("Queue size: {0}", queuedNotifications.Count);
             } else {
-                bus.Publish(WorkflowSignalsPushNotifications.cmd_PushNotifications_Received, notification);    
+                bus.Publish(PushNotificationSignals.cmd_Received, notification);    
             }
         }
 
-        [Subscribe(WorkflowSignalsPushNotifications.model_notification_message_manager_updated)]
+        [Subscribe("model://notification-message-manager/updated")]
         public void OnNotificationMessageManagerAwake(bool active) {
             this.notificationManagerActive = active;
             if(active) {
                 if(this.queuedNotifications.Count > 0) {
                     while(this.queuedNotifications.Count > 0) {
                         logger.Debug("Dequeing notification...");
-                        bus.Publish(WorkflowSignalsPushNotifications.cmd_PushNotifications_Received, this.queuedNotifications.Dequeue());        
+                        bus.Publish(PushNotificationSignals.cmd_Received, this.queuedNotifications.Dequeue());        
                     }
                 } else {
-                    bus.Publish(WorkflowSignalsPushNotifications.cmd_PushNotifications_Received, null);                            
+                    bus.Publish(PushNotificationSignals.cmd_Received, null);                            
                 }
             }
         }

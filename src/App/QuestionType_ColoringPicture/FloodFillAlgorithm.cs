@@ -54,7 +54,7 @@ namespace Fenremex.App.QuestionType_ColoringPicture {
             nodeCount += 1;
 
             // Black is the outline. Clicking on it changes nothing, but the callback still runs.
-            if (ColorMatch(origColor, Color.black)) {
+            if (ColorMatch(origColor, (Color32)Color.black)) {
                 FloodfillComplete();
                 return;
             }

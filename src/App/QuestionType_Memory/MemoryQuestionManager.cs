@@ -171,7 +171,7 @@ namespace Fenremex.App.QuestionType_Memory
         public void OnCardPotentialFlip(MemoryItem item)
         {
             // Only hidden cards can be picked; shown or matched cards ignore taps.
-            if (item.model.state != MemoryCardState.HIDDEN)
+            if (item.model.state != Arcade.AnsweredState.empty)
             {
                 return;
             }

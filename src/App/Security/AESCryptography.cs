@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Security.Cryptography;
-using SimpleJSON;
+using SimpleJson;
 using Fenremex.Core.Logging;
 using UnityEngine;
 

@@ -47,7 +47,7 @@ namespace Fenremex.TDD.UX
 		public TestableItemList testSet;
 
 		[InjectComponent("battleStatusScreen")]
-		SplashBattle.BattleStatusList battleStatusList;
+		App.SplashBattle.BattleStatusList battleStatusList;
 
 		override protected void AfterAwake()
 		{

@@ -4,7 +4,7 @@ using Fenremex.Core.ZeroQ;
 using Fenremex.TDD;
 using Fenremex.App;
 using Fenremex.App.Arcade;
-using Fenremex.Babel;
+using Fenremex.Core.i18n;
 using Fenremex.Core;
 using Fenremex.App.Login;
 
