@@ -214,7 +214,7 @@ public class BubblePopperQuestionManager: MonoBehaviourV2, Fenremex.App.Mission.
         bubbleList.Add(bubble);
         // Re-tweaks the font layout across every spawned bubble, so text sizing stays consistent
         // between them.
-        fontTweaker.TweakLayout(bubbleList.Select<Bubble, IChoiceAnswerDelegate>(x => x.getContent()).ToList());
+        fontTweaker.TweakLayout(bubbleList.Select<Bubble, QuestionType_Choice.IChoiceAnswerDelegate>(x => x.getContent()).ToList());
     }
     
     /// <summary>

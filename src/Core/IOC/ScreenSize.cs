@@ -1,0 +1,7 @@
+namespace Fenremex.Core.IOC {
+
+	public enum ScreenSize {
+		phone,
+		tablet
+	}
+}

@@ -1,0 +1,7 @@
+namespace Fenremex.Core.Network
+{
+	public class ErrorDetail
+	{
+		public string type;
+	}
+}

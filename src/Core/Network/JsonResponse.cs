@@ -1,0 +1,4 @@
+namespace Fenremex.Core.Network
+{
+	public delegate void JsonResponse(JsonAssetWrapper wrapper);
+}

@@ -1,0 +1,8 @@
+using Fenremex.Core.Audio;
+
+namespace Fenremex.TDD
+{
+    public class IAudioclipRepositoryMock : IAudioclipRepository
+    {
+    }
+}

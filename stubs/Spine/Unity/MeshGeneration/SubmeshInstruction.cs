@@ -1,0 +1,5 @@
+// Stand-in for Spine.Unity's SubmeshInstruction (named in src/Spine's mesh generator interfaces only).
+namespace Spine.Unity.MeshGeneration {
+	public class SubmeshInstruction {
+	}
+}

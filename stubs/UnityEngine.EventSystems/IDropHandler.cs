@@ -1,0 +1,6 @@
+// Stand-in for UnityEngine.EventSystems' IDropHandler.
+namespace UnityEngine.EventSystems {
+	public interface IDropHandler : IEventSystemHandler {
+		void OnDrop(PointerEventData eventData);
+	}
+}

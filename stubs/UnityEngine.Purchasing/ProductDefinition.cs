@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.Purchasing's ProductDefinition.
+namespace UnityEngine.Purchasing {
+	public class ProductDefinition {
+		public string id { get; private set; }
+		public ProductType type { get; private set; }
+
+		public ProductDefinition(string id, ProductType type) {
+			this.id = id;
+			this.type = type;
+		}
+	}
+}

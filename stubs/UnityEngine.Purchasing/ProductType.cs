@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.Purchasing's ProductType.
+namespace UnityEngine.Purchasing {
+	public enum ProductType {
+		Consumable,
+		NonConsumable,
+		Subscription
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Purchasing's PurchaseEventArgs.
+namespace UnityEngine.Purchasing {
+	public class PurchaseEventArgs {
+		public Product purchasedProduct { get; private set; }
+
+		internal PurchaseEventArgs(Product purchasedProduct) {
+			this.purchasedProduct = purchasedProduct;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+// Stand-in for UnityEngine's FullScreenMovieScalingMode.
+namespace UnityEngine {
+	public enum FullScreenMovieScalingMode {
+		AspectFit = 1
+	}
+}

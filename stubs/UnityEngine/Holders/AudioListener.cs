@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine's AudioListener.
+namespace UnityEngine {
+	public sealed class AudioListener : Behaviour {
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine's CharacterJoint.
+namespace UnityEngine {
+	public class CharacterJoint : Joint {
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine's SpriteRenderer: keeps its sprite and colour.
+namespace UnityEngine {
+	public sealed class SpriteRenderer : Renderer {
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+	}
+}

@@ -1,0 +1,89 @@
+// Stand-in for UnityEngine's Color: RGBA floats in 0..1 with Unity's named colours.
+using System;
+using System.Globalization;
+
+namespace UnityEngine {
+	public struct Color : IEquatable<Color> {
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a) {
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public Color(float r, float g, float b) {
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = 1f;
+		}
+
+		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
+		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
+		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
+		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
+		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+
+		public float this[int index] {
+			get {
+				switch (index) {
+					case 0: return r;
+					case 1: return g;
+					case 2: return b;
+					case 3: return a;
+					default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
+				}
+			}
+			set {
+				switch (index) {
+					case 0: r = value; break;
+					case 1: g = value; break;
+					case 2: b = value; break;
+					case 3: a = value; break;
+					default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
+				}
+			}
+		}
+
+		public static Color Lerp(Color a, Color b, float t) {
+			t = Mathf.Clamp01(t);
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
+
+		public static bool operator ==(Color lhs, Color rhs) {
+			float dr = lhs.r - rhs.r;
+			float dg = lhs.g - rhs.g;
+			float db = lhs.b - rhs.b;
+			float da = lhs.a - rhs.a;
+			return dr * dr + dg * dg + db * db + da * da < 1e-10f;
+		}
+
+		public static bool operator !=(Color lhs, Color rhs) {
+			return !(lhs == rhs);
+		}
+
+		public bool Equals(Color other) {
+			return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);
+		}
+
+		public override bool Equals(object other) {
+			return other is Color && Equals((Color)other);
+		}
+
+		public override int GetHashCode() {
+			return HashCode.Combine(r, g, b, a);
+		}
+
+		public override string ToString() {
+			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+		}
+	}
+}

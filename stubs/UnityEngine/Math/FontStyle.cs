@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine's FontStyle enum.
+namespace UnityEngine {
+	public enum FontStyle {
+		Normal = 0,
+		Bold = 1,
+		Italic = 2,
+		BoldAndItalic = 3
+	}
+}

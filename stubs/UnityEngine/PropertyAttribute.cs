@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine's PropertyAttribute: base of the inspector field attributes.
+using System;
+
+namespace UnityEngine {
+	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+	public abstract class PropertyAttribute : Attribute {
+	}
+}

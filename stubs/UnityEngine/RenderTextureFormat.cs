@@ -1,0 +1,6 @@
+// Stand-in for UnityEngine's RenderTextureFormat.
+namespace UnityEngine {
+	public enum RenderTextureFormat {
+		ARGB32 = 0
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine's RequireComponent: AddComponent adds the required component first.
+using System;
+
+namespace UnityEngine {
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class RequireComponent : Attribute {
+		public Type m_Type0;
+
+		public RequireComponent(Type requiredComponent) {
+			m_Type0 = requiredComponent;
+		}
+	}
+}

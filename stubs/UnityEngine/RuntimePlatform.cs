@@ -1,0 +1,6 @@
+// Stand-in for UnityEngine's RuntimePlatform: the platforms src checks for.
+namespace UnityEngine {
+	public enum RuntimePlatform {
+		Android = 11
+	}
+}

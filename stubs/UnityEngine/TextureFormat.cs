@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine's TextureFormat.
+namespace UnityEngine {
+	public enum TextureFormat {
+		RGB24 = 3,
+		RGBA32 = 4,
+		ARGB32 = 5
+	}
+}
