@@ -111,6 +111,10 @@ namespace UnityEngine {
 			return made;
 		}
 
+		internal static void ClearStateRequested() {
+			StateRequested = null;
+		}
+
 		private void Requested(string name) {
 			Action<Animator, string> handler = StateRequested;
 			if (handler != null) handler(this, name);

@@ -77,7 +77,11 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>Destroys every scene object at once and clears the loop, the clock, the input and the recorded exceptions.</summary>
+		/// <summary>
+		/// Destroys every scene object at once and clears the loop, the clock, the input, the recorded exceptions,
+		/// Application's OpenURL/Quit records and Animator.StateRequested handlers; PlayerPrefs are read again from
+		/// their file. Resources registrations and Placeholder.Roots are kept.
+		/// </summary>
 		public static void Reset() {
 			foreach (GameObject go in GameObject.live.ToArray()) {
 				if (!go.isDestroyed && go.transform.parent == null) go.DestroyNow();
@@ -91,6 +95,8 @@ namespace UnityEngine {
 			Time.Reset();
 			Input.Reset();
 			Application.ResetRecords();
+			Animator.ClearStateRequested();
+			PlayerPrefs.Forget();
 			inStep = false;
 		}
 

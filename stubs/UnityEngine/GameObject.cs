@@ -73,16 +73,25 @@ namespace UnityEngine {
 			foreach (Transform child in transform.children) child.gameObject.MakeLive();
 		}
 
+		/// <summary>
+		/// The behaviours of the whole activated hierarchy are gathered first and all of them wake,
+		/// even where an earlier Awake deactivates them again; those get OnEnable when next activated.
+		/// </summary>
 		internal void Activate() {
-			foreach (Component c in components.ToArray()) {
-				MonoBehaviour behaviour = c as MonoBehaviour;
-				if (behaviour == null || behaviour.isDestroyed) continue;
-				if (!activeInHierarchy || isDestroyed) return;
-				behaviour.Activated();
+			List<MonoBehaviour> waking = new List<MonoBehaviour>();
+			CollectWaking(waking);
+			foreach (MonoBehaviour behaviour in waking) {
+				if (!behaviour.isDestroyed) behaviour.Activated();
 			}
-			foreach (Transform child in transform.children.ToArray()) {
-				if (!activeInHierarchy || isDestroyed) return;
-				if (child.gameObject.activeSelf && !child.gameObject.isDestroyed) child.gameObject.Activate();
+		}
+
+		private void CollectWaking(List<MonoBehaviour> result) {
+			foreach (Component c in components) {
+				MonoBehaviour behaviour = c as MonoBehaviour;
+				if (behaviour != null) result.Add(behaviour);
+			}
+			foreach (Transform child in transform.children) {
+				if (child.gameObject.activeSelf && !child.gameObject.isDestroyed) child.gameObject.CollectWaking(result);
 			}
 		}
 

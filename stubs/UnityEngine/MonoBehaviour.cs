@@ -53,10 +53,6 @@ namespace UnityEngine {
 			return FrameLoop.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.methodName == methodName);
 		}
 
-		public bool IsInvoking() {
-			return FrameLoop.invokes.Exists(i => ReferenceEquals(i.owner, this));
-		}
-
 		public void CancelInvoke(string methodName) {
 			FrameLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.methodName == methodName);
 		}

@@ -8,30 +8,33 @@ namespace UnityEngine {
 		private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		private const int MaxDepth = 8;
 
-		/// <summary>Root component of the prefab held by a [Serializable] field, keyed "DeclaringTypeName.fieldName" (e.g. "AppWorkflowManager.loginWorkflowBuilder"): Make fills that object's null GameObject fields with Make(Roots[key]).</summary>
-		public static readonly Dictionary<string, Type> Roots = new Dictionary<string, Type>();
+		/// <summary>Root components of the prefab held by a [Serializable] field, keyed "DeclaringTypeName.fieldName" (e.g. "AppWorkflowManager.loginWorkflowBuilder"): Make fills that object's null GameObject fields with Make(Roots[key]).</summary>
+		public static readonly Dictionary<string, Type[]> Roots = new Dictionary<string, Type[]>();
 
 		public static GameObject Make<T>() where T : Component {
 			return Make(typeof(T));
 		}
 
 		/// <summary>
-		/// A GameObject named after the type, with that component. From the component's fields (its type and bases, any
+		/// A GameObject named after the first type, with those components. From the component's fields (its type and bases, any
 		/// visibility): each [InjectComponent("name")] field gets a child of that name (carrying the field's component,
 		/// itself filled the same way, when the type is a concrete component); each null public or [SerializeField] field
 		/// gets a blank child with its component (GameObject, Transform), blank art (Sprite, Texture, AudioClip, Font,
 		/// Material), a blank ScriptableObject, an empty string, array or list, or a new [Serializable] object filled the
-		/// same way. Every GameObject carries a RectTransform.
+		/// same way. Every GameObject carries a RectTransform, and each that carries a component an Animator.
 		/// </summary>
-		public static GameObject Make(Type rootComponent) {
-			if (!typeof(Component).IsAssignableFrom(rootComponent)) throw new ArgumentException(rootComponent + " is not a Component");
-			GameObject root = new GameObject(rootComponent.Name, true, true);
-			Fill(root, rootComponent, 0, new HashSet<Type>());
+		public static GameObject Make(params Type[] rootComponents) {
+			GameObject root = new GameObject(rootComponents[0].Name, true, true);
+			foreach (Type rootComponent in rootComponents) {
+				if (!typeof(Component).IsAssignableFrom(rootComponent)) throw new ArgumentException(rootComponent + " is not a Component");
+				Fill(root, rootComponent, 0, new HashSet<Type>());
+			}
 			return root;
 		}
 
 		private static Component Fill(GameObject go, Type componentType, int depth, HashSet<Type> path) {
 			Component component = go.GetComponent(componentType) ?? go.AddWithoutMessages(componentType);
+			if (go.GetComponent(typeof(Animator)) == null) go.AddWithoutMessages(typeof(Animator));
 			if (depth >= MaxDepth || !path.Add(componentType)) return component;
 			FillFields(component, go, depth, path, null);
 			path.Remove(componentType);
@@ -65,7 +68,7 @@ namespace UnityEngine {
 			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
 			if (Cloner.IsList(type)) return Activator.CreateInstance(type);
 			if (!typeof(Object).IsAssignableFrom(type)) return null;
-			Type root;
+			Type[] root;
 			if (type == typeof(GameObject) && rootsKey != null && Roots.TryGetValue(rootsKey, out root)) return Make(root);
 			bool shared = rootsKey == null;
 			if (type == typeof(GameObject)) return Child(holder, f.Name, shared);

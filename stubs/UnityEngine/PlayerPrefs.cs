@@ -91,6 +91,10 @@ namespace UnityEngine {
 			File.WriteAllText(storePath, JsonConvert.SerializeObject(s, Formatting.Indented));
 		}
 
+		internal static void Forget() {
+			store = null;
+		}
+
 		private static void Remove(string key) {
 			Store s = Current;
 			s.ints.Remove(key);

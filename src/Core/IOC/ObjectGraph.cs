@@ -23,7 +23,8 @@ namespace Fenremex.Core.IOC {
 		private static readonly SmartLogger logger = SmartLogger.GetLogger<ObjectGraph>();
 
 		private static readonly Dictionary<Type, Type> implementations = new Dictionary<Type, Type> {
-			{ typeof(ITimelineManager), typeof(TimelineManager) }
+			{ typeof(ITimelineManager), typeof(TimelineManager) },
+			{ typeof(IAnalytics), typeof(LogAnalytics) }
 		};
 
 		public static ObjectGraph main;

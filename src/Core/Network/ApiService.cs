@@ -10,7 +10,8 @@ namespace Fenremex.Core.Network
 	/// <summary>
 	/// JSON requests to {URL_API}. With a bearer auth service it sends the OAuth2 access token and
 	/// answers a 401 with one token refresh and one retry; with basic it sends the client id and
-	/// secret; with neither it sends no Authorization header.
+	/// secret; with neither it sends no Authorization header. With errorsOnHUD every failure is
+	/// also shown on the HUD, whose Stop aborts the open transactions.
 	/// </summary>
 	public class ApiService : IApiService
 	{
@@ -18,13 +19,15 @@ namespace Fenremex.Core.Network
 		private readonly ILocaleConfiguration config;
 		private readonly AuthService bearer;
 		private readonly bool basic;
+		private readonly bool errorsOnHUD;
 
-		public ApiService(ScreenHUD screenHUD, ILocaleConfiguration config, AuthService bearer, bool basic)
+		public ApiService(ScreenHUD screenHUD, ILocaleConfiguration config, AuthService bearer, bool basic, bool errorsOnHUD)
 		{
 			this.screenHUD = screenHUD;
 			this.config = config;
 			this.bearer = bearer;
 			this.basic = basic;
+			this.errorsOnHUD = errorsOnHUD;
 		}
 
 		public void GET(string url, Action<JsonObject> onSuccess)
@@ -74,25 +77,15 @@ namespace Fenremex.Core.Network
 		}
 
 		/// <summary>
-		/// A 403 of type SidkForbidden (the child's school is closed) always goes to the HUD, which
-		/// closes the session; any other failure goes to onError when there is one.
+		/// onError hears of the failure when there is one; the HUD shows it with Retry and Stop
+		/// when there is none, and always for the "Safest" services.
 		/// </summary>
 		private void Fail(string url, WWWForm form, Action<JsonObject> onSuccess, Action<int, JsonObject> onError, int code, JsonObject body)
 		{
-			if (onError != null && !IsSidkForbidden(code, body)) {
+			if (onError != null)
 				onError(code, body);
-				return;
-			}
-			screenHUD.ShowRequestError(code, body, () => CoroutineRunner.Run(Request(url, form, onSuccess, onError, true)));
-		}
-
-		private static bool IsSidkForbidden(int code, JsonObject body)
-		{
-			object error;
-			if (code != 403 || body == null || !body.TryGetValue("error", out error) || !(error is JsonObject))
-				return false;
-			object type;
-			return ((JsonObject)error).TryGetValue("type", out type) && (type as string) == "SidkForbidden";
+			if (onError == null || errorsOnHUD)
+				screenHUD.ShowRequestError(code, body, () => CoroutineRunner.Run(Request(url, form, onSuccess, onError, true)));
 		}
 
 		private string Authorization()

@@ -6,8 +6,8 @@ namespace Fenremex.Core.Network
 {
 	/// <summary>
 	/// JSON requests to the API. A url without a scheme is taken relative to the API base url.
-	/// A failure goes to onError; without onError, or for a 403 of type SidkForbidden, it is shown
-	/// on the HUD's error panel, with Retry and Stop.
+	/// A failure goes to onError; without onError it is shown on the HUD's error panel, with Retry
+	/// and Stop (the "Safest" services show it there in any case).
 	/// </summary>
 	public interface IApiService
 	{

@@ -5,9 +5,11 @@ using Fenremex.Core.ZeroQ;
 namespace Fenremex.Core.Network
 {
 	/// <summary>
-	/// Binds the HUD, the auth service, the API services and the download caches. The names tell
-	/// how an API service authenticates and how many entries a cache keeps; the unnamed bindings
-	/// are the same instances as "SafestOAuth2", "ImageCache20" and "AudioCache20".
+	/// Binds the HUD, the auth service, the API services and the download caches. An API service's
+	/// name tells how it authenticates and whether its failures reach the HUD even when the caller
+	/// handles them ("Safest") or only when the caller has no onError ("Safe"); a cache's name its
+	/// size. The unnamed bindings are the same instances as "SafestOAuth2", "ImageCache20" and
+	/// "AudioCache20".
 	/// </summary>
 	[SingletonModule]
 	public class NetworkModule : MonoBehaviourV2
@@ -44,7 +46,7 @@ namespace Fenremex.Core.Network
 		[Singleton]
 		public IApiService provideSafestOAuth2(ScreenHUD screenHUD, ILocaleConfiguration config, AuthService auth)
 		{
-			return new ApiService(screenHUD, config, auth, false);
+			return new ApiService(screenHUD, config, auth, false, true);
 		}
 
 		[Provides]
@@ -58,21 +60,21 @@ namespace Fenremex.Core.Network
 		[Singleton]
 		public IApiService provideSafeBasicAuth(ScreenHUD screenHUD, ILocaleConfiguration config)
 		{
-			return new ApiService(screenHUD, config, null, true);
+			return new ApiService(screenHUD, config, null, true, false);
 		}
 
 		[Provides(Name = "SafestBasicAuth")]
 		[Singleton]
 		public IApiService provideSafestBasicAuth(ScreenHUD screenHUD, ILocaleConfiguration config)
 		{
-			return new ApiService(screenHUD, config, null, true);
+			return new ApiService(screenHUD, config, null, true, true);
 		}
 
 		[Provides(Name = "SafestUnauthenticated")]
 		[Singleton]
 		public IApiService provideSafestUnauthenticated(ScreenHUD screenHUD, ILocaleConfiguration config)
 		{
-			return new ApiService(screenHUD, config, null, false);
+			return new ApiService(screenHUD, config, null, false, true);
 		}
 
 		[Provides(Name = "ImageCache20")]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Fenremex.Core.IOC.Builder {
@@ -16,8 +17,19 @@ namespace Fenremex.Core.IOC.Builder {
 		public GameObject phonePrefab;
 		public GameObject tabletPrefab;
 
-		[NonSerialized]
-		private GameObject screen;
+		/// <summary>
+		/// Built screens by prefab name, so every builder of the same prefab (a workflow's and a
+		/// transition's) reaches the one screen on display.
+		/// </summary>
+		private static readonly Dictionary<string, GameObject> screens = new Dictionary<string, GameObject>();
+
+		private GameObject screen {
+			get {
+				GameObject built;
+				return phonePrefab != null && screens.TryGetValue(phonePrefab.name, out built) && built != null ? built : null;
+			}
+			set { screens[phonePrefab.name] = value; }
+		}
 
 		public string GameObjectName {
 			get { return screen != null ? screen.name : null; }
@@ -73,7 +85,8 @@ namespace Fenremex.Core.IOC.Builder {
 		}
 
 		public void DestroyScreen() {
-			if (screen != null) UnityEngine.Object.Destroy(screen);
+			if (screen == null) return;
+			UnityEngine.Object.Destroy(screen);
 			screen = null;
 		}
 
