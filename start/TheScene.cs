@@ -67,6 +67,7 @@ namespace Fenremex.Start {
 
 		public static BootstrapTheApp Build() {
 			foreach (KeyValuePair<string, Type[]> root in ScreenRoots) Placeholder.Roots[root.Key] = root.Value;
+			AnimationClips.Register();
 
 			// Everything is made under an inactive scene root, as a loading scene is, so nothing
 			// wakes before BootstrapTheApp, which is first.

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Animator: keeps its parameters and triggers and the state last asked for; no animation runs. StateRequested tells the host (start program, tests) when a trigger is set or a state is played, so it can stand in for the animation's events.
+// Stand-in for UnityEngine's Animator: keeps its parameters and triggers and the state last asked for; no animation runs. StateRequested tells the host (start program, tests) when a trigger is set, a state is played or an integer is set (as "name=value"), so it can stand in for the animation's events.
 using System;
 using System.Collections.Generic;
 
@@ -55,6 +55,7 @@ namespace UnityEngine {
 
 		public void SetInteger(string name, int value) {
 			integers[name] = value;
+			Requested(name + "=" + value);
 		}
 
 		public int GetInteger(string name) {
