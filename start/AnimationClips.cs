@@ -30,12 +30,24 @@ namespace Fenremex.Start {
 			{ "WipeOutToTop", new[] { "anim://WipeOutToTop/exit" } },
 			{ "WipeOutToBottom", new[] { "anim://WipeOutToBottom/exit" } },
 			// login
+			{ "CountryPickerExit", new[] { "anim://settings/on-back/exit" } },
+			{ "OnBackFromSettings", new[] { "anim://landing/on-back-from-settings/exit" } },
+			{ "LandingEnter", new[] { "anim://landing/on-enter/exit" } },
+			{ "UserTile.WipeOutToTop", new[] { "anim://user-tiles/exit" } },
+			{ "LoginScreen.WipeInFromTop", new[] { "anim://WipeInFromTop/exit", "anim://landing/on-login/end" } },
 			// student home
 			// missions
 			// question screens
 			// shops
 			// parent side
+			{ "IAPWorkflow.WipeOutToTop", new[] { "anim://the-app/workflow/exit" } },
 			// battles
+			{ "show", new[] { "cmd://live-battle/room/ui/player/add-end" } },
+			{ "goOutOfPlace", new[] { "cmd://live-battle/room/ui/player/went-out-of-place", "cmd://live-battle/room/ui/player/went-in-place" } },
+			{ "ThrowCorrect1", new[] { "cmd://splash-battle/animation/baloon/end", "cmd://splash-battle/splash" } },
+			{ "ThrowCorrect2", new[] { "cmd://splash-battle/animation/baloon/end", "cmd://splash-battle/splash" } },
+			{ "ThrowWrong1", new[] { "cmd://splash-battle/animation/baloon/end", "cmd://splash-battle/splash" } },
+			{ "ThrowWrong2", new[] { "cmd://splash-battle/animation/baloon/end", "cmd://splash-battle/splash" } },
 			// minigames
 		};
 

@@ -84,6 +84,11 @@ namespace Fenremex.TheApp {
 			return animationStuff.target;
 		}
 
+		[Provides(Name="go://RoomTopLayer")]
+		public RectTransform provideRoomTopLayer() {
+			return mainStuff.target;
+		}
+
 		[Provides(Name="mainCamera")]
 		public Camera provideMainCamera() {
 			return mainStuff.camera;

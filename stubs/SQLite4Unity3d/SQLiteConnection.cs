@@ -1,4 +1,4 @@
-// Stand-in for SQLite4Unity3d's SQLiteConnection: storage is handed on to Microsoft.Data.Sqlite; a table is created when its class is first used.
+// Stand-in for SQLite4Unity3d's SQLiteConnection: storage is handed on to Microsoft.Data.Sqlite.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -114,10 +114,6 @@ namespace SQLite4Unity3d {
 			TableMapping map;
 			if (!mappings.TryGetValue(type, out map)) {
 				map = new TableMapping(type);
-				using (SqliteCommand command = connection.CreateCommand()) {
-					command.CommandText = map.CreateTableSql();
-					command.ExecuteNonQuery();
-				}
 				mappings[type] = map;
 			}
 			return map;

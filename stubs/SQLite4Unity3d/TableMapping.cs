@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
-using System.Text;
 
 namespace SQLite4Unity3d {
 	internal class TableMapping {
@@ -25,21 +24,6 @@ namespace SQLite4Unity3d {
 					AutoIncrement = property.IsDefined(typeof(AutoIncrementAttribute), true);
 				}
 			}
-		}
-
-		public string CreateTableSql() {
-			var sql = new StringBuilder();
-			sql.Append("CREATE TABLE IF NOT EXISTS ").Append(Quote(Name)).Append(" (");
-			for (int i = 0; i < Columns.Count; i++) {
-				PropertyInfo column = Columns[i];
-				if (i > 0)
-					sql.Append(", ");
-				sql.Append(Quote(column.Name)).Append(' ').Append(SqlType(column.PropertyType));
-				if (column == PrimaryKey)
-					sql.Append(AutoIncrement ? " PRIMARY KEY AUTOINCREMENT NOT NULL" : " PRIMARY KEY NOT NULL");
-			}
-			sql.Append(')');
-			return sql.ToString();
 		}
 
 		public PropertyInfo Find(string columnName) {
@@ -70,14 +54,5 @@ namespace SQLite4Unity3d {
 			return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}
 
-		private static string SqlType(Type type) {
-			if (type == typeof(bool) || type.IsEnum || type == typeof(byte) || type == typeof(short) || type == typeof(int) || type == typeof(long))
-				return "INTEGER";
-			if (type == typeof(float) || type == typeof(double) || type == typeof(decimal))
-				return "REAL";
-			if (type == typeof(byte[]))
-				return "BLOB";
-			return "TEXT";
-		}
 	}
 }

@@ -18,7 +18,22 @@ namespace UnityEngine.UI {
 		private string value = "";
 
 		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-		public Graphic placeholder { get; set; }
+		private Graphic placeholderGraphic;
+
+		/// <summary>
+		/// As on the editor's default input field, a "Placeholder" child with a Text.
+		/// </summary>
+		public Graphic placeholder {
+			get {
+				if (placeholderGraphic == null) {
+					GameObject child = new GameObject("Placeholder");
+					child.transform.SetParent(transform, false);
+					placeholderGraphic = child.AddComponent<Text>();
+				}
+				return placeholderGraphic;
+			}
+			set { placeholderGraphic = value; }
+		}
 		public bool readOnly { get; set; }
 		public bool shouldHideMobileInput { get; set; }
 		public TouchScreenKeyboardType keyboardType { get; set; }

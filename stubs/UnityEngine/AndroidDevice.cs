@@ -1,4 +1,4 @@
-// Part of the engine stand-in: the Android phone behind AndroidJavaObject. It answers the Java calls src makes: the current activity, its display (rotation 0) and configuration (portrait), the input method service, the keystore plug-in (keys kept as files under the run folder) and the push plug-in (no registration).
+// Part of the engine stand-in: the Android phone behind AndroidJavaObject. It answers the Java calls src makes: the current activity, its display (rotation 0) and configuration (portrait), the input method service, the keystore plug-in (keys kept as files under the run folder) and the push plug-in (PushPlugin).
 using System;
 using System.IO;
 using System.Linq;
@@ -45,7 +45,11 @@ namespace UnityEngine {
 				File.Delete(KeyFile((string)args[0]));
 				return null;
 			case "register":
+				PushPlugin.Register();
+				return null;
 			case "unregister":
+				PushPlugin.Unregister();
+				return null;
 			case "unityReceivedMessageWithToken":
 				return null;
 			}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Application: an Android player whose folders lie under a run folder (FENREMEX_RUN_DIR, SetRunFolder, or run-data in the current directory); OpenURL and Quit are recorded and logged.
+// Stand-in for UnityEngine's Application: an Android player whose own folders lie under a run folder (FENREMEX_RUN_DIR, SetRunFolder, or run-data in the current directory) and whose streaming assets lie beside the program; OpenURL and Quit are recorded and logged.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +32,7 @@ namespace UnityEngine {
 		}
 
 		public static string streamingAssetsPath {
-			get { return Folder("StreamingAssets"); }
+			get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
 		}
 
 		public static string temporaryCachePath {

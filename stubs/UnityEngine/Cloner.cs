@@ -17,6 +17,10 @@ namespace UnityEngine {
 			if (go == null) {
 				Object copy = original.CloneAsset();
 				copy.name = original.name + "(Clone)";
+				if (copy is ScriptableObject) {
+					Messages.Send(copy, "Awake");
+					Messages.Send(copy, "OnEnable");
+				}
 				return copy;
 			}
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();

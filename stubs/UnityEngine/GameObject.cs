@@ -10,6 +10,7 @@ namespace UnityEngine {
 		internal bool isAsset;
 		internal bool dontDestroyOnLoad;
 		internal bool active = true;
+		private bool changingActive;
 
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
@@ -50,11 +51,24 @@ namespace UnityEngine {
 			get { return !isAsset && !isDestroyed; }
 		}
 
+		/// <summary>
+		/// As in the engine, a call made while this object's own activation or deactivation is
+		/// running (from its OnEnable or OnDisable) is refused with an error.
+		/// </summary>
 		public void SetActive(bool value) {
+			if (changingActive) {
+				Debug.LogError("GameObject is already being activated or deactivated.");
+				return;
+			}
 			if (active == value) return;
 			bool wasActive = activeInHierarchy;
 			active = value;
-			ActiveInHierarchyChanged(wasActive);
+			changingActive = true;
+			try {
+				ActiveInHierarchyChanged(wasActive);
+			} finally {
+				changingActive = false;
+			}
 		}
 
 		internal void ActiveInHierarchyChanged(bool wasActive) {
@@ -123,9 +137,25 @@ namespace UnityEngine {
 
 		public static GameObject CreatePrimitive(PrimitiveType type) {
 			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshFilter>();
+			MeshFilter filter = go.AddComponent<MeshFilter>();
 			go.AddComponent<MeshRenderer>();
+			if (type == PrimitiveType.Quad) {
+				filter.mesh.vertices = new[] { new Vector3(-0.5f, -0.5f, 0), new Vector3(0.5f, 0.5f, 0), new Vector3(0.5f, -0.5f, 0), new Vector3(-0.5f, 0.5f, 0) };
+				filter.mesh.uv = new[] { new Vector2(0, 0), new Vector2(1, 1), new Vector2(1, 0), new Vector2(0, 1) };
+				filter.mesh.triangles = new[] { 0, 1, 2, 1, 0, 3 };
+			}
 			return go;
+		}
+
+		/// <summary>
+		/// Calls the method of that name taking the value's type on every script of this object (as the physics
+		/// would call OnCollisionEnter).
+		/// </summary>
+		public void SendMessage(string methodName, object value) {
+			foreach (Component c in components.ToArray()) {
+				MonoBehaviour behaviour = c as MonoBehaviour;
+				if (behaviour != null && !behaviour.isDestroyed) Messages.Send(behaviour, methodName, value);
+			}
 		}
 
 		public T AddComponent<T>() where T : Component {

@@ -22,6 +22,14 @@ namespace UnityEngine {
 			Send(target, message, new Type[] { typeof(bool) }, new object[] { value });
 		}
 
+		public static void Send(Object target, string message, string value) {
+			Send(target, message, new Type[] { typeof(string) }, new object[] { value });
+		}
+
+		public static void Send(Object target, string message, object value) {
+			Send(target, message, new Type[] { value.GetType() }, new object[] { value });
+		}
+
 		private static void Send(Object target, string message, Type[] parameterTypes, object[] args) {
 			MethodInfo method = Find(target.GetType(), message, parameterTypes);
 			if (method == null) return;

@@ -8,7 +8,11 @@ namespace UnityEngine {
 		private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		private const int MaxDepth = 8;
 
-		/// <summary>Root components of the prefab held by a [Serializable] field, keyed "DeclaringTypeName.fieldName" (e.g. "AppWorkflowManager.loginWorkflowBuilder"): Make fills that object's null GameObject fields with Make(Roots[key]).</summary>
+		/// <summary>Root components of the prefab held by a [Serializable] field, keyed "DeclaringTypeName.fieldName" (e.g. "AppWorkflowManager.loginWorkflowBuilder"): Make fills that object's null GameObject fields with Make(Roots[key]).
+		/// The same key on a component's own GameObject field (e.g. "FenremexText.RegularTextPrefab") names the prefab that field holds;
+		/// with no types, on a field of any type (e.g. "DragItem.dropped"), it leaves the field empty, as a prefab leaves a field set only at run time.
+		/// A key with a '/' instead names a child by the path of names from its prefab's root (e.g. "ChoiceQuestionPanel/answersBuilder/itemPrefab"):
+		/// that child gets those components, and when it is held by a GameObject field (a list's item template) it is left inactive, as a template is.</summary>
 		public static readonly Dictionary<string, Type[]> Roots = new Dictionary<string, Type[]>();
 
 		public static GameObject Make<T>() where T : Component {
@@ -64,21 +68,34 @@ namespace UnityEngine {
 				return value == null ? instance : null;
 			}
 			if (value != null) return null;
+			Type[] none;
+			if (rootsKey == null && Roots.TryGetValue(f.DeclaringType.Name + "." + f.Name, out none) && none.Length == 0) return null;
 			if (type == typeof(string)) return "";
 			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
 			if (Cloner.IsList(type)) return Activator.CreateInstance(type);
 			if (!typeof(Object).IsAssignableFrom(type)) return null;
 			Type[] root;
 			if (type == typeof(GameObject) && rootsKey != null && Roots.TryGetValue(rootsKey, out root)) return Make(root);
+			if (type == typeof(GameObject) && rootsKey == null && Roots.TryGetValue(f.DeclaringType.Name + "." + f.Name, out root)) return Make(root);
 			bool shared = rootsKey == null;
-			if (type == typeof(GameObject)) return Child(holder, f.Name, shared);
-			if (type == typeof(Transform) || type == typeof(RectTransform)) return Child(holder, f.Name, shared).transform;
+			if (type == typeof(GameObject)) {
+				GameObject template = Child(holder, f.Name, shared);
+				if (FillByPath(template, depth, path)) template.SetActive(false);
+				FillChildrenByPath(template, depth, path);
+				return template;
+			}
+			if (type == typeof(Transform) || type == typeof(RectTransform)) {
+				GameObject held = Child(holder, f.Name, shared);
+				FillByPath(held, depth, path);
+				FillChildrenByPath(held, depth, path);
+				return held.transform;
+			}
 			if (typeof(Component).IsAssignableFrom(type)) {
 				GameObject child = Child(holder, f.Name, shared);
 				return type.IsAbstract ? null : Fill(child, type, depth + 1, path);
 			}
 			if (type == typeof(Material)) {
-				Object material = (Object)Cloner.NewBlank(type);
+				Material material = new Material((Shader)null);
 				material.name = f.Name;
 				return material;
 			}
@@ -88,8 +105,33 @@ namespace UnityEngine {
 
 		private static void MakeInjectChild(GameObject holder, string name, Type fieldType, int depth, HashSet<Type> path) {
 			GameObject child = Child(holder, name, true);
+			FillByPath(child, depth, path);
 			if (fieldType == typeof(GameObject) || fieldType == typeof(Transform) || fieldType == typeof(RectTransform)) return;
 			if (typeof(Component).IsAssignableFrom(fieldType) && !fieldType.IsAbstract) Fill(child, fieldType, depth + 1, path);
+		}
+
+		private static bool FillByPath(GameObject go, int depth, HashSet<Type> path) {
+			string key = go.name;
+			for (Transform t = go.transform.parent; t != null; t = t.parent) key = t.name + "/" + key;
+			Type[] types;
+			if (!Roots.TryGetValue(key, out types)) return false;
+			foreach (Type type in types) Fill(go, type, depth + 1, path);
+			return true;
+		}
+
+		/// <summary>
+		/// A key one name longer than the path of a GameObject field's object (e.g. ".../itemPrefab/Title/icon") gives that
+		/// object an active child of that name with those components, for code that looks below the object it holds.
+		/// </summary>
+		private static void FillChildrenByPath(GameObject go, int depth, HashSet<Type> path) {
+			string prefix = go.name;
+			for (Transform t = go.transform.parent; t != null; t = t.parent) prefix = t.name + "/" + prefix;
+			prefix += "/";
+			foreach (KeyValuePair<string, Type[]> root in Roots) {
+				if (!root.Key.StartsWith(prefix, StringComparison.Ordinal) || root.Key.IndexOf('/', prefix.Length) >= 0) continue;
+				GameObject child = Child(go, root.Key.Substring(prefix.Length), true);
+				foreach (Type type in root.Value) Fill(child, type, depth + 1, path);
+			}
 		}
 
 		private static GameObject Child(GameObject holder, string name, bool shared) {

@@ -38,7 +38,7 @@ namespace Fenremex.Server {
 				token = store.IssueToken(user);
 			} else if (grant == "refresh_token") {
 				token = store.Refresh(call.Field("refresh_token"));
-				if (token == null) throw Refusal.OAuth(400, "invalid_grant", "Invalid refresh token");
+				if (token == null) throw Refusal.OAuth(401, "access_denied", "The refresh token is no longer valid");
 			} else if (grant == "client_credentials") {
 				token = store.IssueToken(NewGuest(store));
 			} else {

@@ -203,17 +203,13 @@ namespace Fenremex.Server {
 			}, null);
 		}
 
+		/// <summary>
+		/// After the last question the rewards come at once, in place of the leaderboard round.
+		/// </summary>
 		static void AllAnswered(LiveRoom room, Socket socket) {
-			room.subState = "leader_board";
-			Publish(room, socket, new JsonObject { ["type"] = "LiveBattleRoom_All_Answered" }, new JsonObject(), null);
-		}
-
-		static void NextQuestion(LiveRoom room, Socket socket) {
 			if (room.questionIndex + 1 < room.mission.questions.Count) {
-				StartQuestion(room, room.questionIndex + 1);
-				Publish(room, socket, new JsonObject { ["type"] = "LiveBattleRoom_Update" }, room.State(), null);
-				Publish(room, socket, Timer(room), new JsonObject(), null);
-				Publish(room, socket, new JsonObject { ["type"] = "LiveBattleRoom_ShowQuestion" }, new JsonObject { ["id"] = room.data.id, ["current_question_index"] = room.questionIndex }, null);
+				room.subState = "leader_board";
+				Publish(room, socket, new JsonObject { ["type"] = "LiveBattleRoom_All_Answered" }, new JsonObject(), null);
 				return;
 			}
 			room.subState = "reward";
@@ -223,6 +219,13 @@ namespace Fenremex.Server {
 			Publish(room, socket, new JsonObject { ["type"] = "LiveBattleRoom_Reward" }, new JsonObject {
 				["players"] = new JsonArray(room.players.Select(p => (JsonNode)new JsonObject { ["id"] = p.id, ["coins"] = p.coins, ["points"] = p.points }).ToArray())
 			}, null);
+		}
+
+		static void NextQuestion(LiveRoom room, Socket socket) {
+			StartQuestion(room, room.questionIndex + 1);
+			Publish(room, socket, new JsonObject { ["type"] = "LiveBattleRoom_Update" }, room.State(), null);
+			Publish(room, socket, Timer(room), new JsonObject(), null);
+			Publish(room, socket, new JsonObject { ["type"] = "LiveBattleRoom_ShowQuestion" }, new JsonObject { ["id"] = room.data.id, ["current_question_index"] = room.questionIndex }, null);
 		}
 
 		static void NextRound(LiveRoom room, Socket socket) {

@@ -51,6 +51,7 @@ namespace Fenremex.Server {
 			public int points_per_answer;
 			public int completion_bonus_coins;
 			public int answer_time_in_seconds;
+			public bool lane_chooser;
 			public JsonArray questions;
 		}
 

@@ -141,7 +141,7 @@ namespace Fenremex.Server {
 					["session_ended"] = ended || index + 1 >= Count,
 					["will_level_up"] = !ended && User.LevelOf(user.total_xp + mission.points_per_answer) > user.Level,
 					["level_up_bonus_coins"] = LevelUpBonusCoins,
-					["will_lane_chooser"] = false,
+					["will_lane_chooser"] = mission.lane_chooser && index == 0,
 					["lane_chooser_coins_token"] = laneChooserToken,
 					["lane_chooser_skip_allowed"] = true,
 					["lane_chooser_collect_stats"] = false,

@@ -59,7 +59,7 @@ namespace Fenremex.App.AvatarShop
             // the last page, so 8 avatars gives pages covering indices 0 to 5 and 6 to 7.
             for (int i = model.IndexStart; i < model.IndexStart + model.ItemsPerPage; i++)
             {
-                AvatarItem item = avatarListBuilder.Resolve<AvatarItem>(i);
+                AvatarItem item = avatarListBuilder.Resolve<AvatarItem>(i - model.IndexStart);
 
                 AvatarItemModel model1 = avatars[i];
                 // Owned avatars are shown without a price and are clickable, and each click

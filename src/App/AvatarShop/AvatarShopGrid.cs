@@ -127,7 +127,7 @@ namespace Fenremex.App.AvatarShop
 
             for (int i = model.IndexStart; i < model.IndexStart + model.ItemsPerPage; i++)
             {
-                AvatarItem item = avatarListBuilder.Resolve<AvatarItem>(i);
+                AvatarItem item = avatarListBuilder.Resolve<AvatarItem>(i - model.IndexStart);
 
                 // Each access to avatarsList copies the whole array, so this loop copies it once
                 // per tile.

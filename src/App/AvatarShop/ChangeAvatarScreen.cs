@@ -36,6 +36,7 @@ namespace Fenremex.App.AvatarShop
         protected override void OnEnable()
         {
             txtHeaderTitle.text = babel.GetText("Your collection");
+            btnBack.ApplyModel(new ButtonModel() { command = SignalsGoodieShop.cmd_ChangeAvatar_Leave });
             base.OnEnable();
         }
 

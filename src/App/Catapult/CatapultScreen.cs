@@ -58,8 +58,8 @@ namespace Fenremex.App.Catapult
         }
 
         /// <summary>
-        /// A shot sets Pending. If no target is hit within 2.5 seconds, the whole scene is rebuilt
-        /// for another try.
+        /// A shot sets Pending. If no target is hit within 2.5 seconds, or the hit leaves answers
+        /// to pick, the whole scene is rebuilt for another shot.
         /// </summary>
         public void Shoot()
         {
@@ -72,7 +72,7 @@ namespace Fenremex.App.Catapult
             yield return new WaitForSeconds(1.5f);
 
             yield return new WaitForSeconds(1f);
-            if (currentGameState == CatapultGameState.Pending)
+            if (currentGameState == CatapultGameState.Pending || (currentGameState == CatapultGameState.Done && !model.DoesAllAnswered))
             {
                 InitUiFromModel();
             }
@@ -217,8 +217,8 @@ namespace Fenremex.App.Catapult
             // The camera is handed to the target on every hit, even after Done.
             answerTarget.SetCamera(currentCamera);
 
-            // Only the first hit changes state; Done stops the retry timer from rebuilding the
-            // scene.
+            // Only the first hit of a shot changes state; Done stops the retry timer from
+            // rebuilding the scene once every answer is picked.
             if (currentGameState == CatapultGameState.Ready || currentGameState == CatapultGameState.Pending)
             {
                 currentGameState = CatapultGameState.Done;

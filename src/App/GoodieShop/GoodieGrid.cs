@@ -66,7 +66,7 @@ namespace Fenremex.App.GoodieShop
 			// Precondition: the page range must stay within goodies, as no bounds check is made.
 			for (int i = model.IndexStart; i < model.IndexStart + model.ItemsPerPage; i++)
 			{
-				GoodieShopItem item = goodieListBuilder.Resolve<GoodieShopItem>(i);
+				GoodieShopItem item = goodieListBuilder.Resolve<GoodieShopItem>(i - model.IndexStart);
 				item.ApplyModel(goodies[i]);
 				currentShownGoodies.Add(item); 
 			}

@@ -5,7 +5,7 @@ namespace Fenremex.App.GoodieShop
     /// <summary>
     /// Plain data for a goodie tile. image is filled in after download from image_url.
     /// </summary>
-    public class GoodieShopItemModel : MonoBehaviour
+    public class GoodieShopItemModel
     {
         public bool can_order;
         public float cost;

@@ -134,6 +134,8 @@ namespace Fenremex.App.IAP
             // Marks the child as belonging to this parent, which the server reply does not carry.
             childUser.is_own_child = true;
             logger.Debug("User - Membership: Auto-renew:'{0}', name: '{1}', status: '{2}', isExpired: '{3}'", childUser.membership.is_auto_renew, childUser.membership.name, childUser.membership.status, childUser.membership.is_expired);
+
+			this.bus.Publish(IAPSignals.model_ChildAccount_Created, childUser);
 				
 			screenHUD.BeginTransaction("1d8c2722844c28c2b7222067e030f740");
 			// Logging in the parent, not the child, follows registration; the child only exists as

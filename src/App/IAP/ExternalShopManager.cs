@@ -47,7 +47,7 @@ namespace Fenremex.App.IAP
         private Dictionary<string, string> _productIdToNameMap = new Dictionary<string, string>();
      
         [Inject]
-        public ExternalShopManager(Bus bus, [Inject("SafestBasicAuth")] IApiService apiService, IChildAccountManager childAccountManager, ScreenHUD screenHUD)
+        public ExternalShopManager(Bus bus, [Inject("SafeBasicAuth")] IApiService apiService, IChildAccountManager childAccountManager, ScreenHUD screenHUD)
         {
             _bus = bus;
             _apiService = apiService;

@@ -219,7 +219,7 @@ namespace Fenremex.App.IAP
             var errorMsg = errors.ToString();
             // The text is set even when empty, but the panel is shown only for a non-empty
             // message.
-            explanation.gameObject.GetComponentInChildren<Text>().text = errorMsg;
+            explanation.gameObject.GetComponentInChildren<Text>(true).text = errorMsg;
             if (!string.IsNullOrEmpty(errorMsg))
             {
                 ShowError();

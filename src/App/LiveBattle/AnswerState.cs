@@ -93,8 +93,8 @@ namespace Fenremex.App.LiveBattle
 			timeline.Append ( () => 
 			{ 
 				roomManager.RefreshUI();
-				bus.Publish("cmd://live-battle/points-updated", updateModel);
 				missionProgress.PushAudioSignalForAnswer(updateModel);
+				bus.Publish("cmd://live-battle/current-player-update", updateModel);
 			}, 1);
 
 			timeline.Append ( () => 

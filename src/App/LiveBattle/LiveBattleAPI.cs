@@ -31,6 +31,7 @@ namespace Fenremex.App.LiveBattle
 		bool shouldPrepareQuestion = false;
 		bool joinResponseRecieved;
 		RoomActions roomActions;
+		string answerHref;
 		
 		[Inject]
 		public LiveBattleAPI ([Inject("SafestOAuth2")]
@@ -90,6 +91,7 @@ namespace Fenremex.App.LiveBattle
 			roomModel.current_player_id = (string)res ["current_player_id"];
 			bus.Publish("model://live-battle/current-player-id", roomModel.current_player_id);
 			roomActions = modelizer.Modelize<RoomActions> (res ["actions"] as JsonObject);
+			answerHref = roomActions.answer.href;
 		}
 		
 		/// <summary>
@@ -160,7 +162,7 @@ namespace Fenremex.App.LiveBattle
 				}
 			};
 			// Question id and answer time go into the query string as well as into the parameters.
-			answerQuestionPostRequest.action.href = string.Format("{0}?qid={1}&atms={2}", roomActions.answer.href, answerActionParameters.question_id, answerActionParameters.answer_time_in_ms);
+			answerQuestionPostRequest.action.href = string.Format("{0}?qid={1}&atms={2}", answerHref, answerActionParameters.question_id, answerActionParameters.answer_time_in_ms);
 			finalAnswerActionParameters.UpdateDictionaryWithParams (answerQuestionPostRequest.action.parameters);
 			POST (answerQuestionPostRequest);
 			// The answer transaction is ended right after posting, without waiting for the

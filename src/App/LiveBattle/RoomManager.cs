@@ -283,6 +283,11 @@ namespace Fenremex.App.LiveBattle
 		[Subscribe("cmd://live-battle/room-rewards")]
 		public void OnPlayerRewards(JsonObject obj)
 		{
+			if (!isXpAbsorbed)
+			{
+				playerRewardsJson = obj;
+				return;
+			}
 			ProcessPlayersRewards(obj);
 		}
 

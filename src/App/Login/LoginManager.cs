@@ -100,6 +100,7 @@ namespace Fenremex.App.Login
 		[Subscribe("cmd://oauth2/access-token/refreshed")]
 		public void WhenAccessTokenRefreshed(){
 			// update user information and save
+			currentUser.token = currentToken;
 			user_manager.UpdateUser(currentUser);
 		}
 

@@ -97,6 +97,10 @@ namespace Fenremex.App.Login {
             GoToState(running);
         }
 
+        internal bool IsActive {
+            get { return iamActive; }
+        }
+
         internal void RequestStartWorkflow() {
 
             logger.Debug("RequestStartWorkflow: {0}", iamActive);
@@ -295,9 +299,15 @@ namespace Fenremex.App.Login {
             manager.RequestStartWorkflow();
         }
 
+        [Subscribe("cmd://landing/user/login")]
+        public void WhenLandingUserLogin() {
+            navStack.Push(manager.loginScreen).Build()
+                    .SetTrigger("WipeInFromRight");
+        }
+
         [Subscribe("cmd://landing/guest/login")]
         public void WhenGuestLogin() {
-            screenHUD.BeginTransaction("afbe18dd93a6c22b651d667e2841a4d5");
+            screenHUD.BeginTransaction("1d8c2722844c28c2b7222067e030f740");
             loginManager.LoginGuestUser();
         }
 
@@ -339,9 +349,15 @@ namespace Fenremex.App.Login {
             screenHUD.TerminateAll();
         }
 
+        /// <summary>
+        /// New welcome data restarts the login workflow only while it is on screen; a signed-in
+        /// user in another workflow stays there.
+        /// </summary>
         [Subscribe("model://current/welcome")]
         private void RequestStartWorkflow() {
-            manager.RequestStartWorkflow();
+            if (manager.IsActive) {
+                manager.RequestStartWorkflow();
+            }
         }
     }
 }

@@ -505,7 +505,7 @@ namespace Fenremex.App.Mission
                     bus.Publish("cmd://mission-playlist/ready");
                     screenHUD.isInBackgroundMode = true;
 
-                }, "transaction://prefetch-mission");
+                }, "6f8ae7534df79445663ec0af8e28e983");
         }
 
         internal void PrefetchAbortedLogic()

@@ -29,9 +29,9 @@ namespace Fenremex.App.Mission
 
         public override void Process()
         {
-            // With a status other than "waiting", route stays empty and the event is published on
-            // an empty route.
-            var route = string.Empty; 
+            // The challenger who now waits for the opponent gets the half-time screen; every other
+            // case ends the battle.
+            var route = "cmd://mission-playlist/endbattlescreen/show";
             if(!this.isChallenged && this.battleItemModel.status.Equals("waiting"))
             {
                 route = "cmd://mission-playlist/halftimescreen/show";

@@ -101,9 +101,9 @@ namespace Fenremex.App.Mission
                 question.Remove(QuestionKeys.IMAGE_URL);
             }
 
-            // Ensures every open question has exactly one preferred answer to show: if none is
-            // marked, the first answer is marked. An empty answers array throws here.
-            if (answerType.Equals (QuestionKeys.OPEN)) 
+            // Ensures every question shown on the open screen has exactly one preferred answer to
+            // show: if none is marked, the first answer is marked. An empty answers array throws here.
+            if (QuestionType.FromApiQType(answerType).isOpen) 
             {
                 var answers = (JsonArray)question[QuestionKeys.ANSWERS];
                 var answer = answers.Where (ans => (bool)((JsonObject)ans).GetValueOrDefault<string, object>(QuestionKeys.IS_PREFERRED, false) == true).FirstOrDefault ();
@@ -120,9 +120,7 @@ namespace Fenremex.App.Mission
 
             if (answerType.Equals(QuestionKeys.PUZZLE))
             {
-              // The returned value is discarded, so this line writes no default pieces count into
-              // the question.
-              question.GetValueOrDefault<string, object>(QuestionKeys.PIECES_COUNT, 4);
+              question[QuestionKeys.PIECES_COUNT] = question.GetValueOrDefault<string, object>(QuestionKeys.PIECES_COUNT, 4L);
             }
 
             Regex ticket400x0 = new Regex("/400x0/");
@@ -140,24 +138,22 @@ namespace Fenremex.App.Mission
 
                 if (ticket400x0.IsMatch (imageUrl))
                 {
-                    // Puzzle rewrites change only the local imageUrl; the question's URL is
-                    // written back only through replacementString.
                     if (answerType.Equals(QuestionKeys.PUZZLE))
                     {
-                        imageUrl = ticket400x0.Replace(imageUrl, "/460x460/");
+                        replacementString = ticket400x0.Replace(imageUrl, "/460x460/");
                     } else 
                     {
                         replacementString = ticket400x0.Replace(imageUrl, "/800x0/resp/"); 
                     }
                 }
 
-                // This test runs on imageUrl, which the 400x0 branch has not changed for
-                // non-puzzle types, so a /400x0/ URL does not also match here.
+                // This test runs on imageUrl, which the 400x0 branch has not changed, so a
+                // /400x0/ URL does not also match here.
                 if (ticket800x0.IsMatch (imageUrl))
                 {
                     if (answerType.Equals(QuestionKeys.PUZZLE))
                     {
-                        imageUrl = ticket800x0.Replace(imageUrl, "/460x460/");
+                        replacementString = ticket800x0.Replace(imageUrl, "/460x460/");
                     } else
                     {
                         replacementString = ticket800x0.Replace (imageUrl, "/1024x0/");

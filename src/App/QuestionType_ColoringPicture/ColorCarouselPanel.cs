@@ -32,7 +32,7 @@ namespace Fenremex.App.QuestionType_ColoringPicture {
 			"0x73ddffff",	// blue sky
 			"0x66b8ffff",	// blue
 			"0x5993ffff",	// blue denim
-			"0xac94fcffff",	// indigo
+			"0xac94fcff",	// indigo
 			"0xff96f9ff",	// pink
 			"0xff72a3ff",	// hot pink
 			"0xf5dec3ff",

@@ -216,14 +216,15 @@ namespace Fenremex.App.QuestionType_ColoringPicture {
 			width = (int)rect.width;
 			height = (int)rectTransform.rect.height;
 
-			// The stencil is built once and reused for every later clear.
-			if (stencilTex == null) {
-				stencilTex = TextureUtilities.GetTransparentTexture (width, height, TextureFormat.ARGB32);
-
-				TextureUtilities.StampImageOntoTexture (questionImg, stencilTex);
-
-				stencilCanvas.texture = stencilTex;
+			// The stencil is built for each picture and reused for every later clear.
+			if (stencilTex != null) {
+				GameObject.Destroy (stencilTex);
 			}
+			stencilTex = TextureUtilities.GetTransparentTexture (width, height, TextureFormat.ARGB32);
+
+			TextureUtilities.StampImageOntoTexture (questionImg, stencilTex);
+
+			stencilCanvas.texture = stencilTex;
 
 			if (drawingCanvas.texture != null) {
 				GameObject.Destroy (drawingCanvas.texture);

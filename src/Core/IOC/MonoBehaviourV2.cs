@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 using Fenremex.Core.Logging;
@@ -16,11 +17,25 @@ namespace Fenremex.Core.IOC {
 		protected SmartLogger logger;
 
 		private void Awake() {
+			ResolveOnce();
+			AfterAwake();
+		}
+
+		/// <summary>
+		/// Fills the members once: in Awake, or earlier when a parent that wakes first injects
+		/// this component into an [InjectComponent] field, or holds it in an inspector field, and
+		/// uses it before this one wakes.
+		/// </summary>
+		internal void ResolveOnce() {
+			if (graph != null) return;
 			graph = ObjectGraph.main;
 			logger = SmartLogger.GetLogger(GetType());
 			bus = graph.Get<Bus>();
 			graph.Resolve(this);
-			AfterAwake();
+			foreach (FieldInfo field in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
+				MonoBehaviourV2 held = typeof(MonoBehaviourV2).IsAssignableFrom(field.FieldType) ? (MonoBehaviourV2)field.GetValue(this) : null;
+				if (held != null) held.ResolveOnce();
+			}
 		}
 
 		protected virtual void AfterAwake() {

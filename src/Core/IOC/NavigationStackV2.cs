@@ -2,17 +2,24 @@ using System;
 using System.Collections.Generic;
 
 using Fenremex.Core.IOC.Builder;
+using Fenremex.Core.ZeroQ;
 
 namespace Fenremex.Core.IOC {
 
 	/// <summary>
 	/// The app's one stack of screens. A depth counts down from the top: 0 is the top, -1 the
-	/// screen beneath it. Back is handled by whichever workflow took ownership last.
+	/// screen beneath it. Back, from a call or a back or close button, is handled by whichever
+	/// workflow took ownership last.
 	/// </summary>
 	[Singleton]
 	public class NavigationStackV2 {
 		private readonly List<ScreenBuilder> screens = new List<ScreenBuilder>();
 		private Action whenBack;
+
+		[Inject]
+		public NavigationStackV2(Bus bus) {
+			bus.Register(this);
+		}
 
 		public int Count {
 			get { return screens.Count; }
@@ -71,8 +78,14 @@ namespace Fenremex.Core.IOC {
 			this.whenBack = whenBack;
 		}
 
+		[Subscribe("cmd://navigation/back")]
 		public void WhenBack() {
 			if (whenBack != null) whenBack();
+		}
+
+		[Subscribe("cmd://navigation/close")]
+		public void WhenClose() {
+			WhenBack();
 		}
 	}
 }

@@ -255,7 +255,10 @@ namespace Fenremex.Core.IOC {
 			} else if (field.FieldType.IsInstanceOfType(child)) {
 				field.SetValue(owner, child);
 			} else {
-				field.SetValue(owner, child.GetComponent(field.FieldType));
+				Component component = child.GetComponent(field.FieldType);
+				MonoBehaviourV2 script = component as MonoBehaviourV2;
+				if (script != null && script.gameObject.activeInHierarchy) script.ResolveOnce();
+				field.SetValue(owner, component);
 			}
 		}
 

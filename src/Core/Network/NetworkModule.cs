@@ -63,13 +63,6 @@ namespace Fenremex.Core.Network
 			return new ApiService(screenHUD, config, null, true, false);
 		}
 
-		[Provides(Name = "SafestBasicAuth")]
-		[Singleton]
-		public IApiService provideSafestBasicAuth(ScreenHUD screenHUD, ILocaleConfiguration config)
-		{
-			return new ApiService(screenHUD, config, null, true, true);
-		}
-
 		[Provides(Name = "SafestUnauthenticated")]
 		[Singleton]
 		public IApiService provideSafestUnauthenticated(ScreenHUD screenHUD, ILocaleConfiguration config)

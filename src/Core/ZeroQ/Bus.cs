@@ -10,10 +10,11 @@ namespace Fenremex.Core.ZeroQ {
 
 	/// <summary>
 	/// The message bus. Registering an object subscribes its [Subscribe] methods to their
-	/// topics; publishing calls every subscriber of the topic in registration order. A "model://"
-	/// topic keeps its last payload, and an object that subscribes to it later is handed that
-	/// payload when it registers. A subscriber that is unregistered or destroyed while a message
-	/// is being delivered is not called for it afterwards.
+	/// topics; publishing calls every subscriber of the topic in registration order, then those
+	/// that subscribed while it was being delivered (a handler may create the object that handles
+	/// the same message). A "model://" topic keeps its last payload, and an object that subscribes
+	/// to it later is handed that payload when it registers. A subscriber that is unregistered or
+	/// destroyed while a message is being delivered is not called for it afterwards.
 	/// </summary>
 	public class Bus {
 		private const string ModelPrefix = "model://";
@@ -89,8 +90,15 @@ namespace Fenremex.Core.ZeroQ {
 			}
 			List<Subscription> list;
 			if (!topics.TryGetValue(evt, out list)) return;
-			foreach (Subscription subscription in list.ToArray()) {
-				if (subscription.active) Deliver(subscription, payload);
+			HashSet<Subscription> reached = new HashSet<Subscription>();
+			Subscription[] pending = list.ToArray();
+			while (pending.Length > 0) {
+				foreach (Subscription subscription in pending) {
+					reached.Add(subscription);
+					if (subscription.active) Deliver(subscription, payload);
+				}
+				if (evt.StartsWith(ModelPrefix)) return;
+				pending = list.Where(s => !reached.Contains(s)).ToArray();
 			}
 		}
 

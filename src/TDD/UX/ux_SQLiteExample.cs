@@ -117,10 +117,10 @@ namespace Fenremex.TDD.UX
 
 			default:
 				
-				UserLite user = userLiteManager.QueryByID ("20", "nl-NL");
+				UserLite user = userLiteManager.QueryByID ("20", "nl");
 				if (user != null) {
 					logger.Debug ("---------- Deleting user: {0}", user);
-					userLiteManager.QueryByID ("20", "nl-NL");
+					userLiteManager.QueryByID ("20", "nl");
 					userLiteManager.Delete (user);
 				} else {
 					logger.Debug ("---------- No user to delete!");

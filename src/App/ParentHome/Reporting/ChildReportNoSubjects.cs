@@ -21,7 +21,7 @@ namespace Fenremex.App.ParentHome.Reporting
 
         private ChildReportModel model;
 
-        [Inject("Babel")]
+        [Inject]
         private Babel babel;
 
         [InjectComponent("setGoalOnWeb")] private LabelButton setGoalOnWeb;

@@ -15,7 +15,7 @@ namespace Fenremex.App.ParentHome.Reporting
 	/// </summary>
 	public class ChildReportSubjects : MonoBehaviourV2  
 	{
-		[Inject("Babel")]
+		[Inject]
 		private Babel babel;
 
 		[InjectComponent("subjectsWord")]

@@ -17,7 +17,7 @@ namespace Fenremex.App.ParentHome.Reporting
 	public class ParentHomeWeeklyReport : MonoBehaviourV2 
 	{
 
-		[Inject ("Babel")]
+		[Inject]
 		private Babel babel;
 		[InjectComponent("childrenWeeklyReportListBuilder")]
 		private ListBuilder childrenListBuilder;

@@ -34,10 +34,6 @@ namespace Fenremex.App.ParentHome.Reporting.Managers
 		public ChildReportModel model{ get; private set; }
 		private ParentHomeChildModel modelParentHome;
 
-		/// <summary>
-		/// Only this constructor registers on the bus and sets apiService, so subscriptions and
-		/// requests depend on it.
-		/// </summary>
 		[Inject]
 		public ChildReportManager (Bus bus, Babel babel, [Inject ("SafestOAuth2")] IApiService apiService, [Inject("ImageCache20")]  IImageDownloader imageDownloader)
 		{
@@ -48,7 +44,6 @@ namespace Fenremex.App.ParentHome.Reporting.Managers
 			bus.Register (this);
 		}
 
-		[Inject]
 		public ChildReportManager(Bus bus, Fenremex.Core.Network.IImageDownloader imageDownloader)
 		{
 			this.bus = bus;

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace Fenremex.Start {
+
+	/// <summary>
+	/// Gives each of the shop screen's two grids a holder of its own, as its prefab does: the
+	/// screen shows a tab by switching that grid's parent on and off.
+	/// </summary>
+	public class ShopScreenLayout : MonoBehaviour {
+		void Awake() {
+			Hold("avatarGrid");
+			Hold("goodieGrid");
+		}
+
+		void Hold(string grid) {
+			Transform child = transform.Find(grid);
+			GameObject holder = new GameObject(grid + "Holder");
+			holder.transform.SetParent(transform, false);
+			child.SetParent(holder.transform, false);
+		}
+	}
+}

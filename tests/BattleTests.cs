@@ -1,0 +1,345 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Http;
+using System.Net.WebSockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+using Fenremex.App;
+using Fenremex.App.LiveBattle;
+using Fenremex.App.Login;
+using Fenremex.App.Mission;
+using Fenremex.App.Settings;
+using Fenremex.App.SplashBattle;
+using Fenremex.Core.IOC;
+using Fenremex.Core.ZeroQ;
+using Fenremex.Server;
+
+namespace Fenremex.Tests {
+
+	public class BattleTests {
+
+		[Fact]
+		public void TheLobbyShowsTheRoomsAndFollowsTheirPlayersOverTheSocket() {
+			using (Harness h = new Harness().Boot()) {
+				RoomListModel rooms = OpenLobby(h);
+				Assert.Equal(new[] { "r1", "r2" }, rooms.rooms.Select(r => r.id).ToArray());
+
+				using (Rival sam = new Rival(h, "sam", "r2")) {
+					h.RunUntil(() => rooms.rooms.First(r => r.id == "r2").players_count == 3);
+				}
+			}
+		}
+
+		[Fact]
+		public void TwoPlayersPlayARoundTogetherAndTheRoomMovesOnToTheNextRound() {
+			using (Harness h = new Harness().Boot()) {
+				RoomItemModel r1 = OpenLobby(h).rooms.First(r => r.id == "r1");
+				using (Rival sam = new Rival(h, "sam", "r1")) {
+					Heard heard = new Heard(h.Bus);
+					LiveRoom room = h.Server.Store.Rooms["r1"];
+					User kid = h.Server.Store.UserByLogin("kid");
+					int coins = kid.total_coins;
+					JoinRoom(h, r1);
+
+					h.RunUntil(() => { heard.Answer(); return room.round == 2; }, 90);
+
+					Assert.Equal(5, kid.practice.Count);
+					Assert.True(kid.total_coins > coins);
+					Assert.Equal(1, heard.battleEnds);
+					Assert.Contains(sam.Seen, m => (string)m["type"] == "LiveBattlePlayer_Answer" && (string)m["id"] == "player-101");
+				}
+			}
+		}
+
+		[Fact]
+		public void LeavingARoomTellsTheServerAndGoesBackToTheLobby() {
+			using (Harness h = new Harness().Boot()) {
+				RoomItemModel r1 = OpenLobby(h).rooms.First(r => r.id == "r1");
+				Heard heard = new Heard(h.Bus);
+				JoinRoom(h, r1);
+				h.RunUntil(() => heard.roomJoins == 1);
+
+				h.Bus.Publish("cmd://live-battle/leave-room/leave");
+
+				LiveRoom room = h.Server.Store.Rooms["r1"];
+				h.RunUntil(() => Top<RoomsListScreen>() && room.players.All(p => p.is_bot));
+			}
+		}
+
+		[Fact]
+		public void BackFromTheBackgroundTheRoomIsJoinedAgainOverANewSocket() {
+			using (Harness h = new Harness().Boot()) {
+				RoomItemModel r1 = OpenLobby(h).rooms.First(r => r.id == "r1");
+				Heard heard = new Heard(h.Bus);
+				JoinRoom(h, r1);
+				h.RunUntil(() => heard.starts == 1);
+
+				FrameLoop.SendApplicationPause(true);
+				FrameLoop.SendApplicationPause(false);
+
+				h.RunUntil(() => heard.welcomes == 1 && heard.roomJoins == 2);
+				Assert.Equal("r1", ObjectGraph.main.Get<RoomModel>().id);
+			}
+		}
+
+		[Fact]
+		public void TheOpponentsAreListedAndATileOpensTheBattlePopup() {
+			using (Harness h = new Harness().Boot()) {
+				OpponentsManager opponents = OpenOpponents(h);
+				Assert.Equal(new[] { "challenge", "challenged", "result_available" }, opponents.model.battleItems.Select(b => b.status).ToArray());
+
+				h.Bus.Publish("cmd://opponents-list/battle-tile-clicked", opponents.model.battleItems[1]);
+
+				h.RunUntil(() => Shown("BattleConfirmPopup"));
+			}
+		}
+
+		[Fact]
+		public void AcceptingAChallengePlaysTheBattleToTheEndScreen() {
+			using (Harness h = new Harness().Boot()) {
+				BattleItemModel daan = OpenOpponents(h).model.battleItems.First(b => b.status == "challenged");
+				Heard heard = new Heard(h.Bus);
+				h.Bus.Publish("cmd://splash-battle/challenge-accepted", daan);
+
+				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleEndScreen"); }, 60);
+
+				Battles.Duel duel = h.Server.Store.Duels["101/302"];
+				Assert.Equal("challenge", duel.status);
+				Assert.Equal(5, h.Server.Store.UserByLogin("kid").practice.Count);
+			}
+		}
+
+		[Fact]
+		public void ChallengingSomeoneEndsOnTheHalfTimeScreenAndLeavesTheBattleWaiting() {
+			using (Harness h = new Harness().Boot()) {
+				BattleItemModel lotte = OpenOpponents(h).model.battleItems.First(b => b.status == "challenge");
+				Heard heard = new Heard(h.Bus);
+				h.Bus.Publish("cmd://splash-battle/challenge", lotte);
+
+				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleHalfTimeScreenProxy"); }, 60);
+
+				Assert.Equal("waiting", h.Server.Store.Duels["101/301"].status);
+				Assert.False(Shown("BattleEndScreen"));
+			}
+		}
+
+		[Fact]
+		public void AnExpiredBattleStopsAtTheExpiredPopup() {
+			using (Harness h = new Harness().Boot()) {
+				h.Server.Store.Battles.expires_in = 2;
+				BattleItemModel lotte = OpenOpponents(h).model.battleItems.First(b => b.status == "challenge");
+				Heard heard = new Heard(h.Bus);
+				h.Bus.Publish("cmd://splash-battle/challenge", lotte);
+				h.RunUntil(() => heard.question != null);
+				Thread.Sleep(2500);
+
+				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleExpiredPopup"); });
+				Assert.False(Shown("BattleHalfTimeScreenProxy"));
+			}
+		}
+
+		[Fact]
+		public void AFinishedBattlesResultIsShownAndAcknowledged() {
+			using (Harness h = new Harness().Boot()) {
+				BattleItemModel emma = OpenOpponents(h).model.battleItems.First(b => b.status == "result_available");
+				h.Bus.Publish("cmd://splash-battle/completed", emma);
+				h.RunUntil(() => Top<BattleResultScreen>());
+
+				h.Bus.Publish("cmd://SplashBattle/EnableThrowing");
+				h.Bus.Publish("cmd://splash-battle/EndMissionButton/Click");
+
+				h.RunUntil(() => h.Server.Store.Duels["101/303"].status == "challenge" && !Top<BattleResultScreen>());
+			}
+		}
+
+		static RoomListModel OpenLobby(Harness h) {
+			SignIn(h);
+			h.Bus.Publish("cmd://mission/start-biglivebattle-button-clicked");
+			RoomListModel rooms = ObjectGraph.main.Get<RoomListModel>();
+			h.RunUntil(() => Top<RoomsListScreen>() && rooms.rooms.Count > 0);
+			return rooms;
+		}
+
+		static OpponentsManager OpenOpponents(Harness h) {
+			SignIn(h);
+			h.Bus.Publish("cmd://mission/start-splashbattle");
+			OpponentsManager opponents = ObjectGraph.main.Get<OpponentsManager>();
+			h.RunUntil(() => Top<StudentOpponentsScreen>() && opponents.model.battleItems.Count == 3);
+			// The list is asked for more than once as the screen opens; a tap comes after the
+			// last answer has landed.
+			Stopwatch settle = Stopwatch.StartNew();
+			h.RunUntil(() => settle.ElapsedMilliseconds > 1000);
+			return opponents;
+		}
+
+		/// <summary>
+		/// The room's leaderboard holds as many slots as a room has players, a value of the prefab.
+		/// </summary>
+		static void JoinRoom(Harness h, RoomItemModel room) {
+			StudentWorkflow workflow = Workflow();
+			foreach (GameObject prefab in new[] { workflow.liveBattleScreen.phonePrefab, workflow.liveBattleScreen.tabletPrefab }) {
+				LiveBattleMissionPlayer player = prefab.GetComponent<LiveBattleMissionPlayer>();
+				player.roomScreen.phonePrefab.GetComponent<RoomScreen>().maxPlayerNumber = 8;
+				player.roomScreen.tabletPrefab.GetComponent<RoomScreen>().maxPlayerNumber = 8;
+			}
+			h.Bus.Publish("cmd://live-battle/start", room);
+		}
+
+		static bool Shown(string root) {
+			return GameObject.Find(root + "(Clone)") != null;
+		}
+
+		static StudentWorkflow Workflow() {
+			return GameObject.Find("StudentWorkflow(Clone)").GetComponent<StudentWorkflow>();
+		}
+
+		static bool Top<T>() {
+			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
+			return navStack.Count > 0 && navStack.Peek(0).Resolve<T>() != null;
+		}
+
+		static void SignIn(Harness h) {
+			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
+			h.RunUntil(() => navStack.Count > 0 && navStack.Peek(0).Resolve<SettingsScreen>() != null && !Shown("LoadingSplash"));
+			LoginWorkflow login = GameObject.Find("LoginWorkflow(Clone)").GetComponent<LoginWorkflow>();
+			LoginScreen screen = login.loginScreen.Build().Resolve<LoginScreen>();
+			screen.transform.Find("UserName").GetComponent<InputField>().text = "kid";
+			screen.transform.Find("Password").GetComponent<InputField>().text = "kid-pass";
+			h.Bus.Publish("cmd://user/login");
+			h.RunUntil(() => Shown("StudentWorkflow") && navStack.Count > 0 && navStack.Peek(0) == Workflow().studentHomeScreen);
+		}
+
+		/// <summary>
+		/// What the app published on the topics these tests wait for.
+		/// </summary>
+		sealed class Heard {
+			public int roomJoins;
+			public int welcomes;
+			public int battleEnds;
+			public int starts;
+			public MissionContext question;
+			MissionContext answered;
+
+			public Heard(Bus bus) {
+				bus.Register(this);
+			}
+
+			/// <summary>
+			/// Answers the question on screen right, as a tap on the right answer does.
+			/// </summary>
+			public void Answer() {
+				if (question != null) question.AnswerAndNext(true);
+			}
+
+			/// <summary>
+			/// Answers right and lets the balloon land before the server's answer comes back, as it
+			/// does over a real network: the server waits while the frames run.
+			/// </summary>
+			public void AnswerBeforeTheServer(Harness h) {
+				if (question == null || question == answered) return;
+				answered = question;
+				lock (h.Server.Store) {
+					question.AnswerAndNext(true);
+					FrameLoop.RunFrames(15);
+				}
+			}
+
+			[Subscribe("cmd://mission-playlist/question/show")]
+			public void QuestionShown(IMissionScreenModel screen) {
+				question = screen.context;
+			}
+
+			[Subscribe("cmd://live-battle/room/join")]
+			public void RoomJoined() {
+				roomJoins++;
+			}
+
+			[Subscribe("cmd://live-battle/room/start")]
+			public void Started() {
+				starts++;
+			}
+
+			[Subscribe("cmd://web-socket/got-welcome")]
+			public void Welcomed() {
+				welcomes++;
+			}
+
+			[Subscribe("cmd://live-battle/coinshower/end")]
+			public void BattleEnded() {
+				battleEnds++;
+			}
+		}
+
+		/// <summary>
+		/// A second player on another device: a plain socket client that joins a room over HTTP,
+		/// says it is ready and answers each question it is shown.
+		/// </summary>
+		sealed class Rival : IDisposable {
+			public readonly ConcurrentBag<JsonObject> Seen = new ConcurrentBag<JsonObject>();
+
+			readonly ClientWebSocket socket = new ClientWebSocket();
+			readonly HttpClient http = new HttpClient();
+			readonly CancellationTokenSource stop = new CancellationTokenSource();
+			readonly string server = Environment.GetEnvironmentVariable("FENREMEX_SERVER");
+			readonly string room;
+			string roundId;
+			int questionIndex;
+
+			public Rival(Harness h, string username, string room) {
+				this.room = room;
+				http.DefaultRequestHeaders.Add("Authorization", "Bearer " + h.Server.Store.IssueToken(h.Server.Store.UserByLogin(username)).access_token);
+				socket.ConnectAsync(new Uri(server.Replace("http", "ws") + "/v1/node?client_socket_id=" + username + "-device"), stop.Token).Wait();
+				Post("/join", "client_socket_id=" + username + "-device");
+				Task.Run(Receive);
+			}
+
+			async Task Receive() {
+				byte[] buffer = new byte[65536];
+				while (!stop.IsCancellationRequested) {
+					WebSocketReceiveResult result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), stop.Token);
+					if (result.MessageType == WebSocketMessageType.Close) return;
+					JsonObject msg = (JsonObject)JsonNode.Parse(Encoding.UTF8.GetString(buffer, 0, result.Count))["msg"];
+					Seen.Add(msg);
+					string type = (string)msg["type"];
+					if (type == "LiveBattleRoom") {
+						roundId = (string)msg["current_round_id"];
+						questionIndex = (int)msg["current_question_index"];
+						await Send("{\"action\":\"client_ready\",\"node_id\":\"" + msg["node_id"] + "\",\"msg\":{}}");
+					} else if (type == "LiveBattleRoom_StartClient") {
+						Answer();
+					} else if (type == "LiveBattleRoom_ShowQuestion") {
+						questionIndex = (int)msg["current_question_index"];
+						Answer();
+					}
+				}
+			}
+
+			void Answer() {
+				Post("/answer", "question_index=" + questionIndex + "&round_id=" + roundId + "&question_id=m4-q" + (questionIndex + 1) + "&is_correct=True&answer_time_in_ms=1500");
+			}
+
+			Task Send(string frame) {
+				return socket.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(frame)), WebSocketMessageType.Text, true, stop.Token);
+			}
+
+			void Post(string action, string form) {
+				HttpContent body = new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded");
+				http.PostAsync(server + "/api/v2/game/live-battle/rooms/" + room + action, body).Wait();
+			}
+
+			public void Dispose() {
+				stop.Cancel();
+				http.Dispose();
+				socket.Dispose();
+			}
+		}
+	}
+}

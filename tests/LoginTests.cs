@@ -1,0 +1,237 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+using UnityEngine;
+using UnityEngine.UI;
+
+using Fenremex.App;
+using Fenremex.App.Landing;
+using Fenremex.App.Login;
+using Fenremex.App.StudentHome;
+using Fenremex.App.UpdateApp;
+using Fenremex.App.UserTile;
+using Fenremex.App.User;
+using Fenremex.App.Settings;
+using Fenremex.Core.IOC;
+using Fenremex.Core.IOC.Builder;
+using Fenremex.Core.Network;
+using Fenremex.Core.i18n;
+using Fenremex.Start;
+using Fenremex.TheApp;
+
+namespace Fenremex.Tests {
+
+	public class LoginTests {
+
+		private static NavigationStackV2 NavStack {
+			get { return ObjectGraph.main.Get<NavigationStackV2>(); }
+		}
+
+		private static ScreenHUD HUD {
+			get { return ObjectGraph.main.Get<ScreenHUD>(); }
+		}
+
+		private static bool OnTop<T>() {
+			return NavStack.Count > 0 && NavStack.Peek(0).Resolve<T>() != null;
+		}
+
+		/// <summary>
+		/// Boots with a country chosen at an earlier launch.
+		/// </summary>
+		private static Harness BootInTheNetherlands() {
+			Harness h = new Harness();
+			PlayerPrefs.SetString(LocaleManager.kLocaleKey, "nl-NL");
+			return h.Boot();
+		}
+
+		private static void LogIn(Harness h, string username, string password) {
+			h.RunUntil(() => OnTop<LandingScreen>() && !HUD.isInTransition);
+			h.Bus.Publish("cmd://landing/user/login");
+			h.RunUntil(() => OnTop<LoginScreen>());
+			Transform screen = NavStack.Peek(0).Resolve<LoginScreen>().transform;
+			screen.Find("UserName").GetComponent<InputField>().text = username;
+			screen.Find("Password").GetComponent<InputField>().text = password;
+			h.Bus.Publish("cmd://user/login");
+		}
+
+		/// <summary>
+		/// Quits and starts the app again in the same run folder, against the same server.
+		/// </summary>
+		private static void Relaunch(Harness h) {
+			FrameLoop.Reset();
+			h.App = TheScene.Build();
+		}
+
+		private static void Run(Harness h, int frames) {
+			for (int i = 0; i < frames; i++) {
+				FrameLoop.Step();
+				System.Threading.Thread.Sleep(1);
+			}
+		}
+
+		/// <summary>
+		/// The workflow the app runs now (AppWorkflowManager's current layer, which it keeps to itself).
+		/// </summary>
+		private static IWorkflowManager CurrentWorkflow(Harness h) {
+			AppWorkflowManager manager = h.App.startupTarget.GetComponentInChildren<AppWorkflowManager>();
+			if (manager == null) return null;
+			FieldInfo layer = typeof(AppWorkflowManager).GetField("currentLayer", BindingFlags.Instance | BindingFlags.NonPublic);
+			ScreenBuilder current = (ScreenBuilder)layer.GetValue(manager);
+			return current == null ? null : current.Resolve<IWorkflowManager>();
+		}
+
+		private static Func<bool> StudentHomeShows(Harness h) {
+			return () => CurrentWorkflow(h) is StudentWorkflow && OnTop<StudentHomeScreen>() && !HUD.isInTransition;
+		}
+
+		private static UpdateAppScreen UpdateOffer(Harness h) {
+			return h.App.mainStuff.target.GetComponentInChildren<UpdateAppScreen>();
+		}
+
+		private static BaseUser LoggedInUser {
+			get { return ObjectGraph.main.Get<IUserManager>().LoggedinUser; }
+		}
+
+		[Fact]
+		public void FirstLaunchCountryChoiceLeadsToTheLandingPage() {
+			using (Harness h = new Harness().Boot()) {
+				h.RunUntil(() => OnTop<SettingsScreen>());
+				CountryPicker picker = NavStack.Peek(0).Resolve<CountryPicker>();
+				// The device's country comes first; the server offers one more.
+				picker.countries.Where(c => c.gameObject.activeSelf).Last().WhenClicked();
+				h.Bus.Publish("cmd://settings/save");
+				h.RunUntil(() => OnTop<LandingScreen>() && !HUD.isInTransition);
+				Assert.Equal("nl-NL", ObjectGraph.main.Get<ILocaleManager>().Locale.Name);
+				Assert.False(ObjectGraph.main.Get<ILocaleManager>().IsFirstTime);
+			}
+		}
+
+		[Fact]
+		public void LogInWithUsernameAndPasswordStartsTheStudentWorkflow() {
+			using (Harness h = BootInTheNetherlands()) {
+				LogIn(h, "kid", "kid-pass");
+				h.RunUntil(StudentHomeShows(h));
+				Assert.Equal("101", LoggedInUser.id);
+			}
+		}
+
+		[Fact]
+		public void TheNextLaunchResumesTheSavedUserWithItsToken() {
+			using (Harness h = BootInTheNetherlands()) {
+				LogIn(h, "kid", "kid-pass");
+				h.RunUntil(StudentHomeShows(h));
+				Relaunch(h);
+				h.RunUntil(() => StudentHomeShows(h)() && LoggedInUser != null);
+				Assert.Equal("101", LoggedInUser.id);
+
+				// Back in the app later: /init is loaded again, and the student stays where it was.
+				ObjectGraph.main.Get<RefreshManager>().OnApplicationPause(false);
+				Run(h, 120);
+				Assert.True(StudentHomeShows(h)());
+			}
+		}
+
+		[Fact]
+		public void GuestLoginStartsTheStudentWorkflowAsANewGuest() {
+			using (Harness h = BootInTheNetherlands()) {
+				h.RunUntil(() => OnTop<LandingScreen>() && !HUD.isInTransition);
+				h.Bus.Publish("cmd://landing/guest/login");
+				h.RunUntil(StudentHomeShows(h));
+				Assert.True(LoggedInUser.is_guest_account);
+				Assert.Contains(h.Server.Store.Users, u => u.is_guest && u.id == LoggedInUser.id);
+			}
+		}
+
+		[Fact]
+		public void LoggingOutShowsTheUserTilesAndATilePicksTheUserAgain() {
+			using (Harness h = BootInTheNetherlands()) {
+				LogIn(h, "kid", "kid-pass");
+				h.RunUntil(StudentHomeShows(h));
+				BaseUser kid = LoggedInUser;
+
+				h.Bus.Publish("cmd://user/logout");
+				h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTile>() && !HUD.isInTransition);
+				Assert.Null(LoggedInUser);
+
+				h.Bus.Publish("cmd://user-tiles/user/login", kid);
+				h.RunUntil(StudentHomeShows(h));
+				Assert.Equal("101", LoggedInUser.id);
+			}
+		}
+
+		[Fact]
+		public void AnExpiredAccessTokenIsRefreshedAndTheNewOneKeptForTheNextLaunch() {
+			using (Harness h = BootInTheNetherlands()) {
+				h.Server.Store.TokenSeconds = 1;
+				LogIn(h, "kid", "kid-pass");
+				h.RunUntil(StudentHomeShows(h));
+				h.Server.Store.TokenSeconds = 3600;
+				System.Threading.Thread.Sleep(1100);
+
+				h.Bus.Publish("cmd://current/user/grade/changed");
+				h.RunUntil(() => LoggedInUser.token.expires_at > DateTime.Now.AddMinutes(30));
+
+				Relaunch(h);
+				h.RunUntil(() => StudentHomeShows(h)() && LoggedInUser != null);
+			}
+		}
+
+		[Fact]
+		public void ARefusedRefreshTokenSignsTheUserOutAndItsTileAsksForThePassword() {
+			using (Harness h = BootInTheNetherlands()) {
+				h.Server.Store.TokenSeconds = 1;
+				LogIn(h, "kid", "kid-pass");
+				h.RunUntil(StudentHomeShows(h));
+				BaseUser kid = LoggedInUser;
+				h.Server.Store.Refresh(kid.token.refresh_token);
+				System.Threading.Thread.Sleep(1100);
+
+				h.Bus.Publish("cmd://current/user/grade/changed");
+				h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTile>() && !HUD.isInTransition);
+				Assert.Equal("access_denied", kid.http401_error_code);
+
+				h.Bus.Publish("cmd://user-tiles/user/login", kid);
+				h.RunUntil(() => OnTop<LoginScreen>() && !HUD.isInTransition);
+			}
+		}
+
+		[Fact]
+		public void AClosedSchoolShowsTheClosedScreenAtLoginAndAtTheNextLaunch() {
+			using (Harness h = BootInTheNetherlands()) {
+				LogIn(h, "closed", "closed-pass");
+				h.RunUntil(() => OnTop<SIDKClosedScreen>() && !HUD.isInTransition);
+				Assert.False(LoggedInUser.can_play);
+
+				Relaunch(h);
+				h.RunUntil(() => OnTop<SIDKClosedScreen>() && LoggedInUser != null);
+				Run(h, 120);
+				Assert.True(OnTop<SIDKClosedScreen>());
+				Assert.IsType<LoginWorkflow>(CurrentWorkflow(h));
+			}
+		}
+
+		[Fact]
+		public void ANewerBuildOnTheServerOpensTheUpdateOffer() {
+			using (Harness h = new Harness()) {
+				h.Server.Store.Init["android_latest_build"] = 100000;
+				h.Boot();
+				h.RunUntil(() => UpdateOffer(h) != null && UpdateOffer(h).gameObject.activeInHierarchy);
+			}
+		}
+
+		[Fact]
+		public void AParentSignsAChildIn() {
+			using (Harness h = BootInTheNetherlands()) {
+				LogIn(h, "parent", "parent-pass");
+				h.RunUntil(() => LoggedInUser is ParentUser && !HUD.isInTransition);
+				ChildUser kid = ((ParentUser)LoggedInUser).children.First(c => c.id == "101");
+
+				h.Bus.Publish("cmd://parent/account-overview/child/login", kid);
+				h.RunUntil(StudentHomeShows(h));
+				Assert.Equal("101", LoggedInUser.id);
+			}
+		}
+	}
+}
