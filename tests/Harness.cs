@@ -5,9 +5,15 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
+using Fenremex.App.Login;
+using Fenremex.App.Settings;
+using Fenremex.App.StudentHome;
+
 using Fenremex.Core.IOC;
+using Fenremex.Core.Network;
 using Fenremex.Core.ZeroQ;
 using Fenremex.Server;
 using Fenremex.Start;
@@ -53,6 +59,20 @@ namespace Fenremex.Tests {
 				FrameLoop.Step();
 				Thread.Sleep(1);
 			}
+		}
+
+		/// <summary>
+		/// Signs a child in through the login screen once the first launch's splash is gone, and
+		/// waits for the student home.
+		/// </summary>
+		public void SignIn(string username, string password) {
+			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
+			RunUntil(() => navStack.Count > 0 && navStack.Peek(0).Resolve<SettingsScreen>() != null && GameObject.Find("LoadingSplash(Clone)") == null);
+			LoginScreen screen = GameObject.Find("LoginWorkflow(Clone)").GetComponent<LoginWorkflow>().loginScreen.Build().Resolve<LoginScreen>();
+			screen.transform.Find("UserName").GetComponent<InputField>().text = username;
+			screen.transform.Find("Password").GetComponent<InputField>().text = password;
+			Bus.Publish("cmd://user/login");
+			RunUntil(() => navStack.Count == 1 && navStack.Peek(0).Resolve<StudentHomeScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
 		}
 
 		public void Dispose() {

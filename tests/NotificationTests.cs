@@ -24,7 +24,7 @@ namespace Fenremex.Tests {
 		public void SigningInRegistersTheDeviceForPushNotifications() {
 			using (Harness h = new Harness().Boot()) {
 				Server.User kid = h.Server.Store.UserById("101");
-				SignIn(h, "kid", "kid-pass");
+				h.SignIn("kid", "kid-pass");
 				h.RunUntil(() => kid.push_token != null);
 			}
 		}
@@ -33,7 +33,7 @@ namespace Fenremex.Tests {
 		public void AChallengePushShowsItsBannerAndATapOpensThatOpponentsBattle() {
 			using (Harness h = new Harness().Boot()) {
 				Server.User kid = h.Server.Store.UserById("101");
-				SignIn(h, "kid", "kid-pass");
+				h.SignIn("kid", "kid-pass");
 				h.RunUntil(() => kid.push_token != null);
 				BattleItemProbe probe = new BattleItemProbe();
 				h.Bus.Register(probe);
@@ -55,7 +55,7 @@ namespace Fenremex.Tests {
 		public void APushThatArrivesInTheBackgroundOpensItsBattleWhenTheAppComesBack() {
 			using (Harness h = new Harness().Boot()) {
 				Server.User kid = h.Server.Store.UserById("101");
-				SignIn(h, "kid", "kid-pass");
+				h.SignIn("kid", "kid-pass");
 				h.RunUntil(() => kid.push_token != null);
 				BattleItemProbe probe = new BattleItemProbe();
 				h.Bus.Register(probe);
@@ -76,7 +76,7 @@ namespace Fenremex.Tests {
 		public void APushForAnotherUserShowsNothingAndTheNextOneStillShows() {
 			using (Harness h = new Harness().Boot()) {
 				Server.User kid = h.Server.Store.UserById("101");
-				SignIn(h, "kid", "kid-pass");
+				h.SignIn("kid", "kid-pass");
 				h.RunUntil(() => kid.push_token != null);
 
 				PushService.Send(kid.push_token, Push("splash_battle_result", "102", "303", "Voor Sam"));
@@ -128,16 +128,6 @@ namespace Fenremex.Tests {
 		static GameObject Banner() {
 			AppWorkflowManager manager = GameObject.Find("AppWorkflowManager(Clone)").GetComponent<AppWorkflowManager>();
 			return manager.notificationPopUpBuilder.Resolve<NotificationMessageContainer>().transform.Find("pushMessage").gameObject;
-		}
-
-		static void SignIn(Harness h, string username, string password) {
-			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
-			h.RunUntil(() => navStack.Count > 0 && navStack.Peek(0).Resolve<SettingsScreen>() != null && GameObject.Find("LoadingSplash(Clone)") == null);
-			LoginScreen screen = GameObject.Find("LoginWorkflow(Clone)").GetComponent<LoginWorkflow>().loginScreen.Build().Resolve<LoginScreen>();
-			screen.transform.Find("UserName").GetComponent<InputField>().text = username;
-			screen.transform.Find("Password").GetComponent<InputField>().text = password;
-			h.Bus.Publish("cmd://user/login");
-			h.RunUntil(() => navStack.Peek(0).Resolve<StudentHomeScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
 		}
 
 		class BattleItemProbe {

@@ -150,7 +150,7 @@ namespace Fenremex.Tests {
 		}
 
 		static ShopScreen SignInAndOpenShop(Harness h) {
-			StudentHomeTests.SignIn(h, "kid", "kid-pass");
+			h.SignIn("kid", "kid-pass");
 			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
 			GoodieShopMissionPanel tile = navStack.Peek(0).Resolve<GoodieShopMissionPanel>();
 			h.RunUntil(() => tile.gameObject.activeInHierarchy);
@@ -160,7 +160,7 @@ namespace Fenremex.Tests {
 		}
 
 		static ChangeAvatarScreen SignInAndOpenCollection(Harness h) {
-			StudentHomeTests.SignIn(h, "kid", "kid-pass");
+			h.SignIn("kid", "kid-pass");
 			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
 			h.Bus.Publish("cmd://navigation/menu");
 			h.RunUntil(() => navStack.Peek(0).Resolve<ProfileChildScreen>() != null);

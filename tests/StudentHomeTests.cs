@@ -20,7 +20,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void HomeShowsTheChildsTotalsSubjectsAndFeaturedMissions() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h, "kid", "kid-pass");
+				h.SignIn("kid", "kid-pass");
 				ScreenBuilder home = Top();
 				h.RunUntil(() => Items<SubjectItemPanel>(home).Length == 2 && Items<MissionItem>(home).Length == 2);
 
@@ -61,7 +61,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void TheProfileShowsTheChildAndChangingGradeReloadsTheContent() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h, "kid", "kid-pass");
+				h.SignIn("kid", "kid-pass");
 				h.Bus.Publish("cmd://navigation/menu");
 				h.RunUntil(() => Top().Resolve<ProfileChildScreen>() != null);
 				ProfileChildScreen profile = Top().Resolve<ProfileChildScreen>();
@@ -113,25 +113,11 @@ namespace Fenremex.Tests {
 		}
 
 		/// <summary>
-		/// Signs in through the login screen once the app has started its login workflow.
-		/// </summary>
-		internal static void SignIn(Harness h, string username, string password) {
-			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
-			h.RunUntil(() => navStack.Count > 0 && navStack.Peek(0).Resolve<SettingsScreen>() != null && GameObject.Find("LoadingSplash(Clone)") == null);
-			LoginWorkflow login = GameObject.Find("LoginWorkflow(Clone)").GetComponent<LoginWorkflow>();
-			LoginScreen screen = login.loginScreen.Build().Resolve<LoginScreen>();
-			screen.transform.Find("UserName").GetComponent<InputField>().text = username;
-			screen.transform.Find("Password").GetComponent<InputField>().text = password;
-			h.Bus.Publish("cmd://user/login");
-			h.RunUntil(() => navStack.Count == 1 && navStack.Peek(0).Resolve<StudentHomeScreen>() != null);
-		}
-
-		/// <summary>
 		/// Signs in as kid and taps the subject, its first category and trainer, and the mission
 		/// with that level title.
 		/// </summary>
 		internal static MissionStartScreen OpenMission(Harness h, string subject, string level) {
-			SignIn(h, "kid", "kid-pass");
+			h.SignIn("kid", "kid-pass");
 			ScreenBuilder home = Top();
 			h.RunUntil(() => Items<SubjectItemPanel>(home).Length == 2);
 			Items<SubjectItemPanel>(home).First(p => Label(p, "subjectLabel") == subject).WhenClicked();
