@@ -40,10 +40,10 @@ namespace Fenremex.Start {
 			// question screens
 			// shops
 			// parent side
+			{ "RenewChildSubscription.WipeOutToBottom", new[] { "anim://child-account/renewed/WipeOutToBottom/exit", "anim://WipeOutToBottom/exit" } },
 			{ "IAPWorkflow.WipeOutToTop", new[] { "anim://the-app/workflow/exit" } },
 			// battles
-			{ "show", new[] { "cmd://live-battle/room/ui/player/add-end" } },
-			{ "goOutOfPlace", new[] { "cmd://live-battle/room/ui/player/went-out-of-place", "cmd://live-battle/room/ui/player/went-in-place" } },
+			{ "LiveBattlePlayer.show", new[] { "cmd://live-battle/room/ui/player/add-end" } },
 			{ "ThrowCorrect1", new[] { "cmd://splash-battle/animation/baloon/end", "cmd://splash-battle/splash" } },
 			{ "ThrowCorrect2", new[] { "cmd://splash-battle/animation/baloon/end", "cmd://splash-battle/splash" } },
 			{ "ThrowWrong1", new[] { "cmd://splash-battle/animation/baloon/end", "cmd://splash-battle/splash" } },

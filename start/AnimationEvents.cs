@@ -18,6 +18,9 @@ namespace Fenremex.Start {
 			{ "LevelUp", new[] { "SetLevelAnimatorEvent", "HideMe" } },
 			{ "DidYouKnowSlideContainer.Slide", new[] { "EndShowStartHide" } },
 			{ "DidYouKnowSlideContainer.Hide", new[] { "StartShowEndHide" } },
+			{ "LiveBattlePlayer.hide", new[] { "EndDeleteSequence" } },
+			{ "LiveBattlePlayer.goOutOfPlace", new[] { "EndGoingOutOfPlaceSequence" } },
+			{ "LiveBattlePlayer.goInPlace", new[] { "EndGoingInPlaceSequence" } },
 		};
 
 		public int framesPerEvent = 60;

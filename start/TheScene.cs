@@ -170,8 +170,8 @@ namespace Fenremex.Start {
 			{ "RoomsListScreen/Rooms/itemPrefab", new[] { typeof(Fenremex.App.LiveBattle.LiveBattleRoomItem) } },
 			{ "RoomsListScreen.moreInfoPopupScreen", new[] { typeof(Fenremex.App.SplashBattle.MoreInfoPopup) } },
 			{ "StudentWorkflow.liveBattleScreen", new[] { typeof(Fenremex.App.LiveBattle.LiveBattleMissionPlayer) } },
-			{ "LiveBattleMissionPlayer.roomScreen", new[] { typeof(Fenremex.App.LiveBattle.RoomScreen) } },
-			{ "RoomScreen/PlayersList/itemPrefab", new[] { typeof(Fenremex.App.LiveBattle.LiveBattlePlayer) } },
+			{ "LiveBattleMissionPlayer.roomScreen", new[] { typeof(Fenremex.App.LiveBattle.RoomScreen), typeof(RoomScreenLayout) } },
+			{ "RoomScreen/PlayersList/itemPrefab", new[] { typeof(Fenremex.App.LiveBattle.LiveBattlePlayer), typeof(LiveBattlePlayerLayout), typeof(AnimationEvents) } },
 			{ "RoomScreen/PlayersList/itemPrefab/item/coinDetailContainer", new[] { typeof(Animator) } },
 			{ "RoomScreen/PlayersList/itemPrefab/item/xpDetailContainer", new[] { typeof(Animator) } },
 			{ "RoomScreen/slotsList/itemPrefab", new[] { typeof(LayoutElement) } },
@@ -180,16 +180,17 @@ namespace Fenremex.Start {
 			{ "LiveBattleQuestionScreen.questionScreensScreenBuilder", new[] { typeof(Fenremex.App.Mission.QuestionScreensWorkflow) } },
 			{ "StudentWorkflow.splashBattleStatusScreen", new[] { typeof(Fenremex.App.SplashBattle.StudentOpponentsScreen) } },
 			{ "StudentOpponentsScreen/opponents", new[] { typeof(Fenremex.App.SplashBattle.BattleStatusList) } },
-			{ "StudentOpponentsScreen/opponents/BattleItemsCategories/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.BattleItemCategoryList) } },
-			{ "StudentOpponentsScreen/opponents/BattleItemsCategories/itemPrefab/BattleItems/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.BattleItem) } },
+			{ "StudentOpponentsScreen/opponents/BattleItemsCategories/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.BattleItemCategoryList), typeof(BattleItemCategoryLayout) } },
 			{ "StudentOpponentsScreen.popupScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleConfirmPopup) } },
 			{ "StudentWorkflow.splashBattleScreen", new[] { typeof(Fenremex.App.Mission.SplashBattleMissionPlayer) } },
+			{ "SplashBattleMissionPlayer/missionHeader", new[] { typeof(SplashBattleHeaderLayout) } },
 			{ "SplashBattleMissionPlayer/missionHeader/homePanel/answeredList/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.AnsweredStatus) } },
 			{ "SplashBattleMissionPlayer/missionHeader/awayPanel/answeredList/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.AnsweredStatus) } },
 			{ "SplashBattleMissionPlayer.expiredPopup", new[] { typeof(Fenremex.App.SplashBattle.BattleExpiredPopup) } },
 			{ "QuestionScreensWorkflow.halftimeScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleHalfTimeScreenProxy) } },
 			{ "QuestionScreensWorkflow.endBattleScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleEndScreen) } },
 			{ "StudentWorkflow.splashBattleResultScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleResultScreen) } },
+			{ "BattleResultScreen/missionHeader", new[] { typeof(SplashBattleHeaderLayout) } },
 			{ "BattleResultScreen/missionHeader/homePanel/answeredList/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.AnsweredStatus) } },
 			{ "BattleResultScreen/missionHeader/awayPanel/answeredList/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.AnsweredStatus) } },
 			// minigames
@@ -217,6 +218,7 @@ namespace Fenremex.Start {
 
 		public static BootstrapTheApp Build() {
 			foreach (KeyValuePair<string, Type[]> root in ScreenRoots) Placeholder.Roots[root.Key] = root.Value;
+			Placeholder.Assets[typeof(Fenremex.App.SplashBattle.BattleItemStatusSet)] = BattleStatuses.Set;
 			AnimationClips.Register();
 
 			// Everything is made under an inactive scene root, as a loading scene is, so nothing

@@ -18,6 +18,7 @@ using Fenremex.App.Login;
 using Fenremex.App.Mission;
 using Fenremex.App.Settings;
 using Fenremex.App.SplashBattle;
+using Fenremex.App.UI;
 using Fenremex.Core.IOC;
 using Fenremex.Core.ZeroQ;
 using Fenremex.Server;
@@ -47,7 +48,7 @@ namespace Fenremex.Tests {
 					LiveRoom room = h.Server.Store.Rooms["r1"];
 					User kid = h.Server.Store.UserByLogin("kid");
 					int coins = kid.total_coins;
-					JoinRoom(h, r1);
+					h.Bus.Publish("cmd://live-battle/start", r1);
 
 					h.RunUntil(() => { heard.Answer(); return room.round == 2; }, 90);
 
@@ -64,7 +65,7 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				RoomItemModel r1 = OpenLobby(h).rooms.First(r => r.id == "r1");
 				Heard heard = new Heard(h.Bus);
-				JoinRoom(h, r1);
+				h.Bus.Publish("cmd://live-battle/start", r1);
 				h.RunUntil(() => heard.roomJoins == 1);
 
 				h.Bus.Publish("cmd://live-battle/leave-room/leave");
@@ -79,7 +80,7 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				RoomItemModel r1 = OpenLobby(h).rooms.First(r => r.id == "r1");
 				Heard heard = new Heard(h.Bus);
-				JoinRoom(h, r1);
+				h.Bus.Publish("cmd://live-battle/start", r1);
 				h.RunUntil(() => heard.starts == 1);
 
 				FrameLoop.SendApplicationPause(true);
@@ -91,23 +92,26 @@ namespace Fenremex.Tests {
 		}
 
 		[Fact]
-		public void TheOpponentsAreListedAndATileOpensTheBattlePopup() {
+		public void TheOpponentsAreListedByStatusAndATileOpensItsBattlePopup() {
 			using (Harness h = new Harness().Boot()) {
-				OpponentsManager opponents = OpenOpponents(h);
-				Assert.Equal(new[] { "challenge", "challenged", "result_available" }, opponents.model.battleItems.Select(b => b.status).ToArray());
+				OpenOpponents(h);
+				StudentOpponentsScreen screen = ObjectGraph.main.Get<NavigationStackV2>().Peek(0).Resolve<StudentOpponentsScreen>();
+				Assert.Equal(new[] { "Challenged you", "Results", "Challenge" }, screen.GetComponentsInChildren<BattleItemCategoryList>().Select(c => Label(c, "Title")).ToArray());
 
-				h.Bus.Publish("cmd://opponents-list/battle-tile-clicked", opponents.model.battleItems[1]);
+				ActionButton accept = OpenPopup(h, "Daan");
 
-				h.RunUntil(() => Shown("BattleConfirmPopup"));
+				Assert.Equal("Daan challenged you to a splash battle!", Label(GameObject.Find("BattleConfirmPopup(Clone)").GetComponent<BattleConfirmPopup>(), "explanation"));
+				accept.WhenClicked();
+				h.RunUntil(() => !Shown("BattleConfirmPopup") && Top<SplashBattleMissionPlayer>());
 			}
 		}
 
 		[Fact]
 		public void AcceptingAChallengePlaysTheBattleToTheEndScreen() {
 			using (Harness h = new Harness().Boot()) {
-				BattleItemModel daan = OpenOpponents(h).model.battleItems.First(b => b.status == "challenged");
+				OpenOpponents(h);
 				Heard heard = new Heard(h.Bus);
-				h.Bus.Publish("cmd://splash-battle/challenge-accepted", daan);
+				OpenPopup(h, "Daan").WhenClicked();
 
 				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleEndScreen"); }, 60);
 
@@ -120,9 +124,9 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void ChallengingSomeoneEndsOnTheHalfTimeScreenAndLeavesTheBattleWaiting() {
 			using (Harness h = new Harness().Boot()) {
-				BattleItemModel lotte = OpenOpponents(h).model.battleItems.First(b => b.status == "challenge");
+				OpenOpponents(h);
 				Heard heard = new Heard(h.Bus);
-				h.Bus.Publish("cmd://splash-battle/challenge", lotte);
+				OpenPopup(h, "Lotte").WhenClicked();
 
 				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleHalfTimeScreenProxy"); }, 60);
 
@@ -135,9 +139,9 @@ namespace Fenremex.Tests {
 		public void AnExpiredBattleStopsAtTheExpiredPopup() {
 			using (Harness h = new Harness().Boot()) {
 				h.Server.Store.Battles.expires_in = 2;
-				BattleItemModel lotte = OpenOpponents(h).model.battleItems.First(b => b.status == "challenge");
+				OpenOpponents(h);
 				Heard heard = new Heard(h.Bus);
-				h.Bus.Publish("cmd://splash-battle/challenge", lotte);
+				OpenPopup(h, "Lotte").WhenClicked();
 				h.RunUntil(() => heard.question != null);
 				Thread.Sleep(2500);
 
@@ -149,8 +153,8 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void AFinishedBattlesResultIsShownAndAcknowledged() {
 			using (Harness h = new Harness().Boot()) {
-				BattleItemModel emma = OpenOpponents(h).model.battleItems.First(b => b.status == "result_available");
-				h.Bus.Publish("cmd://splash-battle/completed", emma);
+				OpenOpponents(h);
+				OpenPopup(h, "Emma").WhenClicked();
 				h.RunUntil(() => Top<BattleResultScreen>());
 
 				h.Bus.Publish("cmd://SplashBattle/EnableThrowing");
@@ -181,16 +185,17 @@ namespace Fenremex.Tests {
 		}
 
 		/// <summary>
-		/// The room's leaderboard holds as many slots as a room has players, a value of the prefab.
+		/// Taps the opponent's tile in the list and gives the button of the battle pop-up it opens.
 		/// </summary>
-		static void JoinRoom(Harness h, RoomItemModel room) {
-			StudentWorkflow workflow = Workflow();
-			foreach (GameObject prefab in new[] { workflow.liveBattleScreen.phonePrefab, workflow.liveBattleScreen.tabletPrefab }) {
-				LiveBattleMissionPlayer player = prefab.GetComponent<LiveBattleMissionPlayer>();
-				player.roomScreen.phonePrefab.GetComponent<RoomScreen>().maxPlayerNumber = 8;
-				player.roomScreen.tabletPrefab.GetComponent<RoomScreen>().maxPlayerNumber = 8;
-			}
-			h.Bus.Publish("cmd://live-battle/start", room);
+		static ActionButton OpenPopup(Harness h, string opponent) {
+			BattleItem tile = ObjectGraph.main.Get<NavigationStackV2>().Peek(0).Resolve<StudentOpponentsScreen>().GetComponentsInChildren<BattleItem>().Single(t => Label(t, "username") == opponent);
+			tile.commandButton.WhenClicked();
+			h.RunUntil(() => Shown("BattleConfirmPopup"));
+			return GameObject.Find("BattleConfirmPopup(Clone)").transform.Find("actionButton").GetComponent<ActionButton>();
+		}
+
+		static string Label(Component holder, string child) {
+			return holder.transform.Find(child).GetComponent<Text>().text;
 		}
 
 		static bool Shown(string root) {

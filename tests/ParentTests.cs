@@ -100,13 +100,16 @@ namespace Fenremex.Tests {
 				h.Bus.Publish("cmd://parent/account-overview/child/renew", sam);
 				h.RunUntil(() => Top<RenewChildSubscription>() != null && TextOf(Top<RenewChildSubscription>(), "NameSurname") == "Sam");
 
-				h.Bus.Publish(IAPSignals.cmd_Shop_Renew);
+				PressBuy(Top<RenewChildSubscription>());
 				for (int i = 0; i < 30; i++) FrameLoop.Step();
 				Assert.True(h.Server.Store.UserById("102").membership.IsExpired);
 
 				StandInStore.PayNextPurchase();
-				h.Bus.Publish(IAPSignals.cmd_Shop_Renew);
+				PressBuy(Top<RenewChildSubscription>());
 				h.RunUntil(() => !h.Server.Store.UserById("102").membership.IsExpired);
+				h.RunUntil(() => Top<ParentAccountScreen>() != null, 5);
+				h.RunUntil(() => !ObjectGraph.main.Get<ScreenHUD>().isInTransition, 5);
+				Assert.False(Tiles()[2].expiredWarning.activeSelf);
 			}
 		}
 
@@ -164,13 +167,13 @@ namespace Fenremex.Tests {
 				FillSignup(h, "ouder@example.org");
 				h.RunUntil(() => Top<BuyChildSubscription>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
 
-				h.Bus.Publish(IAPSignals.cmd_ChildAccount_Buy);
+				PressBuy(Top<BuyChildSubscription>());
 				for (int i = 0; i < 30; i++) FrameLoop.Step();
 				Assert.NotNull(Top<BuyChildSubscription>());
 				Assert.Empty(h.Server.Store.UserByLogin("ouder@example.org").children);
 
 				StandInStore.PayNextPurchase();
-				h.Bus.Publish(IAPSignals.cmd_ChildAccount_Buy);
+				PressBuy(Top<BuyChildSubscription>());
 				h.RunUntil(() => Top<ParentHomeScreen>() != null && Shown<ParentHomeChildItem>(Top<ParentHomeScreen>()).Length == 1);
 				Assert.Equal("Lotte", TextOf(Shown<ParentHomeChildItem>(Top<ParentHomeScreen>())[0], "firstName"));
 				User child = h.Server.Store.UserById(h.Server.Store.UserByLogin("ouder@example.org").children.Single());
@@ -199,13 +202,25 @@ namespace Fenremex.Tests {
 			ObjectGraph.main.Get<ILoginManager>().LoginUser(username, password);
 		}
 
-		/// <summary>
-		/// Sends what the school-closed screen's buy button sends, from the login workflow.
-		/// </summary>
 		private static void OnParentHome(Harness h) {
 			h.RunUntil(() => Top<ParentHomeScreen>() != null && Shown<ParentHomeChildItem>(Top<ParentHomeScreen>()).Length == 2 && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
 		}
 
+		/// <summary>
+		/// Reads the store's price off the screen's subscription block, accepts the terms and
+		/// presses its Buy/Renew button.
+		/// </summary>
+		private static void PressBuy(Component screen) {
+			SubscriptionInfoBlock block = screen.GetComponentInChildren<SubscriptionInfoBlock>();
+			Assert.Equal("0.00", TextOf(block, "PriceInfoText"));
+			block.acceptTermsToggle.isOn = true;
+			Assert.True(Child(block, "BuyButton").GetComponent<GenericButton>().interactable);
+			Child(block, "BuyButton").GetComponent<ActionButton>().WhenClicked();
+		}
+
+		/// <summary>
+		/// Sends what the school-closed screen's buy button sends, from the login workflow.
+		/// </summary>
 		private static void OpenSignup(Harness h) {
 			h.RunUntil(() => Top<SettingsScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
 			h.Bus.Publish(IAPSignals.cmd_SIDKClosed_Buy);

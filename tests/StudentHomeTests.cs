@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using Fenremex.App.IAP;
+using Fenremex.App.Landing;
 using Fenremex.App.Login;
 using Fenremex.App.Mission;
 using Fenremex.App.ProfileChild;
@@ -10,6 +12,8 @@ using Fenremex.App.Settings;
 using Fenremex.App.StudentHome;
 using Fenremex.App.UI;
 using Fenremex.Core.IOC;
+using Fenremex.Core.Network;
+using Fenremex.Core.i18n;
 using Fenremex.Core.IOC.Builder;
 using Fenremex.Start;
 
@@ -88,6 +92,25 @@ namespace Fenremex.Tests {
 			}
 		}
 
+		[Fact]
+		public void AGuestTappingALockedMissionIsOfferedAMembershipThatOpensTheSignUp() {
+			using (Harness h = new Harness()) {
+				PlayerPrefs.SetString(LocaleManager.kLocaleKey, "nl-NL");
+				h.Boot();
+				h.RunUntil(() => Top() != null && Top().Resolve<LandingScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+				h.Bus.Publish("cmd://landing/guest/login");
+				h.RunUntil(() => Top().Resolve<StudentHomeScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+
+				TapMission(h, "Rekenen", "Level 3");
+				h.RunUntil(() => Top().Resolve<MissionLockedScreen>() != null && Covered());
+				MissionLockedScreen locked = Top().Resolve<MissionLockedScreen>();
+				Assert.Equal("Join the Fenremex family!", Label(locked, "headerTitle"));
+
+				locked.transform.Find("buyButton").GetComponent<ActionButton>().WhenClicked();
+				h.RunUntil(() => Top() != null && Top().Resolve<SignupScreen>() != null);
+			}
+		}
+
 		internal static Fenremex.Server.User Kid(Harness h) {
 			return h.Server.Store.Users.First(u => u.username == "kid");
 		}
@@ -113,11 +136,19 @@ namespace Fenremex.Tests {
 		}
 
 		/// <summary>
-		/// Signs in as kid and taps the subject, its first category and trainer, and the mission
-		/// with that level title.
+		/// Signs in as kid and opens the start screen of the mission with that level title.
 		/// </summary>
 		internal static MissionStartScreen OpenMission(Harness h, string subject, string level) {
 			h.SignIn("kid", "kid-pass");
+			TapMission(h, subject, level);
+			h.RunUntil(() => Top().Resolve<MissionStartScreen>() != null && Covered());
+			return Top().Resolve<MissionStartScreen>();
+		}
+
+		/// <summary>
+		/// Taps the subject, its first category and trainer, and the mission with that level title.
+		/// </summary>
+		private static void TapMission(Harness h, string subject, string level) {
 			ScreenBuilder home = Top();
 			h.RunUntil(() => Items<SubjectItemPanel>(home).Length == 2);
 			Items<SubjectItemPanel>(home).First(p => Label(p, "subjectLabel") == subject).WhenClicked();
@@ -127,8 +158,6 @@ namespace Fenremex.Tests {
 			Items<CategoryItem>(Top())[0].WhenClicked();
 			h.RunUntil(() => Top().Resolve<MissionsListScreen>() != null && Covered() && Items<MissionItem>(Top()).Length > 0);
 			Items<MissionItem>(Top()).First(m => Label(m, "missionLabel") == level).WhenClicked();
-			h.RunUntil(() => Top().Resolve<MissionStartScreen>() != null && Covered());
-			return Top().Resolve<MissionStartScreen>();
 		}
 	}
 }

@@ -15,6 +15,9 @@ namespace UnityEngine {
 		/// that child gets those components, and when it is held by a GameObject field (a list's item template) it is left inactive, as a template is.</summary>
 		public static readonly Dictionary<string, Type[]> Roots = new Dictionary<string, Type[]>();
 
+		/// <summary>The project's asset that a field of its type holds (e.g. a ScriptableObject data set), in place of a blank one.</summary>
+		public static readonly Dictionary<Type, Object> Assets = new Dictionary<Type, Object>();
+
 		public static GameObject Make<T>() where T : Component {
 			return Make(typeof(T));
 		}
@@ -74,6 +77,8 @@ namespace UnityEngine {
 			if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
 			if (Cloner.IsList(type)) return Activator.CreateInstance(type);
 			if (!typeof(Object).IsAssignableFrom(type)) return null;
+			Object asset;
+			if (Assets.TryGetValue(type, out asset)) return asset;
 			Type[] root;
 			if (type == typeof(GameObject) && rootsKey != null && Roots.TryGetValue(rootsKey, out root)) return Make(root);
 			if (type == typeof(GameObject) && rootsKey == null && Roots.TryGetValue(f.DeclaringType.Name + "." + f.Name, out root)) return Make(root);

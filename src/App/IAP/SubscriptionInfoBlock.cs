@@ -54,6 +54,9 @@ namespace Fenremex.App.IAP
 
         protected override void AfterAwake()
         {
+            // The screen around this block wakes first and may already have applied its product.
+            if (productInfo != null) return;
+
             // Set the Initial Texts to empty.
             priceInfoText.text = string.Empty;
             subscriptionInfoText.text = string.Empty;
@@ -70,10 +73,13 @@ namespace Fenremex.App.IAP
             this.buyButton.enabled = false;
             this.buyButtonGenericPart.interactable = false;
 
-            this.buyButton.ApplyModel(new ButtonModel
+            if (productInfo == null)
             {
-                text = babel.GetText("Buy Now")
-            });
+                this.buyButton.ApplyModel(new ButtonModel
+                {
+                    text = babel.GetText("Buy Now")
+                });
+            }
 
             // Handle toggle events.
             acceptTermsToggle.onValueChanged.AddListener(OnToggleValueChanged);
