@@ -23,18 +23,14 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void SigningInRegistersTheDeviceForPushNotifications() {
 			using (Harness h = new Harness().Boot()) {
-				Server.User kid = h.Server.Store.UserById("101");
-				h.SignIn("kid", "kid-pass");
-				h.RunUntil(() => kid.push_token != null);
+				SignInWithPush(h);
 			}
 		}
 
 		[Fact]
 		public void AChallengePushShowsItsBannerAndATapOpensThatOpponentsBattle() {
 			using (Harness h = new Harness().Boot()) {
-				Server.User kid = h.Server.Store.UserById("101");
-				h.SignIn("kid", "kid-pass");
-				h.RunUntil(() => kid.push_token != null);
+				Server.User kid = SignInWithPush(h);
 				BattleItemProbe probe = new BattleItemProbe();
 				h.Bus.Register(probe);
 
@@ -54,9 +50,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void APushThatArrivesInTheBackgroundOpensItsBattleWhenTheAppComesBack() {
 			using (Harness h = new Harness().Boot()) {
-				Server.User kid = h.Server.Store.UserById("101");
-				h.SignIn("kid", "kid-pass");
-				h.RunUntil(() => kid.push_token != null);
+				Server.User kid = SignInWithPush(h);
 				BattleItemProbe probe = new BattleItemProbe();
 				h.Bus.Register(probe);
 
@@ -75,9 +69,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void APushForAnotherUserShowsNothingAndTheNextOneStillShows() {
 			using (Harness h = new Harness().Boot()) {
-				Server.User kid = h.Server.Store.UserById("101");
-				h.SignIn("kid", "kid-pass");
-				h.RunUntil(() => kid.push_token != null);
+				Server.User kid = SignInWithPush(h);
 
 				PushService.Send(kid.push_token, Push("splash_battle_result", "102", "303", "Voor Sam"));
 				PushService.Send(kid.push_token, Push("splash_battle_result", "101", "303", "De uitslag is er!"));
@@ -123,6 +115,16 @@ namespace Fenremex.Tests {
 				{ "opponent_user_id", opponent },
 				{ "message", message }
 			};
+		}
+
+		/// <summary>
+		/// Signs kid in and waits until the server holds the device's push token.
+		/// </summary>
+		static Server.User SignInWithPush(Harness h) {
+			Server.User kid = h.Server.Store.UserById("101");
+			h.SignIn("kid", "kid-pass");
+			h.RunUntil(() => kid.push_token != null);
+			return kid;
 		}
 
 		static GameObject Banner() {
