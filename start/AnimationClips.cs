@@ -33,7 +33,7 @@ namespace Fenremex.Start {
 			{ "CountryPickerExit", new[] { "anim://settings/on-back/exit" } },
 			{ "OnBackFromSettings", new[] { "anim://landing/on-back-from-settings/exit" } },
 			{ "LandingEnter", new[] { "anim://landing/on-enter/exit" } },
-			{ "UserTile.WipeOutToTop", new[] { "anim://user-tiles/exit" } },
+			{ "UserTilesScreen.WipeOutToTop", new[] { "anim://user-tiles/exit" } },
 			{ "LoginScreen.WipeInFromTop", new[] { "anim://WipeInFromTop/exit", "anim://landing/on-login/end" } },
 			// student home
 			// missions

@@ -9,11 +9,13 @@ using UnityEngine.UI;
 using Fenremex.App;
 using Fenremex.App.Landing;
 using Fenremex.App.Login;
+using Fenremex.App.ProfileChild;
 using Fenremex.App.StudentHome;
 using Fenremex.App.UpdateApp;
 using Fenremex.App.UserTile;
 using Fenremex.App.User;
 using Fenremex.App.Settings;
+using Fenremex.App.UI;
 using Fenremex.Core.IOC;
 using Fenremex.Core.IOC.Builder;
 using Fenremex.Core.Network;
@@ -48,12 +50,30 @@ namespace Fenremex.Tests {
 
 		private static void LogIn(Harness h, string username, string password) {
 			h.RunUntil(() => OnTop<LandingScreen>() && !HUD.isInTransition);
-			h.Bus.Publish("cmd://landing/user/login");
-			h.RunUntil(() => OnTop<LoginScreen>());
+			NavStack.Peek(0).Resolve<LandingScreen>().transform.Find("loginButton").GetComponent<ActionButton>().WhenClicked();
+			h.RunUntil(() => OnTop<LoginScreen>() && !HUD.isInTransition);
+			Submit(username, password);
+		}
+
+		private static void Submit(string username, string password) {
 			Transform screen = NavStack.Peek(0).Resolve<LoginScreen>().transform;
 			screen.Find("UserName").GetComponent<InputField>().text = username;
 			screen.Find("Password").GetComponent<InputField>().text = password;
-			h.Bus.Publish("cmd://user/login");
+			screen.Find("LoginButton").GetComponent<ActionButton>().WhenClicked();
+		}
+
+		/// <summary>
+		/// Opens the profile from the student home's menu and presses its logout.
+		/// </summary>
+		private static void LogOut(Harness h) {
+			h.Bus.Publish("cmd://navigation/menu");
+			h.RunUntil(() => OnTop<ProfileChildScreen>() && !HUD.isInTransition);
+			NavStack.Peek(0).Resolve<ProfileChildScreen>().WhenLogoutClicked();
+			h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTilesScreen>() && !HUD.isInTransition);
+		}
+
+		private static UserTile[] Tiles() {
+			return NavStack.Peek(0).Resolve<UserTilesScreen>().GetComponentsInChildren<UserTile>();
 		}
 
 		/// <summary>
@@ -109,9 +129,15 @@ namespace Fenremex.Tests {
 		}
 
 		[Fact]
-		public void LogInWithUsernameAndPasswordStartsTheStudentWorkflow() {
+		public void AWrongPasswordShowsTheServersMessageAndTheRightOneStartsTheStudentWorkflow() {
 			using (Harness h = BootInTheNetherlands()) {
-				LogIn(h, "kid", "kid-pass");
+				LogIn(h, "kid", "wrong-pass");
+				Transform explanation = NavStack.Peek(0).Resolve<LoginScreen>().transform.Find("Explanation");
+				h.RunUntil(() => explanation.gameObject.activeSelf && !HUD.isInTransition);
+				Assert.Equal("Invalid username and password combination", explanation.GetComponent<Text>().text);
+				Assert.True(OnTop<LoginScreen>());
+
+				Submit("kid", "kid-pass");
 				h.RunUntil(StudentHomeShows(h));
 				Assert.Equal("101", LoggedInUser.id);
 			}
@@ -145,19 +171,29 @@ namespace Fenremex.Tests {
 		}
 
 		[Fact]
-		public void LoggingOutShowsTheUserTilesAndATilePicksTheUserAgain() {
+		public void LoggingOutListsTheSavedUsersWhoseTilesSignInOrAreRemoved() {
 			using (Harness h = BootInTheNetherlands()) {
 				LogIn(h, "kid", "kid-pass");
 				h.RunUntil(StudentHomeShows(h));
-				BaseUser kid = LoggedInUser;
-
-				h.Bus.Publish("cmd://user/logout");
-				h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTile>() && !HUD.isInTransition);
+				LogOut(h);
 				Assert.Null(LoggedInUser);
-
-				h.Bus.Publish("cmd://user-tiles/user/login", kid);
+				NavStack.Peek(0).Resolve<UserTilesScreen>().transform.Find("NewLoginButton").GetComponent<ActionButton>().WhenClicked();
+				h.RunUntil(() => OnTop<LoginScreen>() && !HUD.isInTransition);
+				Submit("sam", "sam-pass");
 				h.RunUntil(StudentHomeShows(h));
-				Assert.Equal("101", LoggedInUser.id);
+
+				LogOut(h);
+				Assert.Equal(new[] { "Kim", "Sam" }, Tiles().Select(t => t.transform.Find("Name").GetComponent<Text>().text));
+				Tiles()[1].WhenClicked();
+				h.RunUntil(StudentHomeShows(h));
+				Assert.Equal("102", LoggedInUser.id);
+
+				LogOut(h);
+				Tiles()[0].WhenRemoveClicked();
+				h.RunUntil(() => Tiles().Length == 1);
+				Tiles()[0].WhenRemoveClicked();
+				h.RunUntil(() => OnTop<LandingScreen>() && !HUD.isInTransition);
+				Assert.Empty(ObjectGraph.main.Get<ILoginManager>().GetUsersByCurrentLocale());
 			}
 		}
 
@@ -189,10 +225,11 @@ namespace Fenremex.Tests {
 				System.Threading.Thread.Sleep(1100);
 
 				h.Bus.Publish("cmd://current/user/grade/changed");
-				h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTile>() && !HUD.isInTransition);
+				h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTilesScreen>() && !HUD.isInTransition);
 				Assert.Equal("access_denied", kid.http401_error_code);
+				Assert.True(Tiles()[0].errorWarning.activeSelf);
 
-				h.Bus.Publish("cmd://user-tiles/user/login", kid);
+				Tiles()[0].WhenClicked();
 				h.RunUntil(() => OnTop<LoginScreen>() && !HUD.isInTransition);
 			}
 		}

@@ -66,7 +66,7 @@ namespace Fenremex.App.Login
             {
                 // Text is set before the panel is activated so the first layout already has the
                 // message.
-                _explanation.GetComponentInChildren<Text>().text = errorMessage;
+                _explanation.GetComponentInChildren<Text>(true).text = errorMessage;
                 this.ShowError();
             }
             else

@@ -44,5 +44,13 @@ namespace Fenremex.App.UserTile
 		{
 			bus.Publish("cmd://user-tiles/user/login", user);
 		}
+
+		/// <summary>
+		/// Wired to the tile's remove button.
+		/// </summary>
+		public void WhenRemoveClicked()
+		{
+			bus.Publish("cmd://user-tiles/user/delete", user);
+		}
 	}
 }
