@@ -29,8 +29,8 @@ namespace Fenremex.App.UserTile
 		private ActionButton newLoginButton;
 
 		/// <summary>
-		/// The screen is built again when the workflow restarts, so the list is read each time it
-		/// is shown.
+		/// A screen hidden by a transition is shown again when the workflow restarts, so the list is
+		/// read each time it is shown.
 		/// </summary>
 		protected override void OnEnable()
 		{
