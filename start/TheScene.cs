@@ -147,7 +147,7 @@ namespace Fenremex.Start {
 			{ "SignupScreen/GradeDropDownHolder/captionTextParent/Label", new[] { typeof(Text) } },
 			{ "SignupScreen/Explanation", new[] { typeof(Text) } },
 			{ "IAPWorkflow.buyChildSubscriptionScreen", new[] { typeof(BuyChildSubscription) } },
-			{ "ParentWorkflow.parentHomeScreen", new[] { typeof(ParentHomeScreen), typeof(Fenremex.App.ParentHome.Reporting.ParentHomeWeeklyReport), typeof(Fenremex.App.ParentHome.UIManagers.ParentHomeSplashBattleButton) } },
+			{ "ParentWorkflow.parentHomeScreen", new[] { typeof(ParentHomeScreen), typeof(Fenremex.App.ParentHome.Reporting.ParentHomeWeeklyReport), typeof(Fenremex.App.ParentHome.UIManagers.ParentHomeSplashBattleButton), typeof(ParentHomeLayout) } },
 			{ "ParentHomeScreen/childrenWeeklyReportListBuilder/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.ParentHomeChildItem) } },
 			{ "ParentWorkflow.childReportScreen", new[] { typeof(Fenremex.App.ParentHome.Reporting.ChildReportScreen), typeof(Fenremex.App.ParentHome.Reporting.ChildReportSections), typeof(Fenremex.App.ParentHome.Reporting.ChildReportWeekSelector) } },
 			{ "ChildReportScreen/SubjectsGo", new[] { typeof(Fenremex.App.ParentHome.Reporting.ChildReportSubjects) } },

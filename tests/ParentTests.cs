@@ -72,7 +72,7 @@ namespace Fenremex.Tests {
 				SignIn(h, "parent", "parent-pass");
 				OnParentHome(h);
 
-				h.Bus.Publish("cmd://parent/account-overview");
+				Child(Top<ParentHomeScreen>(), "accountsButton").GetComponent<CommandButton>().WhenClicked();
 				h.RunUntil(() => Top<ParentAccountScreen>() != null && Tiles().Length == 3);
 				AccountTile[] tiles = Tiles();
 				Assert.Equal(new[] { "Pat", "Kim", "Sam" }, tiles.Select(t => TextOf(t, "NameSurname")));
@@ -93,7 +93,7 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				SignIn(h, "parent", "parent-pass");
 				OnParentHome(h);
-				h.Bus.Publish("cmd://parent/account-overview");
+				Child(Top<ParentHomeScreen>(), "accountsButton").GetComponent<CommandButton>().WhenClicked();
 				h.RunUntil(() => Top<ParentAccountScreen>() != null && Tiles().Length == 3);
 				ChildUser sam = ((ParentUser)LoggedIn()).children.First(c => c.id == "102");
 

@@ -162,9 +162,7 @@ namespace Fenremex.Tests {
 		static ChangeAvatarScreen SignInAndOpenCollection(Harness h) {
 			h.SignIn("kid", "kid-pass");
 			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
-			h.Bus.Publish("cmd://navigation/menu");
-			h.RunUntil(() => navStack.Peek(0).Resolve<ProfileChildScreen>() != null);
-			navStack.Peek(0).Resolve<ProfileChildScreen>().transform.Find("avatarItemProfile/btnUpdate").GetComponent<ImageButton>().WhenClicked();
+			StudentHomeTests.OpenProfile(h).transform.Find("avatarItemProfile/btnUpdate").GetComponent<ImageButton>().WhenClicked();
 			h.RunUntil(() => navStack.Peek(0).Resolve<ChangeAvatarScreen>() != null && Tiles(navStack.Peek(0).Resolve<AvatarChangeGrid>().avatarListBuilder).Length > 0);
 			return navStack.Peek(0).Resolve<ChangeAvatarScreen>();
 		}

@@ -66,9 +66,7 @@ namespace Fenremex.Tests {
 		public void TheProfileShowsTheChildAndChangingGradeReloadsTheContent() {
 			using (Harness h = new Harness().Boot()) {
 				h.SignIn("kid", "kid-pass");
-				h.Bus.Publish("cmd://navigation/menu");
-				h.RunUntil(() => Top().Resolve<ProfileChildScreen>() != null);
-				ProfileChildScreen profile = Top().Resolve<ProfileChildScreen>();
+				ProfileChildScreen profile = OpenProfile(h);
 				Transform next = profile.transform.Find("GradeBottom");
 				h.RunUntil(() => Label(next.GetComponent<ActionButton>(), "text") == "Groep 5");
 				Assert.Equal("180", Label(profile, "badgeXpText"));
@@ -133,6 +131,15 @@ namespace Fenremex.Tests {
 
 		internal static string Label(Component owner, string child) {
 			return owner.transform.Find(child).GetComponent<Text>().text;
+		}
+
+		/// <summary>
+		/// Presses the home's menu button and waits for the profile.
+		/// </summary>
+		internal static ProfileChildScreen OpenProfile(Harness h) {
+			Top().Resolve<Transform>().Find("menuButton").GetComponent<CommandButton>().WhenClicked();
+			h.RunUntil(() => Top().Resolve<ProfileChildScreen>() != null);
+			return Top().Resolve<ProfileChildScreen>();
 		}
 
 		/// <summary>
