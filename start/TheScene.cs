@@ -161,7 +161,7 @@ namespace Fenremex.Start {
 			{ "SplashBattleGameHomeScreen.battleConfirmPopupScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleConfirmPopup) } },
 			{ "SplashBattleGameHomeScreen.moreInfoPopupScreen", new[] { typeof(Fenremex.App.SplashBattle.MoreInfoPopup) } },
 			{ "ParentWorkflow.accountOverviewScreen", new[] { typeof(ParentAccountScreen) } },
-			{ "ParentAccountScreen/AccountTiles/itemPrefab", new[] { typeof(AccountTile) } },
+			{ "ParentAccountScreen/AccountTiles/itemPrefab", new[] { typeof(AccountTile), typeof(AccountTileLayout) } },
 			{ "ParentWorkflow.renewChildSubscriptionScreen", new[] { typeof(RenewChildSubscription), typeof(ChildAccountRenewedTransition) } },
 			{ "ChildAccountRenewedTransition.renewChildSubscriptionScreen", new[] { typeof(RenewChildSubscription) } },
 			// notifications

@@ -238,12 +238,8 @@ namespace Fenremex.Tests {
 			Child(screen, "CreateAccountButton").GetComponent<ActionButton>().WhenClicked();
 		}
 
-		/// <summary>
-		/// The account tiles built, shown or not: the placeholder tile has no holders around its
-		/// buttons, so hiding a button's holder hides the tile.
-		/// </summary>
 		private static AccountTile[] Tiles() {
-			return Top<ParentAccountScreen>().GetComponentsInChildren<AccountTile>(true).Where(t => t.name != "itemPrefab").ToArray();
+			return Shown<AccountTile>(Top<ParentAccountScreen>());
 		}
 
 		private static T[] Shown<T>(Component screen) where T : Component {
