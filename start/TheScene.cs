@@ -139,6 +139,7 @@ namespace Fenremex.Start {
 			{ "StudentWorkflow.goodieShopScreen", new[] { typeof(ShopScreenLayout), typeof(Fenremex.App.AvatarShop.ShopScreen) } },
 			{ "ShopScreenLayout/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
 			{ "ShopScreenLayout/goodieGrid/goodieListBuilder/itemPrefab", new[] { typeof(Fenremex.App.GoodieShop.GoodieShopItem) } },
+			{ "ShopScreenLayout/buyDialoguePopup", new[] { typeof(AvatarBuyDialoguePopupLayout) } },
 			{ "StudentWorkflow.avatarChangeScreen", new[] { typeof(Fenremex.App.AvatarShop.ChangeAvatarScreen) } },
 			{ "ChangeAvatarScreen/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
 			// parent side

@@ -54,7 +54,7 @@ namespace Fenremex.Tests {
 				AvatarBuyDialoguePopup popup = OpenBuyDialogue(h, shop, "50");
 				Assert.Equal("Are you sure you want to buy this avatar?", Text(popup, "lblDescription"));
 
-				popup.transform.Find("btnGoProfile").GetComponent<ActionButton>().WhenClicked();
+				popup.transform.Find("holderBottomButton/btnGoProfile").GetComponent<ActionButton>().WhenClicked();
 				h.RunUntil(() => AvatarTiles(shop).Length == 3);
 				Assert.Equal(new[] { "100", "500", "Level 9" }, AvatarTiles(shop).Select(Shows));
 				Assert.Equal("100", Text(shop, "coinsCounter/txtCoinAmount"));
@@ -71,12 +71,12 @@ namespace Fenremex.Tests {
 				ShopScreen shop = SignInAndOpenShop(h);
 				AvatarBuyDialoguePopup popup = OpenBuyDialogue(h, shop, "500");
 				Assert.Equal("You don't have enough coins yet to buy this avatar.", Text(popup, "lblDescription"));
-				Assert.False(popup.holderBottomButton.activeSelf);
+				Assert.False(popup.transform.Find("holderBottomButton/btnGoProfile").gameObject.activeInHierarchy);
 
 				popup = OpenBuyDialogue(h, shop, "100");
 				User kid = h.Server.Store.UserByLogin("kid");
 				kid.total_coins = 20;
-				popup.transform.Find("btnGoProfile").GetComponent<ActionButton>().WhenClicked();
+				popup.transform.Find("holderBottomButton/btnGoProfile").GetComponent<ActionButton>().WhenClicked();
 				ErrorMessagePanel error = ((Component)ObjectGraph.main.Get<IScreenHUD_UI>()).GetComponentInChildren<ErrorMessagePanel>(true);
 				h.RunUntil(() => error.GetComponent<Animator>().GetInteger("State") == 1);
 				Assert.EndsWith("402", error.messageText.text);
