@@ -67,6 +67,7 @@ namespace Fenremex.Start {
 			{ "StudentWorkflow.missionStartScreen", new[] { typeof(Fenremex.App.Mission.MissionStartScreen) } },
 			{ "StudentWorkflow.missionLockedScreen", new[] { typeof(MissionLockedScreen) } },
 			{ "StudentWorkflow.profileScreen", new[] { typeof(Fenremex.App.ProfileChild.ProfileChildScreen), typeof(Fenremex.App.ProfileChild.GradeSelectionController) } },
+			{ "StudentWorkflow.debugScreen", new[] { typeof(Fenremex.App.DeviceDebugger.DebuggerDeviceScreen), typeof(OnDeviceDebuggerScreen), typeof(DebuggerScreenLayout) } },
 			// missions
 			{ "StudentWorkflow.missionPlayer", new[] { typeof(Fenremex.App.Mission.MissionPlayer), typeof(Fenremex.App.Mission.FreezeGun) } },
 			{ "QuestionScreensWorkflow.endScreen", new[] { typeof(Fenremex.App.Mission.MissionEndscreenManager) } },

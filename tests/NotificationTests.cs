@@ -8,9 +8,10 @@ using Fenremex.App;
 using Fenremex.App.DeviceDebugger;
 using Fenremex.App.Login;
 using Fenremex.App.NotificationMessage;
-using Fenremex.App.Settings;
+using Fenremex.App.ProfileChild;
 using Fenremex.App.SplashBattle;
 using Fenremex.App.StudentHome;
+using Fenremex.App.UI;
 using Fenremex.Core.IOC;
 using Fenremex.Core.Network;
 using Fenremex.Core.ZeroQ;
@@ -96,14 +97,19 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void TheDeviceDebuggerShowsTheScreenMetricsAndTheChangelog() {
 			using (Harness h = new Harness().Boot()) {
+				h.SignIn("kid", "kid-pass");
+				StudentHomeTests.OpenProfile(h).transform.Find("debugButton").GetComponent<ActionButton>().WhenClicked();
 				NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
-				h.RunUntil(() => navStack.Count > 0 && navStack.Peek(0).Resolve<SettingsScreen>() != null);
-				GameObject screen = UnityEngine.Object.Instantiate(Placeholder.Make(typeof(DebuggerDeviceScreen), typeof(OnDeviceDebuggerScreen)), h.App.mainStuff.target, false);
+				h.RunUntil(() => navStack.Peek(0).Resolve<DebuggerDeviceScreen>() != null);
+				DebuggerDeviceScreen screen = navStack.Peek(0).Resolve<DebuggerDeviceScreen>();
 				Text content = screen.transform.Find("DebuggerContent").GetComponent<Text>();
 				h.RunUntil(() => content.text.Length > 0);
 				Assert.Contains("-ScreenSize          :[1080x1920]", content.text);
 				Assert.Contains("-DragThreshold       :21", content.text);
 				Assert.Contains(Fenremex.ChangelogGenerated.changeLog[0], content.text);
+
+				screen.transform.Find("BackButton").GetComponent<CommandButton>().WhenClicked();
+				h.RunUntil(() => navStack.Peek(0).Resolve<ProfileChildScreen>() != null);
 			}
 		}
 
