@@ -132,6 +132,7 @@ namespace Fenremex.Start {
 			{ "QuestionScreensWorkflow.puzzleScreen", new[] { typeof(Fenremex.App.QuestionType_Puzzle.PuzzleQuestionScreen) } },
 			{ "PuzzleGame.PuzzleHighLightHook", new[] { typeof(Animator) } },
 			{ "QuestionScreensWorkflow.coloringPictureScreen", new[] { typeof(Fenremex.App.QuestionType_ColoringPicture.ColoringPictureQuestionScreen) } },
+			{ "ColoringPictureQuestionScreen/ColoringGame", new[] { typeof(ColoringGameLayout) } },
 			{ "ColoringPictureQuestionScreen/ColorCarousel/colorList/itemPrefab", new[] { typeof(Fenremex.App.QuestionType_ColoringPicture.ColorButton) } },
 			{ "QuestionScreensWorkflow.bubblePopperScreen", new[] { typeof(Fenremex.App.QuestionType_ExtremeMultiSelect.BubblePopperQuestionManager), typeof(Fenremex.App.QuestionType_Choice.ImageQuestionPanelTweaker) } },
 			{ "BubblePopperQuestionManager.bubblePrefab", new[] { typeof(Fenremex.App.QuestionType_ExtremeMultiSelect.Bubble), typeof(Rigidbody2D), typeof(BoxCollider2D) } },

@@ -298,6 +298,11 @@ namespace Fenremex.Tests {
 					int middle = outline.width * (outline.height / 2) + outline.width / 2;
 					outlines.Add(outline.GetPixels32()[middle]);
 					Assert.Equal(outlines[i], ((Texture2D)game.drawingCanvas.texture).GetPixels32()[middle]);
+					q.Tap<ActionButtonIcon>(b => b.name == "ActiveToolButtonContainer");
+					q.Tap<ActionButtonIcon>(b => b.name == "BucketToolButton");
+					BucketTool bucket = q.Shown<BucketTool>(t => true);
+					bucket.OnPointerClick(new PointerEventData(EventSystem.current) { position = bucket.transform.position });
+					Assert.Equal((Color32)game.color, ((Texture2D)game.drawingCanvas.texture).GetPixels32()[middle]);
 					q.Tap<ActionButtonIcon>(b => b.name == "NextButton");
 					q.AssertAnswered("q" + i, true);
 				}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+using Fenremex.App.QuestionType_ColoringPicture;
+
+namespace Fenremex.Start {
+
+	/// <summary>
+	/// Holds the colouring game prefab's references: the bucket, brush and eraser paint on the
+	/// game's own drawing canvas and render texture canvas.
+	/// </summary>
+	public class ColoringGameLayout : MonoBehaviour {
+		void Awake() {
+			ColoringGame game = GetComponent<ColoringGame>();
+			game.bucketTool.drawingCanvas = game.drawingCanvas;
+			foreach (BrushTool brush in new BrushTool[] { game.brushTool, game.eraserTool }) {
+				brush.drawingCanvas = game.drawingCanvas;
+				brush.renderTextureCanvas = game.renderTexCanvas;
+			}
+		}
+	}
+}
