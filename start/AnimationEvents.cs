@@ -21,6 +21,7 @@ namespace Fenremex.Start {
 			{ "LiveBattlePlayer.hide", new[] { "EndDeleteSequence" } },
 			{ "LiveBattlePlayer.goOutOfPlace", new[] { "EndGoingOutOfPlaceSequence" } },
 			{ "LiveBattlePlayer.goInPlace", new[] { "EndGoingInPlaceSequence" } },
+			{ "LosingQAnimatorEvents", new[] { "EnableThrowing" } },
 		};
 
 		public int framesPerEvent = 60;

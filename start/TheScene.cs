@@ -192,8 +192,10 @@ namespace Fenremex.Start {
 			{ "SplashBattleMissionPlayer.expiredPopup", new[] { typeof(Fenremex.App.SplashBattle.BattleExpiredPopup) } },
 			{ "QuestionScreensWorkflow.halftimeScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleHalfTimeScreenProxy) } },
 			{ "QuestionScreensWorkflow.endBattleScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleEndScreen) } },
+			{ "BattleEndScreen/animationLayer/QLosingAnimator", new[] { typeof(Fenremex.App.SplashBattle.LosingQAnimatorEvents), typeof(AnimationEvents) } },
 			{ "StudentWorkflow.splashBattleResultScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleResultScreen) } },
 			{ "BattleResultScreen/missionHeader", new[] { typeof(SplashBattleHeaderLayout) } },
+			{ "BattleResultScreen/endScreen/animationLayer/QLosingAnimator", new[] { typeof(Fenremex.App.SplashBattle.LosingQAnimatorEvents), typeof(AnimationEvents) } },
 			{ "BattleResultScreen/missionHeader/homePanel/answeredList/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.AnsweredStatus) } },
 			{ "BattleResultScreen/missionHeader/awayPanel/answeredList/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.AnsweredStatus) } },
 			// minigames

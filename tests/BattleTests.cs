@@ -157,8 +157,10 @@ namespace Fenremex.Tests {
 				OpenPopup(h, "Emma").WhenClicked();
 				h.RunUntil(() => Top<BattleResultScreen>());
 
-				h.Bus.Publish("cmd://SplashBattle/EnableThrowing");
-				h.Bus.Publish("cmd://splash-battle/EndMissionButton/Click");
+				BattleEndScreen end = GameObject.Find("BattleResultScreen(Clone)").GetComponentInChildren<BattleEndScreen>();
+				Transform next = end.transform.Find("nextModal/nextButton");
+				h.RunUntil(() => end.balloonHolder.childCount > 0 && next.gameObject.activeInHierarchy);
+				next.GetComponent<ActionButton>().WhenClicked();
 
 				h.RunUntil(() => h.Server.Store.Duels["101/303"].status == "challenge" && !Top<BattleResultScreen>());
 			}

@@ -97,6 +97,7 @@ namespace UnityEngine {
 			}
 			if (typeof(Component).IsAssignableFrom(type)) {
 				GameObject child = Child(holder, f.Name, shared);
+				FillByPath(child, depth, path);
 				return type.IsAbstract ? null : Fill(child, type, depth + 1, path);
 			}
 			if (type == typeof(Material)) {
