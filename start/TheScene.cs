@@ -69,6 +69,7 @@ namespace Fenremex.Start {
 			{ "StudentWorkflow.missionStartScreen", new[] { typeof(Fenremex.App.Mission.MissionStartScreen) } },
 			{ "StudentWorkflow.missionLockedScreen", new[] { typeof(MissionLockedScreen) } },
 			{ "StudentWorkflow.profileScreen", new[] { typeof(Fenremex.App.ProfileChild.ProfileChildScreen), typeof(Fenremex.App.ProfileChild.GradeSelectionController) } },
+			{ "StudentWorkflow.debugScreen", new[] { typeof(Fenremex.App.DeviceDebugger.DebuggerDeviceScreen), typeof(OnDeviceDebuggerScreen), typeof(DebuggerScreenLayout) } },
 			// missions
 			{ "StudentWorkflow.missionPlayer", new[] { typeof(Fenremex.App.Mission.MissionPlayer), typeof(Fenremex.App.Mission.FreezeGun) } },
 			{ "QuestionScreensWorkflow.endScreen", new[] { typeof(Fenremex.App.Mission.MissionEndscreenManager) } },
@@ -133,6 +134,7 @@ namespace Fenremex.Start {
 			{ "QuestionScreensWorkflow.puzzleScreen", new[] { typeof(Fenremex.App.QuestionType_Puzzle.PuzzleQuestionScreen) } },
 			{ "PuzzleGame.PuzzleHighLightHook", new[] { typeof(Animator) } },
 			{ "QuestionScreensWorkflow.coloringPictureScreen", new[] { typeof(Fenremex.App.QuestionType_ColoringPicture.ColoringPictureQuestionScreen) } },
+			{ "ColoringPictureQuestionScreen/ColoringGame", new[] { typeof(ColoringGameLayout) } },
 			{ "ColoringPictureQuestionScreen/ColorCarousel/colorList/itemPrefab", new[] { typeof(Fenremex.App.QuestionType_ColoringPicture.ColorButton) } },
 			{ "QuestionScreensWorkflow.bubblePopperScreen", new[] { typeof(Fenremex.App.QuestionType_ExtremeMultiSelect.BubblePopperQuestionManager), typeof(Fenremex.App.QuestionType_Choice.ImageQuestionPanelTweaker) } },
 			{ "BubblePopperQuestionManager.bubblePrefab", new[] { typeof(Fenremex.App.QuestionType_ExtremeMultiSelect.Bubble), typeof(Rigidbody2D), typeof(BoxCollider2D) } },
@@ -141,6 +143,7 @@ namespace Fenremex.Start {
 			{ "StudentWorkflow.goodieShopScreen", new[] { typeof(ShopScreenLayout), typeof(Fenremex.App.AvatarShop.ShopScreen) } },
 			{ "ShopScreenLayout/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
 			{ "ShopScreenLayout/goodieGrid/goodieListBuilder/itemPrefab", new[] { typeof(Fenremex.App.GoodieShop.GoodieShopItem) } },
+			{ "ShopScreenLayout/buyDialoguePopup", new[] { typeof(AvatarBuyDialoguePopupLayout) } },
 			{ "StudentWorkflow.avatarChangeScreen", new[] { typeof(Fenremex.App.AvatarShop.ChangeAvatarScreen) } },
 			{ "ChangeAvatarScreen/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
 			// parent side
@@ -149,7 +152,7 @@ namespace Fenremex.Start {
 			{ "SignupScreen/GradeDropDownHolder/captionTextParent/Label", new[] { typeof(Text) } },
 			{ "SignupScreen/Explanation", new[] { typeof(Text) } },
 			{ "IAPWorkflow.buyChildSubscriptionScreen", new[] { typeof(BuyChildSubscription) } },
-			{ "ParentWorkflow.parentHomeScreen", new[] { typeof(ParentHomeScreen), typeof(Fenremex.App.ParentHome.Reporting.ParentHomeWeeklyReport), typeof(Fenremex.App.ParentHome.UIManagers.ParentHomeSplashBattleButton) } },
+			{ "ParentWorkflow.parentHomeScreen", new[] { typeof(ParentHomeScreen), typeof(Fenremex.App.ParentHome.Reporting.ParentHomeWeeklyReport), typeof(Fenremex.App.ParentHome.UIManagers.ParentHomeSplashBattleButton), typeof(ParentHomeLayout) } },
 			{ "ParentHomeScreen/childrenWeeklyReportListBuilder/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.ParentHomeChildItem) } },
 			{ "ParentWorkflow.childReportScreen", new[] { typeof(Fenremex.App.ParentHome.Reporting.ChildReportScreen), typeof(Fenremex.App.ParentHome.Reporting.ChildReportSections), typeof(Fenremex.App.ParentHome.Reporting.ChildReportWeekSelector) } },
 			{ "ChildReportScreen/SubjectsGo", new[] { typeof(Fenremex.App.ParentHome.Reporting.ChildReportSubjects) } },
@@ -163,7 +166,7 @@ namespace Fenremex.Start {
 			{ "SplashBattleGameHomeScreen.battleConfirmPopupScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleConfirmPopup) } },
 			{ "SplashBattleGameHomeScreen.moreInfoPopupScreen", new[] { typeof(Fenremex.App.SplashBattle.MoreInfoPopup) } },
 			{ "ParentWorkflow.accountOverviewScreen", new[] { typeof(ParentAccountScreen) } },
-			{ "ParentAccountScreen/AccountTiles/itemPrefab", new[] { typeof(AccountTile) } },
+			{ "ParentAccountScreen/AccountTiles/itemPrefab", new[] { typeof(AccountTile), typeof(AccountTileLayout) } },
 			{ "ParentWorkflow.renewChildSubscriptionScreen", new[] { typeof(RenewChildSubscription), typeof(ChildAccountRenewedTransition) } },
 			{ "ChildAccountRenewedTransition.renewChildSubscriptionScreen", new[] { typeof(RenewChildSubscription) } },
 			// notifications
@@ -191,8 +194,10 @@ namespace Fenremex.Start {
 			{ "SplashBattleMissionPlayer.expiredPopup", new[] { typeof(Fenremex.App.SplashBattle.BattleExpiredPopup) } },
 			{ "QuestionScreensWorkflow.halftimeScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleHalfTimeScreenProxy) } },
 			{ "QuestionScreensWorkflow.endBattleScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleEndScreen) } },
+			{ "BattleEndScreen/animationLayer/QLosingAnimator", new[] { typeof(Fenremex.App.SplashBattle.LosingQAnimatorEvents), typeof(AnimationEvents) } },
 			{ "StudentWorkflow.splashBattleResultScreen", new[] { typeof(Fenremex.App.SplashBattle.BattleResultScreen) } },
 			{ "BattleResultScreen/missionHeader", new[] { typeof(SplashBattleHeaderLayout) } },
+			{ "BattleResultScreen/endScreen/animationLayer/QLosingAnimator", new[] { typeof(Fenremex.App.SplashBattle.LosingQAnimatorEvents), typeof(AnimationEvents) } },
 			{ "BattleResultScreen/missionHeader/homePanel/answeredList/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.AnsweredStatus) } },
 			{ "BattleResultScreen/missionHeader/awayPanel/answeredList/itemPrefab", new[] { typeof(Fenremex.App.SplashBattle.AnsweredStatus) } },
 			// minigames

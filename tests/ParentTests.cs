@@ -72,7 +72,7 @@ namespace Fenremex.Tests {
 				SignIn(h, "parent", "parent-pass");
 				OnParentHome(h);
 
-				h.Bus.Publish("cmd://parent/account-overview");
+				Child(Top<ParentHomeScreen>(), "accountsButton").GetComponent<CommandButton>().WhenClicked();
 				h.RunUntil(() => Top<ParentAccountScreen>() != null && Tiles().Length == 3);
 				AccountTile[] tiles = Tiles();
 				Assert.Equal(new[] { "Pat", "Kim", "Sam" }, tiles.Select(t => TextOf(t, "NameSurname")));
@@ -93,7 +93,7 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				SignIn(h, "parent", "parent-pass");
 				OnParentHome(h);
-				h.Bus.Publish("cmd://parent/account-overview");
+				Child(Top<ParentHomeScreen>(), "accountsButton").GetComponent<CommandButton>().WhenClicked();
 				h.RunUntil(() => Top<ParentAccountScreen>() != null && Tiles().Length == 3);
 				ChildUser sam = ((ParentUser)LoggedIn()).children.First(c => c.id == "102");
 
@@ -238,12 +238,8 @@ namespace Fenremex.Tests {
 			Child(screen, "CreateAccountButton").GetComponent<ActionButton>().WhenClicked();
 		}
 
-		/// <summary>
-		/// The account tiles built, shown or not: the placeholder tile has no holders around its
-		/// buttons, so hiding a button's holder hides the tile.
-		/// </summary>
 		private static AccountTile[] Tiles() {
-			return Top<ParentAccountScreen>().GetComponentsInChildren<AccountTile>(true).Where(t => t.name != "itemPrefab").ToArray();
+			return Shown<AccountTile>(Top<ParentAccountScreen>());
 		}
 
 		private static T[] Shown<T>(Component screen) where T : Component {
