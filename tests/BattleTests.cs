@@ -167,7 +167,7 @@ namespace Fenremex.Tests {
 		}
 
 		static RoomListModel OpenLobby(Harness h) {
-			SignIn(h);
+			h.SignIn("kid", "kid-pass");
 			h.Bus.Publish("cmd://mission/start-biglivebattle-button-clicked");
 			RoomListModel rooms = ObjectGraph.main.Get<RoomListModel>();
 			h.RunUntil(() => Top<RoomsListScreen>() && rooms.rooms.Count > 0);
@@ -175,7 +175,7 @@ namespace Fenremex.Tests {
 		}
 
 		static OpponentsManager OpenOpponents(Harness h) {
-			SignIn(h);
+			h.SignIn("kid", "kid-pass");
 			h.Bus.Publish("cmd://mission/start-splashbattle");
 			OpponentsManager opponents = ObjectGraph.main.Get<OpponentsManager>();
 			h.RunUntil(() => Top<StudentOpponentsScreen>() && opponents.model.battleItems.Count == 3);
@@ -211,17 +211,6 @@ namespace Fenremex.Tests {
 		static bool Top<T>() {
 			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
 			return navStack.Count > 0 && navStack.Peek(0).Resolve<T>() != null;
-		}
-
-		static void SignIn(Harness h) {
-			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
-			h.RunUntil(() => navStack.Count > 0 && navStack.Peek(0).Resolve<SettingsScreen>() != null && !Shown("LoadingSplash"));
-			LoginWorkflow login = GameObject.Find("LoginWorkflow(Clone)").GetComponent<LoginWorkflow>();
-			LoginScreen screen = login.loginScreen.Build().Resolve<LoginScreen>();
-			screen.transform.Find("UserName").GetComponent<InputField>().text = "kid";
-			screen.transform.Find("Password").GetComponent<InputField>().text = "kid-pass";
-			h.Bus.Publish("cmd://user/login");
-			h.RunUntil(() => Shown("StudentWorkflow") && navStack.Count > 0 && navStack.Peek(0) == Workflow().studentHomeScreen);
 		}
 
 		/// <summary>

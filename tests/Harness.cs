@@ -8,9 +8,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+using Fenremex.App.Landing;
 using Fenremex.App.Login;
 using Fenremex.App.Settings;
 using Fenremex.App.StudentHome;
+using Fenremex.App.UI;
 
 using Fenremex.Core.IOC;
 using Fenremex.Core.Network;
@@ -62,17 +64,37 @@ namespace Fenremex.Tests {
 		}
 
 		/// <summary>
-		/// Signs a child in through the login screen once the first launch's splash is gone, and
-		/// waits for the student home.
+		/// Confirms the device's country once the first launch's splash is gone, presses Login on
+		/// the landing page and submits the name and password on the login screen.
+		/// </summary>
+		public void LogIn(string username, string password) {
+			ScreenHUD hud = ObjectGraph.main.Get<ScreenHUD>();
+			RunUntil(() => Top<SettingsScreen>() != null && GameObject.Find("LoadingSplash(Clone)") == null && !hud.isInTransition);
+			Press(Top<SettingsScreen>(), "okButton");
+			RunUntil(() => Top<LandingScreen>() != null && !hud.isInTransition);
+			Press(Top<LandingScreen>(), "loginButton");
+			RunUntil(() => Top<LoginScreen>() != null && !hud.isInTransition);
+			Transform screen = Top<LoginScreen>().transform;
+			screen.Find("UserName").GetComponent<InputField>().text = username;
+			screen.Find("Password").GetComponent<InputField>().text = password;
+			Press(screen, "LoginButton");
+		}
+
+		/// <summary>
+		/// Logs a child in and waits for the student home.
 		/// </summary>
 		public void SignIn(string username, string password) {
+			LogIn(username, password);
+			RunUntil(() => Top<StudentHomeScreen>() != null && ObjectGraph.main.Get<NavigationStackV2>().Count == 1 && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+		}
+
+		private static T Top<T>() where T : Component {
 			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
-			RunUntil(() => navStack.Count > 0 && navStack.Peek(0).Resolve<SettingsScreen>() != null && GameObject.Find("LoadingSplash(Clone)") == null);
-			LoginScreen screen = GameObject.Find("LoginWorkflow(Clone)").GetComponent<LoginWorkflow>().loginScreen.Build().Resolve<LoginScreen>();
-			screen.transform.Find("UserName").GetComponent<InputField>().text = username;
-			screen.transform.Find("Password").GetComponent<InputField>().text = password;
-			Bus.Publish("cmd://user/login");
-			RunUntil(() => navStack.Count == 1 && navStack.Peek(0).Resolve<StudentHomeScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+			return navStack.Count > 0 ? navStack.Peek(0).Resolve<T>() : null;
+		}
+
+		private static void Press(Component screen, string button) {
+			screen.transform.Find(button).GetComponent<ActionButton>().WhenClicked();
 		}
 
 		public void Dispose() {

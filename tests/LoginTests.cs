@@ -66,9 +66,9 @@ namespace Fenremex.Tests {
 		/// Opens the profile from the student home's menu and presses its logout.
 		/// </summary>
 		private static void LogOut(Harness h) {
-			h.Bus.Publish("cmd://navigation/menu");
-			h.RunUntil(() => OnTop<ProfileChildScreen>() && !HUD.isInTransition);
-			NavStack.Peek(0).Resolve<ProfileChildScreen>().WhenLogoutClicked();
+			ProfileChildScreen profile = StudentHomeTests.OpenProfile(h);
+			h.RunUntil(() => !HUD.isInTransition);
+			profile.WhenLogoutClicked();
 			h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTilesScreen>() && !HUD.isInTransition);
 		}
 

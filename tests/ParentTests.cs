@@ -27,7 +27,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void TheParentHomeShowsEachChildsWeek() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h, "parent", "parent-pass");
+				h.LogIn("parent", "parent-pass");
 				OnParentHome(h);
 
 				ParentHomeChildItem[] children = Shown<ParentHomeChildItem>(Top<ParentHomeScreen>());
@@ -40,7 +40,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void AChildsReportStepsBackAWeek() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h, "parent", "parent-pass");
+				h.LogIn("parent", "parent-pass");
 				OnParentHome(h);
 
 				Shown<ParentHomeChildItem>(Top<ParentHomeScreen>())[0].commandButton.WhenClicked();
@@ -57,7 +57,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void TheSplashBattleHomeExplainsItselfOnlyOnTheFirstVisit() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h, "parent", "parent-pass");
+				h.LogIn("parent", "parent-pass");
 				OnParentHome(h);
 
 				Top<ParentHomeScreen>().GetComponent<ParentHomeSplashBattleButton>().btnSplashBattle.WhenClicked();
@@ -69,7 +69,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void TheAccountsOverviewLogsIntoTheWebOrAsAChildWhoseMembershipRuns() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h, "parent", "parent-pass");
+				h.LogIn("parent", "parent-pass");
 				OnParentHome(h);
 
 				Child(Top<ParentHomeScreen>(), "accountsButton").GetComponent<CommandButton>().WhenClicked();
@@ -91,7 +91,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void RenewingAChildInTheAppAsksTheStoreAndTheServerRenewsOnlyAPaidPurchase() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h, "parent", "parent-pass");
+				h.LogIn("parent", "parent-pass");
 				OnParentHome(h);
 				Child(Top<ParentHomeScreen>(), "accountsButton").GetComponent<CommandButton>().WhenClicked();
 				h.RunUntil(() => Top<ParentAccountScreen>() != null && Tiles().Length == 3);
@@ -191,15 +191,6 @@ namespace Fenremex.Tests {
 
 		private static BaseUser LoggedIn() {
 			return ObjectGraph.main.Get<IUserManager>().LoggedinUser;
-		}
-
-		/// <summary>
-		/// Waits for the login workflow to run, then submits the name and password as the login
-		/// screen does.
-		/// </summary>
-		private static void SignIn(Harness h, string username, string password) {
-			h.RunUntil(() => Top<SettingsScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
-			ObjectGraph.main.Get<ILoginManager>().LoginUser(username, password);
 		}
 
 		private static void OnParentHome(Harness h) {
