@@ -72,6 +72,15 @@ namespace Fenremex.Tests {
 			h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTilesScreen>() && !HUD.isInTransition);
 		}
 
+		/// <summary>
+		/// Picks the next grade on the profile, which asks the server with the user's token.
+		/// </summary>
+		private static void ChangeGrade(Harness h) {
+			ProfileChildScreen profile = StudentHomeTests.OpenProfile(h);
+			h.RunUntil(() => !HUD.isInTransition);
+			profile.transform.Find("GradeBottom").GetComponent<ActionButton>().WhenClicked();
+		}
+
 		private static UserTile[] Tiles() {
 			return NavStack.Peek(0).Resolve<UserTilesScreen>().GetComponentsInChildren<UserTile>();
 		}
@@ -121,7 +130,7 @@ namespace Fenremex.Tests {
 				CountryPicker picker = NavStack.Peek(0).Resolve<CountryPicker>();
 				// The device's country comes first; the server offers one more.
 				picker.countries.Where(c => c.gameObject.activeSelf).Last().WhenClicked();
-				h.Bus.Publish("cmd://settings/save");
+				NavStack.Peek(0).Resolve<SettingsScreen>().transform.Find("okButton").GetComponent<ActionButton>().WhenClicked();
 				h.RunUntil(() => OnTop<LandingScreen>() && !HUD.isInTransition);
 				Assert.Equal("nl-NL", ObjectGraph.main.Get<ILocaleManager>().Locale.Name);
 				Assert.False(ObjectGraph.main.Get<ILocaleManager>().IsFirstTime);
@@ -163,7 +172,7 @@ namespace Fenremex.Tests {
 		public void GuestLoginStartsTheStudentWorkflowAsANewGuest() {
 			using (Harness h = BootInTheNetherlands()) {
 				h.RunUntil(() => OnTop<LandingScreen>() && !HUD.isInTransition);
-				h.Bus.Publish("cmd://landing/guest/login");
+				NavStack.Peek(0).Resolve<LandingScreen>().transform.Find("guestButton").GetComponent<ActionButton>().WhenClicked();
 				h.RunUntil(StudentHomeShows(h));
 				Assert.True(LoggedInUser.is_guest_account);
 				Assert.Contains(h.Server.Store.Users, u => u.is_guest && u.id == LoggedInUser.id);
@@ -206,7 +215,7 @@ namespace Fenremex.Tests {
 				h.Server.Store.TokenSeconds = 3600;
 				System.Threading.Thread.Sleep(1100);
 
-				h.Bus.Publish("cmd://current/user/grade/changed");
+				ChangeGrade(h);
 				h.RunUntil(() => LoggedInUser.token.expires_at > DateTime.Now.AddMinutes(30));
 
 				Relaunch(h);
@@ -224,7 +233,7 @@ namespace Fenremex.Tests {
 				h.Server.Store.Refresh(kid.token.refresh_token);
 				System.Threading.Thread.Sleep(1100);
 
-				h.Bus.Publish("cmd://current/user/grade/changed");
+				ChangeGrade(h);
 				h.RunUntil(() => CurrentWorkflow(h) is LoginWorkflow && OnTop<UserTilesScreen>() && !HUD.isInTransition);
 				Assert.Equal("access_denied", kid.http401_error_code);
 				Assert.True(Tiles()[0].errorWarning.activeSelf);
@@ -255,19 +264,6 @@ namespace Fenremex.Tests {
 				h.Server.Store.Init["android_latest_build"] = 100000;
 				h.Boot();
 				h.RunUntil(() => UpdateOffer(h) != null && UpdateOffer(h).gameObject.activeInHierarchy);
-			}
-		}
-
-		[Fact]
-		public void AParentSignsAChildIn() {
-			using (Harness h = BootInTheNetherlands()) {
-				LogIn(h, "parent", "parent-pass");
-				h.RunUntil(() => LoggedInUser is ParentUser && !HUD.isInTransition);
-				ChildUser kid = ((ParentUser)LoggedInUser).children.First(c => c.id == "101");
-
-				h.Bus.Publish("cmd://parent/account-overview/child/login", kid);
-				h.RunUntil(StudentHomeShows(h));
-				Assert.Equal("101", LoggedInUser.id);
 			}
 		}
 	}

@@ -114,20 +114,6 @@ namespace Fenremex.Tests {
 		}
 
 		[Fact]
-		public void TheSchoolClosedScreensBuyButtonOpensTheSignUp() {
-			using (Harness h = new Harness()) {
-				PlayerPrefs.SetString(LocaleManager.kLocaleKey, "nl-NL");
-				h.Boot();
-				h.RunUntil(() => Top<LandingScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
-				ObjectGraph.main.Get<ILoginManager>().LoginUser("closed", "closed-pass");
-				h.RunUntil(() => Top<SIDKClosedScreen>() != null);
-
-				Child(Top<SIDKClosedScreen>(), "buyButton").GetComponent<ActionButton>().WhenClicked();
-				h.RunUntil(() => Top<SignupScreen>() != null);
-			}
-		}
-
-		[Fact]
 		public void TheSignUpListsTheServersGradesAndTheStoresPrices() {
 			using (Harness h = new Harness().Boot()) {
 				OpenSignup(h);
@@ -210,11 +196,12 @@ namespace Fenremex.Tests {
 		}
 
 		/// <summary>
-		/// Sends what the school-closed screen's buy button sends, from the login workflow.
+		/// Logs in as the child whose school is closed and presses the closed screen's buy button.
 		/// </summary>
 		private static void OpenSignup(Harness h) {
-			h.RunUntil(() => Top<SettingsScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
-			h.Bus.Publish(IAPSignals.cmd_SIDKClosed_Buy);
+			h.LogIn("closed", "closed-pass");
+			h.RunUntil(() => Top<SIDKClosedScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+			Child(Top<SIDKClosedScreen>(), "buyButton").GetComponent<ActionButton>().WhenClicked();
 			h.RunUntil(() => Top<SignupScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
 		}
 
