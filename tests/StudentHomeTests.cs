@@ -44,9 +44,10 @@ namespace Fenremex.Tests {
 				Assert.Equal("Eerlijk verdelen tot 20.", Label(start, "description"));
 				Assert.True(start.transform.Find("startButton").GetComponent<GenericButton>().interactable);
 
-				h.Bus.Publish("cmd://navigation/back");
-				h.RunUntil(() => Top().Resolve<MissionsListScreen>() != null && Top().Resolve<MissionsListScreen>().gameObject.activeInHierarchy);
-				h.Bus.Publish("cmd://navigation/back");
+				h.RunUntil(() => !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+				Input.SimulateKeyUp(KeyCode.Escape);
+				h.RunUntil(() => Top().Resolve<MissionsListScreen>() != null && Top().Resolve<MissionsListScreen>().gameObject.activeInHierarchy && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+				Input.SimulateKeyUp(KeyCode.Escape);
 				h.RunUntil(() => Top().Resolve<CategoryListScreen>() != null);
 				Assert.Equal("Basisrekenen", Label(Top().Resolve<CategoryListScreen>(), "HeaderText"));
 			}
@@ -96,7 +97,7 @@ namespace Fenremex.Tests {
 				PlayerPrefs.SetString(LocaleManager.kLocaleKey, "nl-NL");
 				h.Boot();
 				h.RunUntil(() => Top() != null && Top().Resolve<LandingScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
-				h.Bus.Publish("cmd://landing/guest/login");
+				Top().Resolve<LandingScreen>().transform.Find("guestButton").GetComponent<ActionButton>().WhenClicked();
 				h.RunUntil(() => Top().Resolve<StudentHomeScreen>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
 
 				TapMission(h, "Rekenen", "Level 3");
