@@ -113,7 +113,7 @@ namespace Fenremex.Tests {
 				Heard heard = new Heard(h.Bus);
 				OpenPopup(h, "Daan").WhenClicked();
 
-				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleEndScreen"); }, 60);
+				h.RunUntil(() => { heard.Answer(); return Shown("BattleEndScreen"); }, 60);
 
 				Battles.Duel duel = h.Server.Store.Duels["101/302"];
 				Assert.Equal("challenge", duel.status);
@@ -128,7 +128,7 @@ namespace Fenremex.Tests {
 				Heard heard = new Heard(h.Bus);
 				OpenPopup(h, "Lotte").WhenClicked();
 
-				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleHalfTimeScreenProxy"); }, 60);
+				h.RunUntil(() => { heard.Answer(); return Shown("BattleHalfTimeScreenProxy"); }, 60);
 
 				Assert.Equal("waiting", h.Server.Store.Duels["101/301"].status);
 				Assert.False(Shown("BattleEndScreen"));
@@ -145,7 +145,7 @@ namespace Fenremex.Tests {
 				h.RunUntil(() => heard.question != null);
 				Thread.Sleep(2500);
 
-				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleExpiredPopup"); });
+				h.RunUntil(() => { heard.Answer(); return Shown("BattleExpiredPopup"); });
 				Assert.False(Shown("BattleHalfTimeScreenProxy"));
 			}
 		}
@@ -231,7 +231,6 @@ namespace Fenremex.Tests {
 			public int battleEnds;
 			public int starts;
 			public MissionContext question;
-			MissionContext answered;
 
 			public Heard(Bus bus) {
 				bus.Register(this);
@@ -242,19 +241,6 @@ namespace Fenremex.Tests {
 			/// </summary>
 			public void Answer() {
 				if (question != null) question.AnswerAndNext(true);
-			}
-
-			/// <summary>
-			/// Answers right and lets the balloon land before the server's answer comes back, as it
-			/// does over a real network: the server waits while the frames run.
-			/// </summary>
-			public void AnswerBeforeTheServer(Harness h) {
-				if (question == null || question == answered) return;
-				answered = question;
-				lock (h.Server.Store) {
-					question.AnswerAndNext(true);
-					FrameLoop.RunFrames(15);
-				}
 			}
 
 			[Subscribe("cmd://mission-playlist/question/show")]

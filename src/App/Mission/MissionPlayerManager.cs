@@ -254,7 +254,7 @@ namespace Fenremex.App.Mission
             // At the end state this call closes the mission instead of advancing. The machine goes
             // back to Initial first, then a splash battle closes navigation and a default mission
             // publishes the suggested mission.
-            if (currentState == endState)
+            if (currentState == endState && nextTrigger.HasCallback)
             {
                 GoToState(State.Initial);
 
@@ -268,6 +268,12 @@ namespace Fenremex.App.Mission
                     bus.Publish("model://current/mission", this.missionInProgress.suggested_mission);
                     bus.DelayedPublish("model://current/mission/changed", this.missionInProgress.suggested_mission);
                 }
+            }
+            else if (currentState == endState)
+            {
+                // The last answer's response came first and the playlist has run out: the end
+                // state is still to be processed, as the callback below would have done.
+                nextTrigger.Done(() => timeline.Add(OnDidYouKnowOk, DidYouKnowOkSpoofInterval));
             }
             else
             {
@@ -549,6 +555,15 @@ namespace Fenremex.App.Mission
             {
                 logger.Debug("ConditionMet: ApiResponseReceived");
                 ConditionMet();
+            }
+
+            /// <summary>
+            /// Done has been called for this answer: at the end state, the end screen has been
+            /// asked for.
+            /// </summary>
+            public bool HasCallback
+            {
+                get { return callback != null; }
             }
 
             public void Done(Action callback)
