@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Net.Http;
@@ -54,6 +55,7 @@ namespace Fenremex.Tests {
 
 					Assert.Equal(5, kid.practice.Count);
 					Assert.True(kid.total_coins > coins);
+					Assert.Equal(new[] { "5", "10", "15", "20" }, heard.coinsShown.ToArray());
 					Assert.Equal(1, heard.battleEnds);
 					Assert.Contains(sam.Seen, m => (string)m["type"] == "LiveBattlePlayer_Answer" && (string)m["id"] == "player-101");
 				}
@@ -231,6 +233,7 @@ namespace Fenremex.Tests {
 			public int battleEnds;
 			public int starts;
 			public MissionContext question;
+			public readonly List<string> coinsShown = new List<string>();
 
 			public Heard(Bus bus) {
 				bus.Register(this);
@@ -261,6 +264,15 @@ namespace Fenremex.Tests {
 			[Subscribe("cmd://web-socket/got-welcome")]
 			public void Welcomed() {
 				welcomes++;
+			}
+
+			/// <summary>
+			/// The coins on our own row of the room when a question's results have been shown.
+			/// </summary>
+			[Subscribe("cmd://live-battle/header/room/time-up")]
+			public void ResultsShown() {
+				LiveBattlePlayerDisplay row = GameObject.Find("RoomScreen(Clone)").GetComponentsInChildren<LiveBattlePlayerDisplay>().Single(d => d.model != null && d.isCurrentPlayer);
+				coinsShown.Add(row.transform.Find("Coins/txtCoinAmount").GetComponent<Text>().text);
 			}
 
 			[Subscribe("cmd://live-battle/coinshower/end")]

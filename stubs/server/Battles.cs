@@ -237,7 +237,7 @@ namespace Fenremex.Server {
 				player.points = 0;
 				player.coins = 0;
 				player.is_first = false;
-				player.state = "hidden";
+				player.state = "thinking";
 				player.answeredIndex = -1;
 			}
 			Publish(room, socket, new JsonObject { ["type"] = "LiveBattleRoom_NextRound" }, new JsonObject(), null);

@@ -79,7 +79,7 @@ namespace Fenremex.Server {
 			public int points;
 			public int coins;
 			public bool is_first;
-			public string state = "hidden";
+			public string state = "thinking";
 			public string clientSocketId;
 			public int answeredIndex = -1;
 

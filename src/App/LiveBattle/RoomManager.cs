@@ -383,6 +383,7 @@ namespace Fenremex.App.LiveBattle
 
 			player.is_first = model.is_first;
 			player.points = model.points;
+			player.coins += model.delta_coins;
 
 			return player;
 		}
