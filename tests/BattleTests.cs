@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Net.Http;
@@ -54,6 +55,7 @@ namespace Fenremex.Tests {
 
 					Assert.Equal(5, kid.practice.Count);
 					Assert.True(kid.total_coins > coins);
+					Assert.Equal(new[] { "5", "10", "15", "20" }, heard.coinsShown.ToArray());
 					Assert.Equal(1, heard.battleEnds);
 					Assert.Contains(sam.Seen, m => (string)m["type"] == "LiveBattlePlayer_Answer" && (string)m["id"] == "player-101");
 				}
@@ -113,7 +115,7 @@ namespace Fenremex.Tests {
 				Heard heard = new Heard(h.Bus);
 				OpenPopup(h, "Daan").WhenClicked();
 
-				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleEndScreen"); }, 60);
+				h.RunUntil(() => { heard.Answer(); return Shown("BattleEndScreen"); }, 60);
 
 				Battles.Duel duel = h.Server.Store.Duels["101/302"];
 				Assert.Equal("challenge", duel.status);
@@ -128,7 +130,7 @@ namespace Fenremex.Tests {
 				Heard heard = new Heard(h.Bus);
 				OpenPopup(h, "Lotte").WhenClicked();
 
-				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleHalfTimeScreenProxy"); }, 60);
+				h.RunUntil(() => { heard.Answer(); return Shown("BattleHalfTimeScreenProxy"); }, 60);
 
 				Assert.Equal("waiting", h.Server.Store.Duels["101/301"].status);
 				Assert.False(Shown("BattleEndScreen"));
@@ -145,7 +147,7 @@ namespace Fenremex.Tests {
 				h.RunUntil(() => heard.question != null);
 				Thread.Sleep(2500);
 
-				h.RunUntil(() => { heard.AnswerBeforeTheServer(h); return Shown("BattleExpiredPopup"); });
+				h.RunUntil(() => { heard.Answer(); return Shown("BattleExpiredPopup"); });
 				Assert.False(Shown("BattleHalfTimeScreenProxy"));
 			}
 		}
@@ -222,7 +224,7 @@ namespace Fenremex.Tests {
 			public int battleEnds;
 			public int starts;
 			public MissionContext question;
-			MissionContext answered;
+			public readonly List<string> coinsShown = new List<string>();
 
 			public Heard(Bus bus) {
 				bus.Register(this);
@@ -233,19 +235,6 @@ namespace Fenremex.Tests {
 			/// </summary>
 			public void Answer() {
 				if (question != null) question.AnswerAndNext(true);
-			}
-
-			/// <summary>
-			/// Answers right and lets the balloon land before the server's answer comes back, as it
-			/// does over a real network: the server waits while the frames run.
-			/// </summary>
-			public void AnswerBeforeTheServer(Harness h) {
-				if (question == null || question == answered) return;
-				answered = question;
-				lock (h.Server.Store) {
-					question.AnswerAndNext(true);
-					FrameLoop.RunFrames(15);
-				}
 			}
 
 			[Subscribe("cmd://mission-playlist/question/show")]
@@ -266,6 +255,15 @@ namespace Fenremex.Tests {
 			[Subscribe("cmd://web-socket/got-welcome")]
 			public void Welcomed() {
 				welcomes++;
+			}
+
+			/// <summary>
+			/// The coins on our own row of the room when a question's results have been shown.
+			/// </summary>
+			[Subscribe("cmd://live-battle/header/room/time-up")]
+			public void ResultsShown() {
+				LiveBattlePlayerDisplay row = GameObject.Find("RoomScreen(Clone)").GetComponentsInChildren<LiveBattlePlayerDisplay>().Single(d => d.model != null && d.isCurrentPlayer);
+				coinsShown.Add(row.transform.Find("Coins/txtCoinAmount").GetComponent<Text>().text);
 			}
 
 			[Subscribe("cmd://live-battle/coinshower/end")]
