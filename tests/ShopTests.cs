@@ -88,23 +88,24 @@ namespace Fenremex.Tests {
 		}
 
 		[Fact]
-		public void AGoodieShowsTheProgressTowardItsCostAndTheWebsiteOnceTheCoinsAreThere() {
+		public void AGoodieShowsTheProgressTowardItsCostOrTheWebsiteOnceTheCoinsAreThere() {
 			using (Harness h = new Harness().Boot()) {
+				h.Server.Store.UserByLogin("kid").total_coins = 250;
 				ShopScreen shop = SignInAndOpenShop(h);
-				GoodieShopItem goodie = Goodie(ShowGoodies(h, shop));
+				GoodieGrid grid = ShowGoodies(h, shop);
+				GoodieShopItem goodie = Goodie(grid);
 				Assert.Equal("200", Text(goodie, "cost/txtCoinAmount"));
-				Assert.Equal(0.75f, goodie.transform.Find("progress").GetComponent<ProgressBar>().barRect.anchorMax.x);
-				Assert.False(goodie.ctaHolder.activeSelf);
+				Assert.True(goodie.ctaHolder.activeSelf);
+				Assert.False(goodie.progressHolder.activeSelf);
 
 				((UnityEngine.EventSystems.IPointerDownHandler)goodie.switchButton).OnPointerDown(null);
 				h.RunUntil(() => goodie.DescriptionGo.activeSelf);
 				Assert.Equal("Een potlood met je avatar.", Text(goodie, "description"));
 
-				BaseUser child = ObjectGraph.main.Get<IUserManager>().LoggedinUser;
-				child.total_coins = 250;
-				h.Bus.Publish("model://current/user/data/change", child);
-				h.RunUntil(() => goodie.ctaHolder.activeSelf);
-				Assert.False(goodie.progressHolder.activeSelf);
+				grid.transform.Find("twoWayNavigator/btnNext").GetComponent<ImageButton>().WhenClicked();
+				h.RunUntil(() => Text(Goodie(grid), "titleFront") == "Rugzak");
+				Assert.Equal(250f / 1500, Goodie(grid).transform.Find("progress").GetComponent<ProgressBar>().barRect.anchorMax.x, 3);
+				Assert.False(Goodie(grid).ctaHolder.activeSelf);
 			}
 		}
 
