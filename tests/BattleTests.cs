@@ -49,7 +49,7 @@ namespace Fenremex.Tests {
 					LiveRoom room = h.Server.Store.Rooms["r1"];
 					User kid = h.Server.Store.UserByLogin("kid");
 					int coins = kid.total_coins;
-					h.Bus.Publish("cmd://live-battle/start", r1);
+					Join(r1);
 
 					h.RunUntil(() => { heard.Answer(); return room.round == 2; }, 90);
 
@@ -67,10 +67,13 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				RoomItemModel r1 = OpenLobby(h).rooms.First(r => r.id == "r1");
 				Heard heard = new Heard(h.Bus);
-				h.Bus.Publish("cmd://live-battle/start", r1);
+				Join(r1);
 				h.RunUntil(() => heard.roomJoins == 1);
 
-				h.Bus.Publish("cmd://live-battle/leave-room/leave");
+				GameObject.Find("RoomScreen(Clone)").GetComponent<RoomScreen>().missionHeader.transform.Find("closeButton").GetComponent<CommandButton>().WhenClicked();
+				Transform modal = GameObject.Find("LiveBattleMissionPlayer(Clone)").transform.Find("missionLeaveModal");
+				h.RunUntil(() => modal.gameObject.activeInHierarchy);
+				modal.Find("btnLeave").GetComponent<ActionButton>().WhenClicked();
 
 				LiveRoom room = h.Server.Store.Rooms["r1"];
 				h.RunUntil(() => Top<RoomsListScreen>() && room.players.All(p => p.is_bot));
@@ -82,7 +85,7 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				RoomItemModel r1 = OpenLobby(h).rooms.First(r => r.id == "r1");
 				Heard heard = new Heard(h.Bus);
-				h.Bus.Publish("cmd://live-battle/start", r1);
+				Join(r1);
 				h.RunUntil(() => heard.starts == 1);
 
 				FrameLoop.SendApplicationPause(true);
@@ -170,7 +173,7 @@ namespace Fenremex.Tests {
 
 		static RoomListModel OpenLobby(Harness h) {
 			h.SignIn("kid", "kid-pass");
-			h.Bus.Publish("cmd://mission/start-biglivebattle-button-clicked");
+			Tile<BigLiveBattleMissionPanel>(h).button.WhenClicked();
 			RoomListModel rooms = ObjectGraph.main.Get<RoomListModel>();
 			h.RunUntil(() => Top<RoomsListScreen>() && rooms.rooms.Count > 0);
 			return rooms;
@@ -178,7 +181,7 @@ namespace Fenremex.Tests {
 
 		static OpponentsManager OpenOpponents(Harness h) {
 			h.SignIn("kid", "kid-pass");
-			h.Bus.Publish("cmd://mission/start-splashbattle");
+			Tile<SplashBattleMissionPanel>(h).button.WhenClicked();
 			OpponentsManager opponents = ObjectGraph.main.Get<OpponentsManager>();
 			h.RunUntil(() => Top<StudentOpponentsScreen>() && opponents.model.battleItems.Count == 3);
 			// The list is asked for more than once as the screen opens; a tap comes after the
@@ -186,6 +189,24 @@ namespace Fenremex.Tests {
 			Stopwatch settle = Stopwatch.StartNew();
 			h.RunUntil(() => settle.ElapsedMilliseconds > 1000);
 			return opponents;
+		}
+
+		/// <summary>
+		/// The home's featured tile of that kind, once the featured row shows it.
+		/// </summary>
+		static T Tile<T>(Harness h) where T : Component {
+			T tile = ObjectGraph.main.Get<NavigationStackV2>().Peek(0).Resolve<T>();
+			h.RunUntil(() => tile.gameObject.activeInHierarchy);
+			return tile;
+		}
+
+		/// <summary>
+		/// Presses the join button of the room's item in the lobby, which lists the rooms in the
+		/// model's order.
+		/// </summary>
+		static void Join(RoomItemModel room) {
+			LiveBattleRoomItem[] items = ObjectGraph.main.Get<NavigationStackV2>().Peek(0).Resolve<RoomsListScreen>().GetComponentsInChildren<LiveBattleRoomItem>();
+			items[ObjectGraph.main.Get<RoomListModel>().rooms.IndexOf(room)].transform.Find("JoinButton").GetComponent<ActionButton>().WhenClicked();
 		}
 
 		/// <summary>
