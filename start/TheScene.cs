@@ -69,6 +69,7 @@ namespace Fenremex.Start {
 			{ "StudentWorkflow.profileScreen", new[] { typeof(Fenremex.App.ProfileChild.ProfileChildScreen), typeof(Fenremex.App.ProfileChild.GradeSelectionController) } },
 			// missions
 			{ "StudentWorkflow.missionPlayer", new[] { typeof(Fenremex.App.Mission.MissionPlayer), typeof(Fenremex.App.Mission.FreezeGun) } },
+			{ "MissionPlayer/missionHeader", new[] { typeof(MissionHeaderLayout) } },
 			{ "QuestionScreensWorkflow.endScreen", new[] { typeof(Fenremex.App.Mission.MissionEndscreenManager) } },
 			{ "MissionEndscreenManager/cloudVink", new[] { typeof(AnimationEvents) } },
 			{ "MissionEndscreenManager/xpShield", new[] { typeof(AnimationEvents) } },

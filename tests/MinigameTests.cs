@@ -1,16 +1,14 @@
 using System.Linq;
-using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-using Fenremex.App;
 using Fenremex.App.Catapult;
 using Fenremex.App.Login;
 using Fenremex.App.Mission;
 using Fenremex.App.ThreeWayQ;
+using Fenremex.App.UI;
 using Fenremex.App.User;
 using Fenremex.Core.IOC;
-using Fenremex.Core.ZeroQ;
 using Fenremex.Server;
 using Fenremex.Start;
 
@@ -63,47 +61,40 @@ namespace Fenremex.Tests {
 		}
 
 		[Fact]
-		public void LaneChooserRunIsWonAndItsCoinsAreCollected() {
+		public void ALaneChooserAfterAMissionsQuestionIsSteeredToItsEndAndItsCoinsAreCollected() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h);
 				Store store = h.Server.Store;
-				store.Missions["m1"].lane_chooser = true;
-				Session session = Session.Start(store, store.UserByLogin("kid"), "m1", store.Missions["m1"], "");
-				JsonObject shadow = (JsonObject)session.Progress(store, new JsonArray())["shadow"];
-				LaneChooserModel model = new LaneChooserModel {
-					will_lane_chooser = (bool)shadow["will_lane_chooser"],
-					lane_chooser_coins_token = (string)shadow["lane_chooser_coins_token"]
-				};
-				int coinsBefore = session.user.total_coins;
-				Recorder next = new Recorder();
-				h.Bus.Register(next);
-				Object.Instantiate(Placeholder.Make<QuestionScreensWorkflow>(), h.App.mainStuff.target, false);
+				store.Missions["m5"].lane_chooser = true;
+				QuestionScreensWorkflow screens = MissionTests.Play(h, "Missie 2");
+				Session session = Session.Find(store, StudentHomeTests.Kid(h), "m5");
+				MissionTests.Answer(h, screens, "m5-q1", true);
+				MissionTests.NextOnDidYouKnow(h, screens, "De klemtoon ligt vaak op de eerste lettergreep.");
 
-				h.Bus.Publish("cmd://lane-chooser/shadow", model);
-				h.Bus.Publish("cmd://lane-chooser/show", new IMissionScreenModel { model = model, context = null });
 				ThreeWayQPlayerManager player = null;
 				h.RunUntil(() => (player = GameObject.Find("ThreeWayQScene")?.GetComponentInChildren<ThreeWayQPlayerManager>()) != null);
+				Steer(h, player, KeyCode.LeftArrow, -6f);
+				Steer(h, player, KeyCode.RightArrow, 0f);
+				int coinsBefore = session.user.total_coins;
 				h.RunUntil(() => session.laneChooserTokenUsed, 60);
 
 				Assert.True(player.IsLevelEnding);
 				Assert.False(player.IsFalling);
 				Assert.Equal(MinigameScenes.Coins, player.CoinsCollected);
 				Assert.Equal(coinsBefore + MinigameScenes.Coins, session.user.total_coins);
-				Assert.Equal(MinigameScenes.Coins, ObjectGraph.main.Get<MissionProgressManager>().GetState().coins);
 
-				h.Bus.Publish("cmd://3wayq/EndOfLevel/Continue/Click");
-				Assert.Equal(1, next.Count);
+				Transform veil = screens.laneSwitcherScreen.Resolve<Transform>().GetComponentInChildren<VeilAndButtonManager>().transform;
+				veil.Find("continue").GetComponent<ActionButton>().WhenClicked();
+				h.RunUntil(() => MissionTests.Shown(screens) == "m5-q2");
 				Assert.Empty(FrameLoop.Exceptions);
 			}
 		}
 
-		private class Recorder {
-			public int Count;
-
-			[Subscribe("cmd://lane-chooser/next")]
-			public void Next() {
-				Count++;
-			}
+		/// <summary>
+		/// Presses the arrow key and waits until the runner has moved over to that lane.
+		/// </summary>
+		private static void Steer(Harness h, ThreeWayQPlayerManager player, KeyCode key, float x) {
+			Input.SimulateKeyDown(key);
+			h.RunUntil(() => player.Fenremex.transform.position.x == x);
 		}
 
 		private static void SignIn(Harness h) {

@@ -73,7 +73,7 @@ namespace Fenremex.Tests {
 				NextOnDidYouKnow(h, screens, "De klemtoon ligt vaak op de eerste lettergreep.");
 				h.RunUntil(() => Shown(screens) == "m5-q2");
 
-				StudentHomeTests.Top().Resolve<MissionHeader>().transform.Find("closeButton").GetComponent<CommandButton>().WhenClicked();
+				StudentHomeTests.Top().Resolve<MissionHeader>().transform.Find("closeFrame/closeButton").GetComponent<CommandButton>().WhenClicked();
 				h.RunUntil(() => StudentHomeTests.Top().Resolve<MissionStartScreen>() != null && screens == null);
 			}
 		}
@@ -94,7 +94,7 @@ namespace Fenremex.Tests {
 		/// <summary>
 		/// Opens the mission of that level in Taal and presses Play; the first question is shown.
 		/// </summary>
-		private static QuestionScreensWorkflow Play(Harness h, string level) {
+		internal static QuestionScreensWorkflow Play(Harness h, string level) {
 			MissionStartScreen start = StudentHomeTests.OpenMission(h, "Taal", level);
 			start.transform.Find("startButton").GetComponent<ActionButton>().WhenClicked();
 			QuestionScreensWorkflow screens = null;
@@ -105,14 +105,14 @@ namespace Fenremex.Tests {
 		/// <summary>
 		/// The id of the question on the fallback screen, when that screen is on display.
 		/// </summary>
-		private static string Shown(QuestionScreensWorkflow screens) {
+		internal static string Shown(QuestionScreensWorkflow screens) {
 			DefaultQuestionScreen screen = screens.defaultQuestionScreen.Resolve<DefaultQuestionScreen>();
 			if (screen == null || !screen.gameObject.activeInHierarchy || !Interactable(screens.defaultQuestionScreen, "correctAnswer")) return null;
 			string text = screen.GetComponentsInChildren<FenremexText>().First(t => t.name == "Text").text;
 			return text.Substring(3, text.IndexOf(':') - 3);
 		}
 
-		private static void Answer(Harness h, QuestionScreensWorkflow screens, string questionId, bool correct) {
+		internal static void Answer(Harness h, QuestionScreensWorkflow screens, string questionId, bool correct) {
 			h.RunUntil(() => Shown(screens) == questionId);
 			Press(screens.defaultQuestionScreen, correct ? "correctAnswer" : "incorrectAnswer");
 		}
@@ -121,18 +121,18 @@ namespace Fenremex.Tests {
 		/// Waits for the did-you-know panel to show that fact with its next button enabled, and
 		/// presses it.
 		/// </summary>
-		private static void NextOnDidYouKnow(Harness h, QuestionScreensWorkflow screens, string fact) {
+		internal static void NextOnDidYouKnow(Harness h, QuestionScreensWorkflow screens, string fact) {
 			Transform panel = screens.didYouKnowScreen.Resolve<Transform>();
 			h.RunUntil(() => panel.Find("DidYouKnow/secTopTextAndAudio/Text").GetComponent<FenremexText>().text == fact && Interactable(screens.didYouKnowScreen, "btnDefault"));
 			Press(screens.didYouKnowScreen, "btnDefault");
 		}
 
-		private static bool Interactable(ScreenBuilder screen, string button) {
+		internal static bool Interactable(ScreenBuilder screen, string button) {
 			Transform root = screen.Resolve<Transform>();
 			return root != null && root.GetComponentsInChildren<GenericButton>().Any(b => b.name == button && b.interactable);
 		}
 
-		private static void Press(ScreenBuilder screen, string button) {
+		internal static void Press(ScreenBuilder screen, string button) {
 			screen.Resolve<Transform>().GetComponentsInChildren<ActionButton>().First(b => b.name == button).WhenClicked();
 		}
 	}

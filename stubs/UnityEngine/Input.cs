@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Input: a device with nothing pressed or touched; tests can release a key for one frame with SimulateKeyUp.
+// Stand-in for UnityEngine's Input: a device with nothing pressed or touched; tests can press or release a key for one frame with SimulateKeyDown and SimulateKeyUp.
 using System;
 using System.Collections.Generic;
 
@@ -6,6 +6,8 @@ namespace UnityEngine {
 	public static class Input {
 		private static readonly HashSet<KeyCode> pendingKeyUps = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> keyUps = new HashSet<KeyCode>();
+		private static readonly HashSet<KeyCode> pendingKeyDowns = new HashSet<KeyCode>();
+		private static readonly HashSet<KeyCode> keyDowns = new HashSet<KeyCode>();
 
 		public static bool multiTouchEnabled { get; set; } = true;
 
@@ -22,12 +24,17 @@ namespace UnityEngine {
 			pendingKeyUps.Add(key);
 		}
 
+		/// <summary>Makes GetKeyDown(key) true during the next FrameLoop.Step.</summary>
+		public static void SimulateKeyDown(KeyCode key) {
+			pendingKeyDowns.Add(key);
+		}
+
 		public static bool GetKey(KeyCode key) {
 			return false;
 		}
 
 		public static bool GetKeyDown(KeyCode key) {
-			return false;
+			return keyDowns.Contains(key);
 		}
 
 		public static bool GetKeyUp(KeyCode key) {
@@ -54,15 +61,21 @@ namespace UnityEngine {
 			keyUps.Clear();
 			keyUps.UnionWith(pendingKeyUps);
 			pendingKeyUps.Clear();
+			keyDowns.Clear();
+			keyDowns.UnionWith(pendingKeyDowns);
+			pendingKeyDowns.Clear();
 		}
 
 		internal static void EndFrame() {
 			keyUps.Clear();
+			keyDowns.Clear();
 		}
 
 		internal static void Reset() {
 			pendingKeyUps.Clear();
 			keyUps.Clear();
+			pendingKeyDowns.Clear();
+			keyDowns.Clear();
 		}
 	}
 }
