@@ -18,30 +18,29 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				QuestionScreensWorkflow screens = Play(h, "Missie 2");
 
-				Answer(h, screens, "m5-q1", true);
-				h.RunUntil(() => screens.levelUpScreen.Resolve<LevelUp>() != null && screens.levelUpScreen.Resolve<LevelUp>().levelTxt.text == "3");
+				Answer(h, screens, "m5-q1", false);
 				NextOnDidYouKnow(h, screens, "De klemtoon ligt vaak op de eerste lettergreep.");
-
 				Answer(h, screens, "m5-q2", false);
 				Answer(h, screens, "m5-q3", true);
 
 				MissionEndscreenManager end = null;
 				h.RunUntil(() => (end = screens.endScreen.Resolve<MissionEndscreenManager>()) != null);
 				Transform xp = end.transform.Find("xpShield");
-				h.RunUntil(() => xp.gameObject.activeSelf && xp.GetComponent<MissionEndscreenXPManager>().TextXPAnimated.TextScore.text == "+40");
+				h.RunUntil(() => xp.gameObject.activeSelf && xp.GetComponent<MissionEndscreenXPManager>().TextXPAnimated.TextScore.text == "+20");
 				Assert.Equal("3", xp.GetComponent<MissionEndscreenXPManager>().CurrentLevelNumber.text);
 				Transform coins = end.transform.Find("coins");
-				h.RunUntil(() => coins.gameObject.activeSelf && coins.GetComponent<UpdateScoreAnimatedHelper>().TextScore.text == "+20");
+				h.RunUntil(() => coins.gameObject.activeSelf && coins.GetComponent<UpdateScoreAnimatedHelper>().TextScore.text == "+15");
 				h.RunUntil(() => coins.GetComponentsInChildren<RichMessageScript>().Length == 1);
+				h.RunUntil(() => screens.levelUpScreen.Resolve<LevelUp>() != null && screens.levelUpScreen.Resolve<LevelUp>().levelTxt.text == "3");
 				Transform next = end.transform.Find("nextMission");
 				h.RunUntil(() => next.gameObject.activeSelf);
 				Assert.Equal("Level 1", StudentHomeTests.Label(next.Find("nextMissionButton"), "missionLabel"));
 
 				Fenremex.Server.User kid = StudentHomeTests.Kid(h);
-				Assert.Equal(150 + 5 + 10 + 5 + 10, kid.total_coins);
-				Assert.Equal(180 + 20 + 20, kid.total_xp);
+				Assert.Equal(150 + 5 + 10 + 10, kid.total_coins);
+				Assert.Equal(180 + 20, kid.total_xp);
 				Assert.Contains("m5", kid.completed);
-				Assert.Equal("20", StudentHomeTests.Label(StudentHomeTests.Top().Resolve<MissionHeader>(), "coinAmount"));
+				Assert.Equal("15", StudentHomeTests.Label(StudentHomeTests.Top().Resolve<MissionHeader>(), "coinAmount"));
 			}
 		}
 

@@ -241,9 +241,10 @@ namespace Fenremex.App.Mission
         {
             // The level-up screen is queued with a weight of 90, followed by a 10-unit delay, so
             // it appears ahead of the fact screen that NextQuestion appends.
+            MissionContext context = missionPlaylist.currentItem.context;
             timeline.Add(() =>
                 bus.Publish("cmd://mission-playlist/levelup/show", new IMissionScreenModel()
-                { model = missionState, context = missionPlaylist.currentItem.context }
+                { model = missionState, context = context }
             ), 90);
             timeline.Delay(10);
         }
