@@ -134,6 +134,8 @@ namespace Fenremex.Tests {
 				q.Show("{'id': 'q1', 'question_type': 'open', 'display_type': 'default', 'answer_type': 'AdaptiveAnswer',"
 					+ " 'can_display_question_text': true, 'question': '1/2 + 1/4',"
 					+ " 'answers': [{'id': 'a1', 'answer': '3/4', 'is_correct': true, 'is_preferred': true}]}");
+				q.Tap<ActionButton>(b => b.name == "btn_1");
+				q.Tap<ActionButton>(b => b.name == "btn_clear");
 				q.Tap<ActionButton>(b => b.name == "btn_3");
 				q.Shown<nonTypingInputField>(f => f.name == "inputField_bottom").OnPointerDown(null);
 				q.Tap<ActionButton>(b => b.name == "btn_4");

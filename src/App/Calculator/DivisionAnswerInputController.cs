@@ -45,6 +45,10 @@ namespace Fenremex.App.Calculator
 			bus.Publish("cmd://questiontype/calculator/select-inputfield");
 			_inputField_left.Select();
 			this.inputField = _inputField_left;
+			if(answer.IndexOf("\u00A0") == -1){
+				_inputField_top.Select();
+				this.inputField = _inputField_top;
+			}
 		}
 
 		public string GetAnswer(){
