@@ -66,6 +66,7 @@ namespace Fenremex.Tests {
 		public void TheProfileShowsTheChildAndChangingGradeReloadsTheContent() {
 			using (Harness h = new Harness().Boot()) {
 				h.SignIn("kid", "kid-pass");
+				ScreenBuilder home = Top();
 				h.Bus.Publish("cmd://navigation/menu");
 				h.RunUntil(() => Top().Resolve<ProfileChildScreen>() != null);
 				ProfileChildScreen profile = Top().Resolve<ProfileChildScreen>();
@@ -77,6 +78,7 @@ namespace Fenremex.Tests {
 				h.RunUntil(() => Kid(h).grade_id == 3);
 				h.RunUntil(() => Label(next.GetComponent<ActionButton>(), "text") == null || !next.gameObject.activeSelf);
 				Assert.Equal("Groep 4", Label(profile.transform.Find("GradeTop").GetComponent<ActionButton>(), "text"));
+				h.RunUntil(() => home.Resolve<Transform>().GetComponentsInChildren<SubjectItemPanel>(true).Where(p => p.gameObject.activeSelf).Select(p => Label(p, "subjectLabel")).SequenceEqual(new[] { "Rekenen", "Breuken" }));
 			}
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in server: the student's content tree (/v2/unitab, subjects, categories, trainers, mission nodes) from data/content.json.
+// Stand-in server: the student's content tree (/v2/unitab with the subjects of the child's grade, subjects, categories, trainers, mission nodes) from data/content.json.
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -39,7 +39,7 @@ namespace Fenremex.Server {
 
 		static JsonObject Home(User user, Store store) {
 			JsonObject home = new JsonObject {
-				["trainergroups"] = new JsonArray(store.Content.subjects.Select(s => (JsonNode)SubjectNode(s)).ToArray()),
+				["trainergroups"] = new JsonArray(store.Content.subjects.Where(s => s.grades == null || s.grades.Contains(user.grade_id)).Select(s => (JsonNode)SubjectNode(s)).ToArray()),
 				["featured_missions"] = new JsonArray(store.Content.featured.Select(id => (JsonNode)MissionNode(store, user, id)).ToArray()),
 				["live_battle"] = new JsonObject { ["title"] = "Big live battle", ["rooms_count"] = store.Battles.rooms.Count },
 				["gift_shop"] = new JsonObject { ["title"] = "Cadeauwinkel", ["total_coins"] = user.total_coins }

@@ -23,7 +23,11 @@ namespace Fenremex.Server {
 			public string image_url;
 		}
 
+		/// <summary>
+		/// A subject without grades is taught in every grade.
+		/// </summary>
 		public class Subject : Node {
+			public List<int> grades;
 			public List<Category> categories;
 		}
 
