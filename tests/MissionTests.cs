@@ -126,12 +126,12 @@ namespace Fenremex.Tests {
 			Press(screens.didYouKnowScreen, "btnDefault");
 		}
 
-		internal static bool Interactable(ScreenBuilder screen, string button) {
+		private static bool Interactable(ScreenBuilder screen, string button) {
 			Transform root = screen.Resolve<Transform>();
 			return root != null && root.GetComponentsInChildren<GenericButton>().Any(b => b.name == button && b.interactable);
 		}
 
-		internal static void Press(ScreenBuilder screen, string button) {
+		private static void Press(ScreenBuilder screen, string button) {
 			screen.Resolve<Transform>().GetComponentsInChildren<ActionButton>().First(b => b.name == button).WhenClicked();
 		}
 	}
