@@ -72,6 +72,7 @@ namespace Fenremex.Start {
 			{ "StudentWorkflow.debugScreen", new[] { typeof(Fenremex.App.DeviceDebugger.DebuggerDeviceScreen), typeof(OnDeviceDebuggerScreen), typeof(DebuggerScreenLayout) } },
 			// missions
 			{ "StudentWorkflow.missionPlayer", new[] { typeof(Fenremex.App.Mission.MissionPlayer), typeof(Fenremex.App.Mission.FreezeGun) } },
+			{ "MissionPlayer/missionHeader", new[] { typeof(MissionHeaderLayout) } },
 			{ "QuestionScreensWorkflow.endScreen", new[] { typeof(Fenremex.App.Mission.MissionEndscreenManager) } },
 			{ "MissionEndscreenManager/cloudVink", new[] { typeof(AnimationEvents) } },
 			{ "MissionEndscreenManager/xpShield", new[] { typeof(AnimationEvents) } },

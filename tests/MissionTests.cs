@@ -18,30 +18,29 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				QuestionScreensWorkflow screens = Play(h, "Missie 2");
 
-				Answer(h, screens, "m5-q1", true);
-				h.RunUntil(() => screens.levelUpScreen.Resolve<LevelUp>() != null && screens.levelUpScreen.Resolve<LevelUp>().levelTxt.text == "3");
+				Answer(h, screens, "m5-q1", false);
 				NextOnDidYouKnow(h, screens, "De klemtoon ligt vaak op de eerste lettergreep.");
-
 				Answer(h, screens, "m5-q2", false);
 				Answer(h, screens, "m5-q3", true);
 
 				MissionEndscreenManager end = null;
 				h.RunUntil(() => (end = screens.endScreen.Resolve<MissionEndscreenManager>()) != null);
 				Transform xp = end.transform.Find("xpShield");
-				h.RunUntil(() => xp.gameObject.activeSelf && xp.GetComponent<MissionEndscreenXPManager>().TextXPAnimated.TextScore.text == "+40");
+				h.RunUntil(() => xp.gameObject.activeSelf && xp.GetComponent<MissionEndscreenXPManager>().TextXPAnimated.TextScore.text == "+20");
 				Assert.Equal("3", xp.GetComponent<MissionEndscreenXPManager>().CurrentLevelNumber.text);
 				Transform coins = end.transform.Find("coins");
-				h.RunUntil(() => coins.gameObject.activeSelf && coins.GetComponent<UpdateScoreAnimatedHelper>().TextScore.text == "+20");
+				h.RunUntil(() => coins.gameObject.activeSelf && coins.GetComponent<UpdateScoreAnimatedHelper>().TextScore.text == "+15");
 				h.RunUntil(() => coins.GetComponentsInChildren<RichMessageScript>().Length == 1);
+				h.RunUntil(() => screens.levelUpScreen.Resolve<LevelUp>() != null && screens.levelUpScreen.Resolve<LevelUp>().levelTxt.text == "3");
 				Transform next = end.transform.Find("nextMission");
 				h.RunUntil(() => next.gameObject.activeSelf);
 				Assert.Equal("Level 1", StudentHomeTests.Label(next.Find("nextMissionButton"), "missionLabel"));
 
 				Fenremex.Server.User kid = StudentHomeTests.Kid(h);
-				Assert.Equal(150 + 5 + 10 + 5 + 10, kid.total_coins);
-				Assert.Equal(180 + 20 + 20, kid.total_xp);
+				Assert.Equal(150 + 5 + 10 + 10, kid.total_coins);
+				Assert.Equal(180 + 20, kid.total_xp);
 				Assert.Contains("m5", kid.completed);
-				Assert.Equal("20", StudentHomeTests.Label(StudentHomeTests.Top().Resolve<MissionHeader>(), "coinAmount"));
+				Assert.Equal("15", StudentHomeTests.Label(StudentHomeTests.Top().Resolve<MissionHeader>(), "coinAmount"));
 			}
 		}
 
@@ -73,7 +72,7 @@ namespace Fenremex.Tests {
 				NextOnDidYouKnow(h, screens, "De klemtoon ligt vaak op de eerste lettergreep.");
 				h.RunUntil(() => Shown(screens) == "m5-q2");
 
-				StudentHomeTests.Top().Resolve<MissionHeader>().transform.Find("closeButton").GetComponent<CommandButton>().WhenClicked();
+				StudentHomeTests.Top().Resolve<MissionHeader>().transform.Find("closeFrame/closeButton").GetComponent<CommandButton>().WhenClicked();
 				h.RunUntil(() => StudentHomeTests.Top().Resolve<MissionStartScreen>() != null && screens == null);
 			}
 		}
@@ -94,7 +93,7 @@ namespace Fenremex.Tests {
 		/// <summary>
 		/// Opens the mission of that level in Taal and presses Play; the first question is shown.
 		/// </summary>
-		private static QuestionScreensWorkflow Play(Harness h, string level) {
+		internal static QuestionScreensWorkflow Play(Harness h, string level) {
 			MissionStartScreen start = StudentHomeTests.OpenMission(h, "Taal", level);
 			start.transform.Find("startButton").GetComponent<ActionButton>().WhenClicked();
 			QuestionScreensWorkflow screens = null;
@@ -105,14 +104,14 @@ namespace Fenremex.Tests {
 		/// <summary>
 		/// The id of the question on the fallback screen, when that screen is on display.
 		/// </summary>
-		private static string Shown(QuestionScreensWorkflow screens) {
+		internal static string Shown(QuestionScreensWorkflow screens) {
 			DefaultQuestionScreen screen = screens.defaultQuestionScreen.Resolve<DefaultQuestionScreen>();
 			if (screen == null || !screen.gameObject.activeInHierarchy || !Interactable(screens.defaultQuestionScreen, "correctAnswer")) return null;
 			string text = screen.GetComponentsInChildren<FenremexText>().First(t => t.name == "Text").text;
 			return text.Substring(3, text.IndexOf(':') - 3);
 		}
 
-		private static void Answer(Harness h, QuestionScreensWorkflow screens, string questionId, bool correct) {
+		internal static void Answer(Harness h, QuestionScreensWorkflow screens, string questionId, bool correct) {
 			h.RunUntil(() => Shown(screens) == questionId);
 			Press(screens.defaultQuestionScreen, correct ? "correctAnswer" : "incorrectAnswer");
 		}
@@ -121,7 +120,7 @@ namespace Fenremex.Tests {
 		/// Waits for the did-you-know panel to show that fact with its next button enabled, and
 		/// presses it.
 		/// </summary>
-		private static void NextOnDidYouKnow(Harness h, QuestionScreensWorkflow screens, string fact) {
+		internal static void NextOnDidYouKnow(Harness h, QuestionScreensWorkflow screens, string fact) {
 			Transform panel = screens.didYouKnowScreen.Resolve<Transform>();
 			h.RunUntil(() => panel.Find("DidYouKnow/secTopTextAndAudio/Text").GetComponent<FenremexText>().text == fact && Interactable(screens.didYouKnowScreen, "btnDefault"));
 			Press(screens.didYouKnowScreen, "btnDefault");
