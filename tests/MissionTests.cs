@@ -22,6 +22,7 @@ namespace Fenremex.Tests {
 				NextOnDidYouKnow(h, screens, "De klemtoon ligt vaak op de eerste lettergreep.");
 				Answer(h, screens, "m5-q2", false);
 				Answer(h, screens, "m5-q3", true);
+				NextOnDidYouKnow(h, screens, "Bij konijn ligt de klemtoon op de laatste lettergreep.");
 
 				MissionEndscreenManager end = null;
 				h.RunUntil(() => (end = screens.endScreen.Resolve<MissionEndscreenManager>()) != null);
@@ -52,6 +53,7 @@ namespace Fenremex.Tests {
 				NextOnDidYouKnow(h, screens, "De klemtoon ligt vaak op de eerste lettergreep.");
 				Answer(h, screens, "m5-q2", true);
 				Answer(h, screens, "m5-q3", true);
+				NextOnDidYouKnow(h, screens, "Bij konijn ligt de klemtoon op de laatste lettergreep.");
 				Transform next = null;
 				h.RunUntil(() => screens.endScreen.Resolve<MissionEndscreenManager>() != null
 					&& (next = screens.endScreen.Resolve<MissionEndscreenManager>().transform.Find("nextMission")).gameObject.activeSelf);

@@ -290,7 +290,7 @@ namespace Fenremex.App.Mission
                         bus.Publish("cmd://mission-playlist/didyouknow/show", new IMissionScreenModel()
                         {
                             model = new DYKMissionWrapper(questionObj, isCorrectAnswer, isLastQuestion, this.laneChooserModel),
-                            context = missionPlaylist.currentItem.context
+                            context = currItem.context
                         }), 10);
                 }
 

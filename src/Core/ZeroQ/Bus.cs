@@ -12,7 +12,7 @@ namespace Fenremex.Core.ZeroQ {
 	/// The message bus. Registering an object subscribes its [Subscribe] methods to their
 	/// topics; publishing calls every subscriber of the topic in registration order, then those
 	/// that subscribed while it was being delivered (a handler may create the object that handles
-	/// the same message). A "model://" topic keeps its last payload, and an object that subscribes
+	/// the same message); an object that registers again while it is delivered is not called twice. A "model://" topic keeps its last payload, and an object that subscribes
 	/// to it later is handed that payload when it registers. A subscriber that is unregistered or
 	/// destroyed while a message is being delivered is not called for it afterwards.
 	/// </summary>
@@ -98,7 +98,7 @@ namespace Fenremex.Core.ZeroQ {
 					if (subscription.active) Deliver(subscription, payload);
 				}
 				if (evt.StartsWith(ModelPrefix)) return;
-				pending = list.Where(s => !reached.Contains(s)).ToArray();
+				pending = list.Where(s => !reached.Any(r => r.handler == s.handler && ReferenceEquals(r.target, s.target))).ToArray();
 			}
 		}
 
