@@ -8,6 +8,7 @@ using Fenremex.App.Mission;
 using Fenremex.App.UI;
 using Fenremex.Core.IOC;
 using Fenremex.Core.IOC.Builder;
+using Fenremex.Core.Network;
 
 namespace Fenremex.Tests {
 
@@ -85,7 +86,10 @@ namespace Fenremex.Tests {
 				start.transform.Find("startButton").GetComponent<ActionButton>().WhenClicked();
 				h.RunUntil(() => StudentHomeTests.Top().Resolve<MissionPlayer>() != null);
 
-				h.Bus.Publish("cmd://screen-hud/abort");
+				ErrorMessagePanel error = ((Component)ObjectGraph.main.Get<IScreenHUD_UI>()).GetComponentInChildren<ErrorMessagePanel>(true);
+				ActionButton stop = error.GetComponentsInChildren<ActionButton>(true).First(b => b.name == "abort");
+				h.RunUntil(() => error.GetComponent<Animator>().GetInteger("State") == 1 && stop.gameObject.activeInHierarchy);
+				stop.WhenClicked();
 				h.RunUntil(() => StudentHomeTests.Top().Resolve<MissionStartScreen>() != null);
 			}
 		}
@@ -94,10 +98,20 @@ namespace Fenremex.Tests {
 		/// Opens the mission of that level in Taal and presses Play; the first question is shown.
 		/// </summary>
 		internal static QuestionScreensWorkflow Play(Harness h, string level) {
-			MissionStartScreen start = StudentHomeTests.OpenMission(h, "Taal", level);
+			QuestionScreensWorkflow screens = Start(h, "Taal", level);
+			h.RunUntil(() => Shown(screens) != null);
+			return screens;
+		}
+
+		/// <summary>
+		/// Opens the mission of that level in the subject and presses Play; the mission player is
+		/// shown.
+		/// </summary>
+		internal static QuestionScreensWorkflow Start(Harness h, string subject, string level) {
+			MissionStartScreen start = StudentHomeTests.OpenMission(h, subject, level);
 			start.transform.Find("startButton").GetComponent<ActionButton>().WhenClicked();
 			QuestionScreensWorkflow screens = null;
-			h.RunUntil(() => (screens = StudentHomeTests.Top().Resolve<QuestionScreensWorkflow>()) != null && Shown(screens) != null);
+			h.RunUntil(() => (screens = StudentHomeTests.Top().Resolve<QuestionScreensWorkflow>()) != null);
 			return screens;
 		}
 
