@@ -3,12 +3,9 @@ using UnityEngine;
 using Xunit;
 
 using Fenremex.App.Catapult;
-using Fenremex.App.Login;
 using Fenremex.App.Mission;
 using Fenremex.App.ThreeWayQ;
 using Fenremex.App.UI;
-using Fenremex.App.User;
-using Fenremex.Core.IOC;
 using Fenremex.Server;
 using Fenremex.Start;
 
@@ -25,16 +22,15 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void CatapultHitOnTheRightCanAnswersRightAndOnAWrongOneWrong() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h);
-				Questions q = new Questions(h);
-				q.Show(CansQuestion);
+				Questions q = new Questions(h, CansQuestion, CansQuestion.Replace("'q1'", "'q2'"));
+				q.Show("q1");
 				CanCatapultTarget[] cans = Cans(h);
 				Assert.Equal(new[] { "3", "4" }, cans.Select(c => c.answerText.text));
 				Hit(h, cans[1]);
 				q.AssertAnswered("q1", true);
 				Assert.Equal(Green, (Color32)cans[1].answerText.color);
 
-				q.Show(CansQuestion.Replace("'q1'", "'q2'"));
+				q.Show("q2");
 				cans = Cans(h);
 				Hit(h, cans[0]);
 				q.AssertAnswered("q2", false);
@@ -47,12 +43,11 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void CatapultGivesAShotForEachRightAnswerOfAQuestion() {
 			using (Harness h = new Harness().Boot()) {
-				SignIn(h);
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'multiselect', 'display_type': 'catapult_boards', 'answer_type': 'MultipleChoice',"
+				Questions q = new Questions(h, "{'id': 'q1', 'question_type': 'multiselect', 'display_type': 'catapult_boards', 'answer_type': 'MultipleChoice',"
 					+ " 'can_display_question_text': true, 'question': 'Welke sommen zijn 4?',"
 					+ " 'answers': [{'id': 'b1', 'answer': '8 : 2', 'is_correct': true}, {'id': 'b2', 'answer': '12 : 3', 'is_correct': true},"
 					+ " {'id': 'b3', 'answer': '10 : 5', 'is_correct': false}]}");
+				q.Show("q1");
 				Hit(h, Boards(h)[0]);
 				Assert.DoesNotContain(q.Answers, a => a.question_id == "q1");
 				Hit(h, Boards(h)[1]);
@@ -95,13 +90,6 @@ namespace Fenremex.Tests {
 		private static void Steer(Harness h, ThreeWayQPlayerManager player, KeyCode key, float x) {
 			Input.SimulateKeyDown(key);
 			h.RunUntil(() => player.Fenremex.transform.position.x == x);
-		}
-
-		private static void SignIn(Harness h) {
-			h.RunUntil(() => ObjectGraph.main.Get<NavigationStackV2>().Count > 0);
-			IUserManager users = ObjectGraph.main.Get<IUserManager>();
-			ObjectGraph.main.Get<ILoginManager>().LoginUser("kid", "kid-pass");
-			h.RunUntil(() => users.LoggedinUser != null);
 		}
 
 		/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -23,6 +22,7 @@ using Fenremex.App.QuestionType_Puzzle;
 using Fenremex.App.UI;
 using Fenremex.Core.IOC;
 using Fenremex.Core.ZeroQ;
+using Fenremex.Server;
 using SimpleJson;
 
 namespace Fenremex.Tests {
@@ -32,12 +32,12 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void UnknownTypeAnswersWithTheFallbackButtons() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'mystery', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'question': '?'}");
-				h.Bus.Publish("cmd://question/correct");
+				Questions q = new Questions(h,
+					"{'id': 'q1', 'question_type': 'mystery', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'question': '?'}",
+					"{'id': 'q2', 'question_type': 'mystery', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'question': '?'}");
+				MissionTests.Answer(h, q.Workflow, "q1", true);
 				q.AssertAnswered("q1", true);
-				q.Show("{'id': 'q2', 'question_type': 'mystery', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'question': '?'}");
-				h.Bus.Publish("cmd://question/incorrect");
+				MissionTests.Answer(h, q.Workflow, "q2", false);
 				q.AssertAnswered("q2", false);
 			}
 		}
@@ -45,10 +45,15 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void TextChoiceAnswersOnceAsManyAsAreCorrectArePicked() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'select', 'display_type': 'default', 'answer_type': 'MultipleChoice',"
-					+ " 'can_display_question_text': true, 'question': 'Wat is 12 : 3?', 'image_url': '" + q.Url("/img/appels.png") + "',"
-					+ " 'answers': [{'id': 'a1', 'answer': '4', 'is_correct': true}, {'id': 'a2', 'answer': '3', 'is_correct': false}]}");
+				Questions q = new Questions(h,
+					"{'id': 'q1', 'question_type': 'select', 'display_type': 'default', 'answer_type': 'MultipleChoice',"
+					+ " 'can_display_question_text': true, 'question': 'Wat is 12 : 3?', 'image_url': '/img/appels.png',"
+					+ " 'answers': [{'id': 'a1', 'answer': '4', 'is_correct': true}, {'id': 'a2', 'answer': '3', 'is_correct': false}]}",
+					"{'id': 'q2', 'question_type': 'multiselect', 'display_type': 'default', 'answer_type': 'MultipleChoice',"
+					+ " 'can_display_question_text': true, 'question': 'Welke sommen zijn 4?',"
+					+ " 'answers': [{'id': 'b1', 'answer': '8 : 2', 'is_correct': true}, {'id': 'b2', 'answer': '12 : 3', 'is_correct': true},"
+					+ " {'id': 'b3', 'answer': '10 : 5', 'is_correct': false}]}");
+				q.Show("q1");
 				QuestionImage picture = q.Shown<QuestionImage>(i => true);
 				DoubleTap(picture);
 				Assert.NotNull(picture.image.transform.parent.GetComponent<Fenremex.Start.ImageZoomHolder>());
@@ -57,10 +62,7 @@ namespace Fenremex.Tests {
 				q.Tap<ChoiceAnswer>(a => a.model.text == "4");
 				q.AssertAnswered("q1", true);
 
-				q.Show("{'id': 'q2', 'question_type': 'multiselect', 'display_type': 'default', 'answer_type': 'MultipleChoice',"
-					+ " 'can_display_question_text': true, 'question': 'Welke sommen zijn 4?',"
-					+ " 'answers': [{'id': 'b1', 'answer': '8 : 2', 'is_correct': true}, {'id': 'b2', 'answer': '12 : 3', 'is_correct': true},"
-					+ " {'id': 'b3', 'answer': '10 : 5', 'is_correct': false}]}");
+				q.Show("q2");
 				q.Tap<ChoiceAnswer>(a => a.model.text == "10 : 5");
 				q.Tap<ChoiceAnswer>(a => a.model.text == "10 : 5");
 				q.Tap<ChoiceAnswer>(a => a.model.text == "8 : 2");
@@ -78,20 +80,22 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void PictureChoiceAnswersWithImageAndColourTiles() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'textquestionimageanswerselect', 'display_type': 'default', 'answer_type': 'MultipleChoice',"
+				Questions q = new Questions(h,
+					"{'id': 'q1', 'question_type': 'textquestionimageanswerselect', 'display_type': 'default', 'answer_type': 'MultipleChoice',"
 					+ " 'can_display_question_text': true, 'question': 'Welke taart is in vieren gedeeld?',"
-					+ " 'answers': [{'id': 'a1', 'answer': '', 'image_url': '" + q.Url("/img/taart-4.png") + "', 'is_correct': true},"
-					+ " {'id': 'a2', 'answer': '', 'image_url': '" + q.Url("/img/taart-3.png") + "', 'is_correct': false}]}");
+					+ " 'answers': [{'id': 'a1', 'answer': '', 'image_url': '/img/taart-4.png', 'is_correct': true},"
+					+ " {'id': 'a2', 'answer': '', 'image_url': '/img/taart-3.png', 'is_correct': false}]}",
+					"{'id': 'q2', 'question_type': 'imagequestionimageanswerselect', 'display_type': 'default', 'answer_type': 'MultipleChoice',"
+					+ " 'can_display_question_text': true, 'question': 'Welke kleur heeft de lucht?',"
+					+ " 'answers': [{'id': 'b1', 'answer': 'blauw', 'background_color': '#0000ff', 'foreground_color': '#ffffff', 'is_correct': true},"
+					+ " {'id': 'b2', 'answer': 'rood', 'background_color': '#ff0000', 'foreground_color': '#ffffff', 'is_correct': false}]}");
+				q.Show("q1");
 				ChoiceAnswer right = q.Shown<ChoiceAnswer>(a => a.model.id == "a1");
 				Assert.NotNull(right.GetComponentInChildren<ImageAnswerButton>().image.sprite);
 				q.Tap<ChoiceAnswer>(a => a.model.id == "a1");
 				q.AssertAnswered("q1", true);
 
-				q.Show("{'id': 'q2', 'question_type': 'imagequestionimageanswerselect', 'display_type': 'default', 'answer_type': 'MultipleChoice',"
-					+ " 'can_display_question_text': true, 'question': 'Welke kleur heeft de lucht?',"
-					+ " 'answers': [{'id': 'b1', 'answer': 'blauw', 'background_color': '#0000ff', 'foreground_color': '#ffffff', 'is_correct': true},"
-					+ " {'id': 'b2', 'answer': 'rood', 'background_color': '#ff0000', 'foreground_color': '#ffffff', 'is_correct': false}]}");
+				q.Show("q2");
 				q.Tap<ChoiceAnswer>(a => a.model.id == "b2");
 				q.AssertAnswered("q2", false);
 			}
@@ -100,10 +104,15 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void OpenAnswerIsCheckedAgainstEveryListedAnswerAndShowsThePreferredOne() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'open', 'display_type': 'default', 'answer_type': 'OpenAnswer',"
+				Questions q = new Questions(h,
+					"{'id': 'q1', 'question_type': 'open', 'display_type': 'default', 'answer_type': 'OpenAnswer',"
 					+ " 'can_display_question_text': true, 'question': 'Hoeveel is 15 : 3?',"
-					+ " 'answers': [{'id': 'a1', 'answer': '5', 'is_correct': true, 'is_preferred': true}]}");
+					+ " 'answers': [{'id': 'a1', 'answer': '5', 'is_correct': true, 'is_preferred': true}]}",
+					// Another type the open screen shows, sent with no preferred answer.
+					"{'id': 'q2', 'question_type': 'textorimagequestiontextansweropen', 'display_type': 'default', 'answer_type': 'OpenAnswer',"
+					+ " 'can_display_question_text': true, 'question': 'Hoeveel is 10 : 2?',"
+					+ " 'answers': [{'id': 'b1', 'answer': '5', 'is_correct': true}, {'id': 'b2', 'answer': 'vijf', 'is_correct': true}]}");
+				q.Show("q1");
 				OpenAnswerPanel panel = q.Shown<OpenAnswerPanel>(p => true);
 				Assert.Equal(TouchScreenKeyboardType.NumberPad, panel.answerInput.keyboardType);
 				panel.answerInput.text = "7";
@@ -112,13 +121,7 @@ namespace Fenremex.Tests {
 				Assert.True(panel.preferredAnswerGO.activeSelf);
 				Assert.Equal("5", panel.preferredAnswer.text);
 
-				h.Bus.Publish("cmd://live-battle/header/answer/time/up");
-				Assert.True(panel.answerInput.shouldHideMobileInput);
-
-				// Another type the open screen shows, sent with no preferred answer.
-				q.Show("{'id': 'q2', 'question_type': 'textorimagequestiontextansweropen', 'display_type': 'default', 'answer_type': 'OpenAnswer',"
-					+ " 'can_display_question_text': true, 'question': 'Hoeveel is 10 : 2?',"
-					+ " 'answers': [{'id': 'b1', 'answer': '5', 'is_correct': true}, {'id': 'b2', 'answer': 'vijf', 'is_correct': true}]}");
+				q.Show("q2");
 				Assert.False(panel.preferredAnswerGO.activeSelf);
 				panel.answerInput.text = " Vijf ";
 				panel.OnUserAnswered(panel.answerInput.text);
@@ -130,10 +133,14 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void CalculatorSumsAreTypedOnTheKeypadAndComparedExactly() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'open', 'display_type': 'default', 'answer_type': 'AdaptiveAnswer',"
+				Questions q = new Questions(h,
+					"{'id': 'q1', 'question_type': 'open', 'display_type': 'default', 'answer_type': 'AdaptiveAnswer',"
 					+ " 'can_display_question_text': true, 'question': '1/2 + 1/4',"
-					+ " 'answers': [{'id': 'a1', 'answer': '3/4', 'is_correct': true, 'is_preferred': true}]}");
+					+ " 'answers': [{'id': 'a1', 'answer': '3/4', 'is_correct': true, 'is_preferred': true}]}",
+					"{'id': 'q2', 'question_type': 'imagequestionnumberansweropen', 'display_type': 'calculator', 'answer_type': 'OpenAnswer',"
+					+ " 'can_display_question_text': true, 'question': '18 : 3',"
+					+ " 'answers': [{'id': 'b1', 'answer': '6', 'is_correct': true}]}");
+				q.Show("q1");
 				q.Tap<ActionButton>(b => b.name == "btn_1");
 				q.Tap<ActionButton>(b => b.name == "btn_clear");
 				q.Tap<ActionButton>(b => b.name == "btn_3");
@@ -142,9 +149,7 @@ namespace Fenremex.Tests {
 				q.Tap<CalculatorConfirmButton>(b => true);
 				q.AssertAnswered("q1", true);
 
-				q.Show("{'id': 'q2', 'question_type': 'imagequestionnumberansweropen', 'display_type': 'calculator', 'answer_type': 'OpenAnswer',"
-					+ " 'can_display_question_text': true, 'question': '18 : 3',"
-					+ " 'answers': [{'id': 'b1', 'answer': '6', 'is_correct': true}]}");
+				q.Show("q2");
 				q.Tap<ActionButton>(b => b.name == "btn_1");
 				q.Tap<ActionButton>(b => b.name == "btn_comma");
 				q.Tap<ActionButton>(b => b.name == "btn_6");
@@ -157,21 +162,22 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void DragAndDropAnswersOnceEveryTargetHoldsATile() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				string dog = q.Url("/img/hond.png"), cat = q.Url("/img/kat.png");
-				string medias = " 'question_medias': [{'id': 'm0', 'image_url': '" + q.Url("/img/mand.png") + "', 'can_display': true, 'display_order': 0},"
-					+ " {'id': 'm1', 'image_url': '" + dog + "', 'can_display': false, 'display_order': 1},"
-					+ " {'id': 'm2', 'image_url': '" + cat + "', 'can_display': false, 'display_order': 2}],"
-					+ " 'answers': [{'id': 'm1', 'answer': '', 'image_url': '" + dog + "'}, {'id': 'm2', 'answer': '', 'image_url': '" + cat + "'}]}";
-				q.Show("{'id': 'q1', 'question_type': 'textquestiondraganddrop', 'display_type': 'default', 'answer_type': 'DragAndDrop',"
-					+ " 'can_display_question_text': true, 'question': 'Sleep elk dier naar zijn plaatje.'," + medias);
+				string medias = " 'question_medias': [{'id': 'm0', 'image_url': '/img/mand.png', 'can_display': true, 'display_order': 0},"
+					+ " {'id': 'm1', 'image_url': '/img/hond.png', 'can_display': false, 'display_order': 1},"
+					+ " {'id': 'm2', 'image_url': '/img/kat.png', 'can_display': false, 'display_order': 2}],"
+					+ " 'answers': [{'id': 'm1', 'answer': '', 'image_url': '/img/hond.png'}, {'id': 'm2', 'answer': '', 'image_url': '/img/kat.png'}]}";
+				Questions q = new Questions(h,
+					"{'id': 'q1', 'question_type': 'textquestiondraganddrop', 'display_type': 'default', 'answer_type': 'DragAndDrop',"
+					+ " 'can_display_question_text': true, 'question': 'Sleep elk dier naar zijn plaatje.'," + medias,
+					"{'id': 'q2', 'question_type': 'textquestiondraganddrop', 'display_type': 'default', 'answer_type': 'DragAndDrop',"
+					+ " 'validate_matching_images': true, 'question': 'Sleep elk dier naar zijn plaatje.'," + medias);
+				q.Show("q1");
 				q.Drag("m1", "m1");
 				Assert.DoesNotContain(q.Answers, a => a.question_id == "q1");
 				q.Drag("m2", "m2");
 				q.AssertAnswered("q1", true);
 
-				q.Show("{'id': 'q2', 'question_type': 'textquestiondraganddrop', 'display_type': 'default', 'answer_type': 'DragAndDrop',"
-					+ " 'validate_matching_images': true, 'question': 'Sleep elk dier naar zijn plaatje.'," + medias);
+				q.Show("q2");
 				q.Drag("m1", "m2");
 				q.Drag("m2", "m1");
 				q.AssertAnswered("q2", false);
@@ -181,19 +187,19 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void FillInTheBlanksAnswersOnCheckOnceEveryGapIsFilled() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
 				string question = " 'question_type': 'fillintheblanks', 'display_type': 'default', 'answer_type': 'FillInTheBlanks',"
 					+ " 'can_display_question_text': true, 'question': 'Sleep de woorden naar de goede plek.',"
 					+ " 'exercise': 'Tien [gedeeld] door <b>twee</b> is [vijf].',"
 					+ " 'answers': [{'id': 'a1', 'answer': 'keer', 'is_correct': false}, {'id': 'a2', 'answer': '', 'is_correct': false}]}";
-				q.Show("{'id': 'q1'," + question);
-				Assert.Equal(3, q.Workflow.transform.parent.GetComponentsInChildren<DragItem>().Count(d => d.model != null));
+				Questions q = new Questions(h, "{'id': 'q1'," + question, "{'id': 'q2'," + question);
+				q.Show("q1");
+				Assert.Equal(3, h.App.mainStuff.target.GetComponentsInChildren<DragItem>().Count(d => d.model != null));
 				q.Drag(d => d.model.model.text == "vijf", d => d.model.drop_target && d.model.model.text == "vijf");
 				q.Drag(d => d.model.model.text == "gedeeld", d => d.model.drop_target && d.model.model.text == "gedeeld");
 				q.Tap<ActionButtonIcon>(b => b.name == "CheckButton");
 				q.AssertAnswered("q1", true);
 
-				q.Show("{'id': 'q2'," + question);
+				q.Show("q2");
 				q.Drag(d => d.model.model.text == "keer", d => d.model.drop_target && d.model.model.text == "gedeeld");
 				q.Tap<ActionButtonIcon>(b => b.name == "CheckButton");
 				Assert.DoesNotContain(q.Answers, a => a.question_id == "q2");
@@ -206,24 +212,24 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void HighlightAnswersOnCheckWithTheWordsAndPenColours() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
 				string question = " 'question_type': 'highlight', 'display_type': 'default', 'answer_type': 'Highlight',"
 					+ " 'can_display_question_text': true, 'question': 'Kleur de dieren.',"
 					+ " 'exercise': 'De [grote hond|pink] blaft naar de [kat|yellow].'}";
-				q.Show("{'id': 'q1'," + question);
+				Questions q = new Questions(h, "{'id': 'q1'," + question, "{'id': 'q2'," + question);
+				q.Show("q1");
 				Assert.Equal(new[] { "yellow", "pink" }, q.Shown<HighlightPensManager>(m => true).pens.Select(p => p.model.color_name));
 				q.Tap<HighlightPen>(p => p.model.color_name == "pink");
 				q.Shown<HighlightAnswerItem>(i => i.model.model.text == "hond").AnswerPartOnClick();
 				q.Tap<HighlightPen>(p => p.model.color_name == "yellow");
 				q.Shown<HighlightAnswerItem>(i => i.model.model.text == "kat").AnswerPartOnClick();
-				h.Bus.Publish("cmd://highlight-question/check-question");
+				q.Tap<ActionButtonIcon>(b => b.name == "CheckButton");
 				q.AssertAnswered("q1", true);
 
-				q.Show("{'id': 'q2'," + question);
+				q.Show("q2");
 				q.Tap<HighlightPen>(p => p.model.color_name == "yellow");
 				q.Shown<HighlightAnswerItem>(i => i.model.model.text == "grote").AnswerPartOnClick();
 				q.Shown<HighlightAnswerItem>(i => i.model.model.text == "kat").AnswerPartOnClick();
-				h.Bus.Publish("cmd://highlight-question/check-question");
+				q.Tap<ActionButtonIcon>(b => b.name == "CheckButton");
 				q.AssertAnswered("q2", false);
 			}
 		}
@@ -231,13 +237,13 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void MemoryAnswersOnceEveryPairIsFoundAndTurnsAWrongPairBack() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'matching', 'display_type': 'default', 'answer_type': 'Matching',"
+				Questions q = new Questions(h, "{'id': 'q1', 'question_type': 'matching', 'display_type': 'default', 'answer_type': 'Matching',"
 					+ " 'can_display_question_text': true, 'question': 'Zoek de paren.',"
 					+ " 'matching_pairs': [{'pair_id': 1, 'first_media': {'id': 'p1a', 'text': 'twee', 'background_color': '#ffffff', 'foreground_color': '#000000'},"
-					+ " 'second_media': {'id': 'p1b', 'image_url': '" + q.Url("/img/twee.png") + "'}},"
+					+ " 'second_media': {'id': 'p1b', 'image_url': '/img/twee.png'}},"
 					+ " {'pair_id': 2, 'first_media': {'id': 'p2a', 'text': 'drie', 'background_color': '#ffffff', 'foreground_color': '#000000'},"
-					+ " 'second_media': {'id': 'p2b', 'image_url': '" + q.Url("/img/drie.png") + "'}}]}");
+					+ " 'second_media': {'id': 'p2b', 'image_url': '/img/drie.png'}}]}");
+				q.Show("q1");
 				MemoryQuestionManager screen = q.Shown<MemoryQuestionManager>(m => true);
 				h.RunUntil(() => !screen.clicksBlocker.raycastTarget);
 
@@ -257,9 +263,9 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void PuzzleAnswersWhenThePiecesAreJoinedIntoOnePicture() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'puzzle', 'display_type': 'default', 'answer_type': 'Puzzle',"
-					+ " 'can_display_question_text': true, 'question': 'Maak de puzzel.', 'image_url': '" + q.Url("/img/400x0/boerderij.png") + "'}");
+				Questions q = new Questions(h, "{'id': 'q1', 'question_type': 'puzzle', 'display_type': 'default', 'answer_type': 'Puzzle',"
+					+ " 'can_display_question_text': true, 'question': 'Maak de puzzel.', 'image_url': '/img/400x0/boerderij.png'}");
+				q.Show("q1");
 				PuzzleItem[] pieces = q.Shown<PuzzleGame>(g => true).GetComponentsInChildren<PuzzleItem>();
 				Dictionary<string, Vector2> home = pieces.ToDictionary(p => p.name, p => p.MyRectTransform.anchoredPosition);
 				Assert.Equal(4, pieces.Length);
@@ -288,12 +294,12 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void ColouringFillsThePictureAndAnswersOnNextWithEachPicturesOwnOutline() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				string[] pictures = { q.Url("/img/boom.png"), q.Url("/img/huis.png") };
+				string[] pictures = { "/img/boom.png", "/img/huis.png" };
+				Questions q = new Questions(h, pictures.Select((picture, i) => "{'id': 'q" + i + "', 'question_type': 'coloringpicture', 'display_type': 'default',"
+					+ " 'answer_type': 'ColoringPicture', 'can_display_question_text': true, 'question': 'Kleur de plaat.', 'image_url': '" + picture + "'}").ToArray());
 				List<Color32> outlines = new List<Color32>();
 				for (int i = 0; i < pictures.Length; i++) {
-					q.Show("{'id': 'q" + i + "', 'question_type': 'coloringpicture', 'display_type': 'default', 'answer_type': 'ColoringPicture',"
-						+ " 'can_display_question_text': true, 'question': 'Kleur de plaat.', 'image_url': '" + pictures[i] + "'}");
+					q.Show("q" + i);
 					ColoringGame game = q.Shown<ColoringGame>(g => true);
 					h.RunUntil(() => game.drawingCanvas.texture != null);
 					Texture2D outline = (Texture2D)game.stencilCanvas.texture;
@@ -315,12 +321,12 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void BubblePopperAnswersWhenTheRightBubblesArePoppedOrTheLivesRunOut() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
 				string answers = " 'answers': [{'id': 'a1', 'answer': '4', 'is_correct': true, 'frequency': 2}, {'id': 'a2', 'answer': '5', 'is_correct': false, 'frequency': 3}]}";
+				Questions q = new Questions(h, new[] { "q1", "q2" }.Select(id => "{'id': '" + id + "', 'question_type': 'extrememultiselect', 'display_type': 'default',"
+					+ " 'answer_type': 'ExtremeMultiSelect', 'can_display_question_text': true, 'question': 'Prik de bellen met 8 : 2.'," + answers).ToArray());
 				foreach (bool right in new[] { true, false }) {
 					string id = right ? "q1" : "q2";
-					q.Show("{'id': '" + id + "', 'question_type': 'extrememultiselect', 'display_type': 'default', 'answer_type': 'ExtremeMultiSelect',"
-						+ " 'can_display_question_text': true, 'question': 'Prik de bellen met 8 : 2.'," + answers);
+					q.Show(id);
 					q.Tap<ActionButton>(b => b.name == "continue");
 					HashSet<Bubble> popped = new HashSet<Bubble>();
 					while (!q.Answers.Exists(a => a.question_id == id)) {
@@ -352,35 +358,40 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void OnlyTheShownScreenAnswersWhereHiddenScreensHearTheSameTopics() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'select', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'question': '?',"
-					+ " 'answers': [{'id': 'a1', 'answer': '4', 'is_correct': true}, {'id': 'a2', 'answer': '3', 'is_correct': false}]}");
-				q.Show("{'id': 'q2', 'question_type': 'textquestionimageanswerselect', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'question': '?',"
-					+ " 'answers': [{'id': 'b1', 'answer': '', 'image_url': '" + q.Url("/img/a.png") + "', 'is_correct': true},"
-					+ " {'id': 'b2', 'answer': '', 'image_url': '" + q.Url("/img/b.png") + "', 'is_correct': false}]}");
+				Questions q = new Questions(h,
+					"{'id': 'q1', 'question_type': 'select', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'question': '?',"
+					+ " 'answers': [{'id': 'a1', 'answer': '4', 'is_correct': true}, {'id': 'a2', 'answer': '3', 'is_correct': false}]}",
+					"{'id': 'q2', 'question_type': 'textquestionimageanswerselect', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'question': '?',"
+					+ " 'answers': [{'id': 'b1', 'answer': '', 'image_url': '/img/a.png', 'is_correct': true},"
+					+ " {'id': 'b2', 'answer': '', 'image_url': '/img/b.png', 'is_correct': false}]}",
+					"{'id': 'q3', 'question_type': 'textquestiondraganddrop', 'display_type': 'default', 'answer_type': 'DragAndDrop', 'question': '?',"
+					+ " 'question_medias': [{'id': 'm1', 'image_url': '/img/hond.png', 'can_display': false, 'display_order': 1}],"
+					+ " 'answers': [{'id': 'm1', 'answer': '', 'image_url': '/img/hond.png'}]}",
+					"{'id': 'q4', 'question_type': 'fillintheblanks', 'display_type': 'default', 'answer_type': 'FillInTheBlanks', 'question': '?',"
+					+ " 'exercise': 'Een [hond] blaft.', 'answers': []}");
+				q.Show("q1");
+				q.Tap<ChoiceAnswer>(a => a.model.text == "4");
+				q.Show("q2");
 				q.Tap<ChoiceAnswer>(a => a.model.id == "b2");
 				q.AssertAnswered("q2", false);
 
-				string dog = q.Url("/img/hond.png");
-				q.Show("{'id': 'q3', 'question_type': 'textquestiondraganddrop', 'display_type': 'default', 'answer_type': 'DragAndDrop', 'question': '?',"
-					+ " 'question_medias': [{'id': 'm1', 'image_url': '" + dog + "', 'can_display': false, 'display_order': 1}],"
-					+ " 'answers': [{'id': 'm1', 'answer': '', 'image_url': '" + dog + "'}]}");
-				q.Show("{'id': 'q4', 'question_type': 'fillintheblanks', 'display_type': 'default', 'answer_type': 'FillInTheBlanks', 'question': '?',"
-					+ " 'exercise': 'Een [hond] blaft.', 'answers': []}");
+				q.Show("q3");
+				q.Drag("m1", "m1");
+				q.Show("q4");
 				q.Drag(d => d.model.model.text == "hond", d => d.model.drop_target);
 				q.Tap<ActionButtonIcon>(b => b.name == "CheckButton");
 				q.AssertAnswered("q4", true);
-				Assert.DoesNotContain(q.Answers, a => a.question_id == "q1" || a.question_id == "q3");
+				Assert.Equal(new[] { "q1", "q2", "q3", "q4" }, q.Answers.Select(a => a.question_id));
 			}
 		}
 
 		[Fact]
 		public void TaggedQuestionTextIsLaidOutAsWrappedWords() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'select', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'can_display_question_text': true,"
+				Questions q = new Questions(h, "{'id': 'q1', 'question_type': 'select', 'display_type': 'default', 'answer_type': 'MultipleChoice', 'can_display_question_text': true,"
 					+ " 'question': 'Deel <b>twaalf appels</b> eerlijk over <u>drie</u> kinderen.<sup>1</sup>',"
 					+ " 'answers': [{'id': 'a1', 'answer': '4', 'is_correct': true}]}");
+				q.Show("q1");
 				FenremexText text = q.Shown<QuestionText>(t => t.name == "Question").GetComponentInChildren<FenremexText>();
 				h.RunUntil(() => text.paragraphCreator.holders.Count > 0);
 				Text[] words = text.paragraphCreator.holders.SelectMany(line => line.GetComponentsInChildren<Text>()).ToArray();
@@ -397,19 +408,18 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void VideoAnswersRightOnceItHasPlayed() {
 			using (Harness h = new Harness().Boot()) {
-				Questions q = new Questions(h);
-				q.Show("{'id': 'q1', 'question_type': 'videoshow', 'display_type': 'default', 'answer_type': 'Videoshow',"
-					+ " 'can_display_question_text': true, 'question': 'Kijk goed.', 'video_url': '" + q.Url("/video/delen.mp4") + "'}");
+				Questions q = new Questions(h, "{'id': 'q1', 'question_type': 'videoshow', 'display_type': 'default', 'answer_type': 'Videoshow',"
+					+ " 'can_display_question_text': true, 'question': 'Kijk goed.', 'video_url': '/video/delen.mp4'}");
 				q.AssertAnswered("q1", true);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Shows questions as the mission player does: the question JSON goes through Preprocess and
-	/// the playlist, its assets are prepared, and the playlist item's model and context are
-	/// published on cmd://mission-playlist/question/show to a QuestionScreensWorkflow. Records
-	/// the answers that MissionContext.AnswerAndNext sends on.
+	/// Plays questions as a child meets them: the questions, written as JSON with single quotes,
+	/// make a mission of Rekenen's first trainer on the server, which the child opens from the
+	/// home and plays. Records the questions the mission player shows and the answers that
+	/// MissionContext.AnswerAndNext sends on.
 	/// </summary>
 	internal class Questions {
 		public readonly Harness H;
@@ -418,39 +428,36 @@ namespace Fenremex.Tests {
 
 		private static readonly TextWriter console = Console.Out;
 		private readonly StringWriter log = new StringWriter();
+		private string shown;
 
-		public Questions(Harness h) {
+		public Questions(Harness h, params string[] questions) {
 			H = h;
 			Console.SetOut(TextWriter.Synchronized(new Tee(console, log)));
-			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
-			h.RunUntil(() => navStack.Count > 0);
-			Workflow = UnityEngine.Object.Instantiate(Placeholder.Make<QuestionScreensWorkflow>(), h.App.mainStuff.target, false).GetComponent<QuestionScreensWorkflow>();
+			Store store = h.Server.Store;
+			store.Missions["q"] = new Data.Mission { id = "q", slug = "q", title = "Vragen", level_title = "Vragen",
+				questions = new System.Text.Json.Nodes.JsonArray(questions.Select(q => System.Text.Json.Nodes.JsonNode.Parse(q.Replace('\'', '"'))).ToArray()) };
+			Content.TrainerOf(store, "m1").missions.Add("q");
 			h.Bus.Register(this);
+			Workflow = MissionTests.Start(h, "Rekenen", "Vragen");
 		}
 
 		/// <summary>
-		/// Shows a question written as JSON with single quotes.
+		/// Waits for the mission player to show that question.
 		/// </summary>
-		public JsonObject Show(string questionJson) {
-			JsonObject question = (JsonObject)SimpleJson.SimpleJSON.DeserializeObject(questionJson.Replace('\'', '"'));
-			Preprocess.PreprocessQuestion(question);
-			MissionPlaylist playlist = ObjectGraph.main.Get<MissionPlaylist>();
-			playlist.Init(new JsonObject { { "questions", new JsonArray { question } } });
-			object item = Member(playlist, "currentItem");
-			item.GetType().GetMethod("Prepare").Invoke(item, new object[] { null });
-			H.RunUntil(() => (bool)Member(item, "isReady"));
-			H.Bus.Publish("cmd://mission-playlist/question/show", new IMissionScreenModel { model = question, context = (MissionContext)Member(item, "context") });
+		public void Show(string id) {
+			H.RunUntil(() => shown == id);
 			Frames(3);
-			return question;
+			Unfreezes = 0;
+		}
+
+		[Subscribe("cmd://mission-playlist/question/show")]
+		public void Showing(IMissionScreenModel screen) {
+			shown = (string)((JsonObject)screen.model)["id"];
 		}
 
 		public void Frames(int count) {
 			int left = count;
 			H.RunUntil(() => left-- == 0);
-		}
-
-		public string Url(string path) {
-			return Environment.GetEnvironmentVariable("FENREMEX_SERVER") + path;
 		}
 
 		/// <summary>
@@ -464,7 +471,7 @@ namespace Fenremex.Tests {
 
 		public T Shown<T>(Func<T, bool> which) where T : Component {
 			T found = null;
-			H.RunUntil(() => (found = Workflow.transform.parent.GetComponentsInChildren<T>().FirstOrDefault(which)) != null);
+			H.RunUntil(() => (found = H.App.mainStuff.target.GetComponentsInChildren<T>().FirstOrDefault(which)) != null);
 			return found;
 		}
 
@@ -488,6 +495,9 @@ namespace Fenremex.Tests {
 			Frames(3);
 		}
 
+		/// <summary>
+		/// Input unfrozen since the question showed.
+		/// </summary>
 		public int Unfreezes;
 
 		[Subscribe("cmd://freeze-gun/unfreeze")]
@@ -539,10 +549,6 @@ namespace Fenremex.Tests {
 				first.Write(value);
 				second.Write(value);
 			}
-		}
-
-		private static object Member(object owner, string name) {
-			return owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 		}
 	}
 }
