@@ -1,27 +1,25 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-using Fenremex.Core.IOC;
+using Fenremex.App.LiveBattle;
+using Fenremex.Start;
 using Fenremex.TDD;
-using Fenremex.TDD.Modules;
 using Fenremex.TDD.UX;
 
 namespace Fenremex.Tests {
 
 	/// <summary>
-	/// The maker's own harness scenes that set up their own data, each run as its scene would be:
-	/// TDDInitializer with the default launch config of mock modules, then the harness object.
+	/// The maker's own harness scenes, each built as the start program builds it: TDDInitializer
+	/// with the default launch config, then the harness object.
 	/// </summary>
 	public class HarnessSceneTests {
 
 		[Fact]
 		public void TheActionButtonSceneLabelsItsButtons() {
 			using (new Harness()) {
-				GameObject harness = HarnessScene(typeof(ux_ActionButton));
+				GameObject harness = ComponentScene.Build("ux_ActionButton");
 				FrameLoop.Step();
 				Assert.Equal("Continue", Label(harness, "actionButton_default"));
 				Assert.Equal("Login", Label(harness, "actionButton_primary"));
@@ -32,7 +30,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void TheSQLiteSceneListsItsUsersAndAddsAndRemovesItsTestUser() {
 			using (Harness h = new Harness()) {
-				GameObject harness = HarnessScene(typeof(ux_SQLiteExample));
+				GameObject harness = ComponentScene.Build("ux_SQLiteExample");
 				ux_SQLiteExample example = harness.GetComponent<ux_SQLiteExample>();
 				Text label = new GameObject("Text").AddComponent<Text>();
 				label.transform.SetParent(example.addRemoveButton.transform, false);
@@ -50,25 +48,24 @@ namespace Fenremex.Tests {
 			}
 		}
 
-		static GameObject HarnessScene(Type harness) {
-			ModuleModelSet launchConfig = ScriptableObject.CreateInstance<ModuleModelSet>();
-			launchConfig.dataSet = new List<ModuleModel>();
-			foreach (Type module in new[] { typeof(i18nModuleMock), typeof(UserModuleMock) }) {
-				launchConfig.dataSet.Add(new ModuleModel { name = module.Name, enabled = true, prefab = Placeholder.Make(module) });
-			}
-			Resources.Register("LaunchConfig/TDD_Default_LaunchConfig", launchConfig);
+		[Fact]
+		public void TheRoomItemSceneLoadsItsCasesAndStepsToTheSecond() {
+			using (Harness h = new Harness()) {
+				GameObject scene = ComponentScene.Build("ux_LiveBattleRoomItem");
+				TestCaseNavigator navigator = null;
+				h.RunUntil(() => (navigator = scene.GetComponentInChildren<TestCaseNavigator>()) != null);
+				Text title = navigator.transform.Find("title").GetComponent<Text>();
+				Text coins = scene.GetComponentInChildren<LiveBattleRoomItem>().transform.Find("CoinsNumber").GetComponent<Text>();
+				Assert.Equal("Open room", title.text);
+				Assert.Equal("10", coins.text);
+				Assert.False(navigator.previousButton.activeSelf);
 
-			GameObject scene = new GameObject("Scene");
-			scene.SetActive(false);
-			GameObject initializerObject = new GameObject("TDDInitializer");
-			initializerObject.transform.SetParent(scene.transform, false);
-			initializerObject.AddComponent<RectTransform>();
-			TDDInitializer initializer = initializerObject.AddComponent<TDDInitializer>();
-			initializer.mainCamera = new GameObject("MainCamera").AddComponent<Camera>();
-			initializer.mainCanvas = new GameObject("MainCanvas").AddComponent<Canvas>();
-			GameObject harnessObject = UnityEngine.Object.Instantiate(Placeholder.Make(harness), scene.transform, false);
-			scene.SetActive(true);
-			return harnessObject;
+				navigator.WhenNextClicked();
+				Assert.Equal("Full room", title.text);
+				Assert.Equal("20", coins.text);
+				Assert.False(navigator.nextButton.activeSelf);
+				Assert.True(navigator.previousButton.activeSelf);
+			}
 		}
 
 		static string Label(GameObject harness, string button) {

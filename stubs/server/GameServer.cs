@@ -33,6 +33,7 @@ namespace Fenremex.Server {
 			Shop.Register(this);
 			Parent.Register(this);
 			Battles.Register(this, socket);
+			TestData.Register(this, dataDirectory);
 		}
 
 		public void Map(string method, string pattern, Access access, Action<Call> handler) {
