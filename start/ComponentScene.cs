@@ -16,7 +16,7 @@ namespace Fenremex.Start {
 
 	/// <summary>
 	/// Does the part of one of the maker's component scenes (ux_*): TDDInitializer with its cameras
-	/// and canvas, the default launch config it loads from Resources with the module prefabs such
+	/// and canvas, the event system, the default launch config it loads from Resources with the module prefabs such
 	/// scenes inject, the case navigator prefab, and the scene's own object.
 	/// </summary>
 	public static class ComponentScene {
@@ -33,13 +33,32 @@ namespace Fenremex.Start {
 			typeof(IAPModule),
 			typeof(Skins),
 			typeof(ContentIcons),
+			typeof(ImageZoomHolder),
+		};
+
+		/// <summary>
+		/// The components at the root of the prefabs the scenes hold, keyed as in TheScene.
+		/// </summary>
+		public static readonly Dictionary<string, Type[]> PrefabRoots = new Dictionary<string, Type[]> {
+			{ "ux_BattleEndscreen.screenBuilder", new[] { typeof(Fenremex.App.SplashBattle.BattleEndScreen) } },
+			{ "ux_GoodieGrid/goodieGrid/goodieListBuilder/itemPrefab", new[] { typeof(Fenremex.App.GoodieShop.GoodieShopItem) } },
+			{ "ux_FeaturedMissionPanel/prefab_FeaturedMissionPanel", new[] { typeof(Fenremex.App.Mission.MissionItem), typeof(MissionItemLayout) } },
+			{ "ux_MissionListItem/prefab_MissionListItem", new[] { typeof(Fenremex.App.Mission.MissionItem), typeof(MissionItemLayout) } },
+		};
+
+		/// <summary>
+		/// What a scene's inspector sets on its object: the assets it holds and its test-case urls.
+		/// </summary>
+		public static readonly Dictionary<string, Action<GameObject>> SceneValues = new Dictionary<string, Action<GameObject>> {
+			{ "ux_BattleItem", scene => scene.GetComponent<Fenremex.TDD.UX.ux_BattleItem>().dataSet = Avatars() },
+			{ "ux_BattleEndscreen", scene => scene.GetComponent<ux_BattleEndscreen>().imagesSet = ContentIcons.Icons("avatar_1", "avatar_2") },
 		};
 
 		public static GameObject Build(string name) {
 			Type sceneType = typeof(TDDInitializer).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
 			if (sceneType == null) throw new ArgumentException("no scene " + name);
 
-			foreach (KeyValuePair<string, Type[]> root in TheScene.ScreenRoots) Placeholder.Roots[root.Key] = root.Value;
+			foreach (KeyValuePair<string, Type[]> root in TheScene.ScreenRoots.Concat(PrefabRoots)) Placeholder.Roots[root.Key] = root.Value;
 			Placeholder.Assets[typeof(Fenremex.App.SplashBattle.BattleItemStatusSet)] = BattleStatuses.Set;
 			AnimationClips.Register();
 
@@ -63,10 +82,26 @@ namespace Fenremex.Start {
 			canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
 			initializer.mainCanvas = canvas.AddComponent<Canvas>();
 			initializer.mainCanvasScaler = canvas.AddComponent<CanvasScaler>();
+			GameObject eventSystem = new GameObject("EventSystem");
+			eventSystem.transform.SetParent(scene.transform, false);
+			eventSystem.AddComponent<UnityEngine.EventSystems.EventSystem>();
+			eventSystem.AddComponent<Fenremex.App.Arcade.SensitivityAdjuster>();
 			GameObject sceneObject = UnityEngine.Object.Instantiate(Placeholder.Make(sceneType), scene.transform, false);
 			sceneObject.name = name;
+			Action<GameObject> values;
+			if (SceneValues.TryGetValue(name, out values)) values(sceneObject);
 			scene.SetActive(true);
 			return sceneObject;
+		}
+
+		private static UserAvatarModelSet Avatars() {
+			UserAvatarModelSet set = ScriptableObject.CreateInstance<UserAvatarModelSet>();
+			set.avatarItems = new[] {
+				new Fenremex.App.User.UserAvatarModel { avatar_id = "1", avatar_url = "/img/avatar-1.png", sprite = Resources.Load<Sprite>("avatar_1") },
+				new Fenremex.App.User.UserAvatarModel { avatar_id = "2", avatar_url = "/img/avatar-2.png", sprite = Resources.Load<Sprite>("avatar_2") }
+			};
+			// Loaded as the asset would be: its lookup is built when it is enabled.
+			return UnityEngine.Object.Instantiate(set);
 		}
 
 		/// <summary>

@@ -28,7 +28,7 @@ namespace Fenremex.Start {
 			return Icons("avatar_1", "avatar_2");
 		}
 
-		private static ImageItemList Icons(params string[] names) {
+		public static ImageItemList Icons(params string[] names) {
 			ImageItemList list = ScriptableObject.CreateInstance<ImageItemList>();
 			foreach (string name in names) {
 				list.imageItems.Add(new ImageItem { name = name, sprite = Resources.Load<Sprite>(name) });

@@ -50,7 +50,7 @@ namespace Fenremex.Core.IOC {
 
 		private readonly List<Binding> bindings = new List<Binding>();
 		private readonly Dictionary<Type, object> singletons = new Dictionary<Type, object>();
-		private readonly List<Type> making = new List<Type>();
+		private readonly List<string> making = new List<string>();
 
 		public static ObjectGraph Create(object moduleProvider) {
 			ObjectGraph graph = new ObjectGraph();
@@ -187,7 +187,7 @@ namespace Fenremex.Core.IOC {
 
 		private object Provide(Binding binding) {
 			if (binding.made) return binding.instance;
-			Enter(binding.type);
+			Enter(binding.type, binding.name);
 			try {
 				object value = Invoke(() => binding.provider.Invoke(binding.module, Arguments(binding.provider.GetParameters())));
 				if (binding.singleton && value != null) {
@@ -196,7 +196,7 @@ namespace Fenremex.Core.IOC {
 				}
 				return value;
 			} finally {
-				Leave(binding.type);
+				Leave(binding.type, binding.name);
 			}
 		}
 
@@ -262,16 +262,20 @@ namespace Fenremex.Core.IOC {
 			}
 		}
 
-		private void Enter(Type type) {
-			if (making.Contains(type)) {
-				IEnumerable<Type> loop = making.Skip(making.IndexOf(type)).Concat(new Type[] { type });
-				throw new IOCException("circular dependency: " + string.Join(" -> ", loop.Select(t => t.FullName).ToArray()));
+		/// <summary>
+		/// A named binding is its own step, so a provider may take the named binding of its type.
+		/// </summary>
+		private void Enter(Type type, string name = null) {
+			string step = name == null ? type.FullName : type.FullName + " '" + name + "'";
+			if (making.Contains(step)) {
+				IEnumerable<string> loop = making.Skip(making.IndexOf(step)).Concat(new string[] { step });
+				throw new IOCException("circular dependency: " + string.Join(" -> ", loop.ToArray()));
 			}
-			making.Add(type);
+			making.Add(step);
 		}
 
-		private void Leave(Type type) {
-			making.Remove(type);
+		private void Leave(Type type, string name = null) {
+			making.Remove(name == null ? type.FullName : type.FullName + " '" + name + "'");
 		}
 
 		private static object Invoke(Func<object> call) {
