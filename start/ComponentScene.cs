@@ -47,11 +47,36 @@ namespace Fenremex.Start {
 		};
 
 		/// <summary>
+		/// The scenes' objects that hold the same prefab as one of the app's screens or their parts,
+		/// by their path in the scene: the screen builder's field in TheScene, or the part's path.
+		/// </summary>
+		public static readonly Dictionary<string, string> SameAsApp = new Dictionary<string, string> {
+			{ "ux_AdaptiveMathCalculator/screen", "QuestionScreensWorkflow.calculatorQuestionScreen" },
+			{ "ux_QuestionType_ColoringPicture/ColoringPictureQuestionScreen", "QuestionScreensWorkflow.coloringPictureScreen" },
+			{ "ux_QuestionType_DragnDrop/screen", "QuestionScreensWorkflow.dragnDropQuestionScreen" },
+			{ "ux_QuestionType_FillInBlanks/FillInBlanksQuestionManager", "QuestionScreensWorkflow.fillInBlanksScreen" },
+			{ "ux_QuestionType_Highlight/HighlightQuestionManager", "QuestionScreensWorkflow.highlightScreen" },
+			{ "ux_QuestionType_Memory/MemoryQuestionManager", "QuestionScreensWorkflow.memoryScreen" },
+			{ "ux_BubblePopper/screen", "QuestionScreensWorkflow.bubblePopperScreen" },
+			{ "ux_PuzzleGame/PuzzleGame", "QuestionScreensWorkflow.puzzleScreen" },
+			{ "ux_ChoiceQuestionPanel/choiceQuestion", "BasicTextAnswerQuestionScreen/textAnswers" },
+			{ "ux_SplashBattleHeader/header", "SplashBattleMissionPlayer/missionHeader" },
+		};
+
+		/// <summary>
 		/// What a scene's inspector sets on its object: the assets it holds and its test-case urls.
 		/// </summary>
 		public static readonly Dictionary<string, Action<GameObject>> SceneValues = new Dictionary<string, Action<GameObject>> {
 			{ "ux_BattleItem", scene => scene.GetComponent<Fenremex.TDD.UX.ux_BattleItem>().dataSet = Avatars() },
 			{ "ux_BattleEndscreen", scene => scene.GetComponent<ux_BattleEndscreen>().imagesSet = ContentIcons.Icons("avatar_1", "avatar_2") },
+			{ "ux_AnswerResultFeedback", scene => scene.GetComponent<ux_AnswerResultFeedback>().testCaseURL = "/splash-battle/progress" },
+			{ "ux_SplashBattleHeader", scene => scene.GetComponent<ux_SplashBattleHeader>().testCaseURL = "/splash-battle/progress" },
+			{ "ux_ChoiceQuestionPanel", scene => scene.GetComponent<ux_ChoiceQuestionPanel>().testCaseURL = "/mission/question-type/select" },
+			{ "ux_MissionPlaylist", scene => scene.GetComponent<ux_MissionPlaylist>().testCaseUrl = "/mission/playlist" },
+			{ "ux_ProgressExample", scene => scene.GetComponent<ux_ProgressExample>().TestCaseUrl = "/mission/progress" },
+			{ "ux_BoardsTester", scene => scene.GetComponent<ux_BoardsTester>().controller = Display<Fenremex.App.Catapult.BoardsDisplayTypeController>(scene, MinigameScenes.Boards(MinigameScenes.Dent())) },
+			{ "ux_CansTester", scene => scene.GetComponent<ux_CansTester>().controller = Display<Fenremex.App.Catapult.CansDisplayTypeController>(scene, MinigameScenes.Cans(MinigameScenes.Dent())) },
+			{ "ux_PanelsTester", scene => scene.GetComponent<ux_PanelsTester>().controller = Display<Fenremex.App.Catapult.PanelsDisplayTypeController>(scene, MinigameScenes.Panels(MinigameScenes.Dent())) },
 		};
 
 		public static GameObject Build(string name) {
@@ -59,6 +84,7 @@ namespace Fenremex.Start {
 			if (sceneType == null) throw new ArgumentException("no scene " + name);
 
 			foreach (KeyValuePair<string, Type[]> root in TheScene.ScreenRoots.Concat(PrefabRoots)) Placeholder.Roots[root.Key] = root.Value;
+			foreach (KeyValuePair<string, string> same in SameAsApp) HoldSame(same.Key, same.Value);
 			Placeholder.Assets[typeof(Fenremex.App.SplashBattle.BattleItemStatusSet)] = BattleStatuses.Set;
 			AnimationClips.Register();
 
@@ -82,6 +108,8 @@ namespace Fenremex.Start {
 			canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
 			initializer.mainCanvas = canvas.AddComponent<Canvas>();
 			initializer.mainCanvasScaler = canvas.AddComponent<CanvasScaler>();
+			initializer.gamesBridge = UnityEngine.Object.Instantiate(Placeholder.Make<Fenremex.App.Bridges.GamesManager>(), scene.transform, false).GetComponent<Fenremex.App.Bridges.GamesManager>();
+			MinigameScenes.Register(initializer.gamesBridge);
 			GameObject eventSystem = new GameObject("EventSystem");
 			eventSystem.transform.SetParent(scene.transform, false);
 			eventSystem.AddComponent<UnityEngine.EventSystems.EventSystem>();
@@ -92,6 +120,27 @@ namespace Fenremex.Start {
 			if (SceneValues.TryGetValue(name, out values)) values(sceneObject);
 			scene.SetActive(true);
 			return sceneObject;
+		}
+
+		private static void HoldSame(string path, string app) {
+			Type[] root;
+			TheScene.ScreenRoots.TryGetValue(app, out root);
+			string prefix = app.Contains('.') ? root[0].Name : app;
+			if (root != null) Placeholder.Roots[path] = root;
+			foreach (KeyValuePair<string, Type[]> part in TheScene.ScreenRoots.Where(r => r.Key.StartsWith(prefix + "/")).ToList()) {
+				Placeholder.Roots[path + part.Key.Substring(prefix.Length)] = part.Value;
+			}
+		}
+
+		/// <summary>
+		/// One of the catapult's target displays, as the scene holds it in place of the blank one:
+		/// with no player to follow, its camera stays still.
+		/// </summary>
+		private static T Display<T>(GameObject scene, GameObject prefab) where T : Component {
+			UnityEngine.Object.Destroy(scene.transform.Find("controller").gameObject);
+			GameObject display = UnityEngine.Object.Instantiate(prefab, scene.transform, false);
+			display.GetComponentInChildren<Fenremex.App.Catapult.CatapultWorldCamera>(true).enabled = false;
+			return display.GetComponent<T>();
 		}
 
 		private static UserAvatarModelSet Avatars() {

@@ -67,14 +67,14 @@ namespace Fenremex.Start {
 			scene.SetActive(true);
 		}
 
-		private static GameObject Cans(GameObject dent) {
+		internal static GameObject Cans(GameObject dent) {
 			GameObject display = Placeholder.Make<CansDisplayTypeController>();
 			Aim(display.GetComponent<CansDisplayTypeController>().myCamera);
 			for (int i = 0; i < 4; i++) Target<CanCatapultTarget>(display, "Can" + i, dent);
 			return display;
 		}
 
-		private static GameObject Boards(GameObject dent) {
+		internal static GameObject Boards(GameObject dent) {
 			GameObject display = Placeholder.Make<BoardsDisplayTypeController>();
 			BoardsDisplayTypeController boards = display.GetComponent<BoardsDisplayTypeController>();
 			Aim(boards.myCamera);
@@ -87,7 +87,7 @@ namespace Fenremex.Start {
 			return display;
 		}
 
-		private static GameObject Panels(GameObject dent) {
+		internal static GameObject Panels(GameObject dent) {
 			GameObject display = Placeholder.Make<PanelsDisplayTypeController>();
 			PanelsDisplayTypeController panels = display.GetComponent<PanelsDisplayTypeController>();
 			Aim(panels.myCamera);
@@ -122,7 +122,7 @@ namespace Fenremex.Start {
 			return target;
 		}
 
-		private static GameObject Dent() {
+		internal static GameObject Dent() {
 			GameObject dent = Placeholder.Make(typeof(CatapultDentManager), typeof(SpriteRenderer));
 			dent.GetComponent<CatapultDentManager>().Sprites = new[] { Resources.Load<Sprite>("Catapult/dent") };
 			return dent;
