@@ -44,6 +44,9 @@ namespace Fenremex.Start {
 			{ "ux_GoodieGrid/goodieGrid/goodieListBuilder/itemPrefab", new[] { typeof(Fenremex.App.GoodieShop.GoodieShopItem) } },
 			{ "ux_FeaturedMissionPanel/prefab_FeaturedMissionPanel", new[] { typeof(Fenremex.App.Mission.MissionItem), typeof(MissionItemLayout) } },
 			{ "ux_MissionListItem/prefab_MissionListItem", new[] { typeof(Fenremex.App.Mission.MissionItem), typeof(MissionItemLayout) } },
+			{ "ux_UserTile/UserTile", new[] { typeof(Fenremex.App.UserTile.UserTile) } },
+			{ "ux_AvatarShopGrid/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
+			{ "ux_AvatarInventoryGrid/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
 		};
 
 		/// <summary>
@@ -61,6 +64,7 @@ namespace Fenremex.Start {
 			{ "ux_PuzzleGame/PuzzleGame", "QuestionScreensWorkflow.puzzleScreen" },
 			{ "ux_ChoiceQuestionPanel/choiceQuestion", "BasicTextAnswerQuestionScreen/textAnswers" },
 			{ "ux_SplashBattleHeader/header", "SplashBattleMissionPlayer/missionHeader" },
+			{ "ux_ChangeAvatarScreen/changeAvatarScreen", "StudentWorkflow.avatarChangeScreen" },
 		};
 
 		/// <summary>
@@ -68,6 +72,15 @@ namespace Fenremex.Start {
 		/// </summary>
 		public static readonly Dictionary<string, Action<GameObject>> SceneValues = new Dictionary<string, Action<GameObject>> {
 			{ "ux_BattleItem", scene => scene.GetComponent<Fenremex.TDD.UX.ux_BattleItem>().dataSet = Avatars() },
+			{ "ux_UserTile", scene => scene.GetComponent<Fenremex.TDD.UX.ux_UserTile>().avatars = Avatars() },
+			{ "ux_Avatar", scene => scene.GetComponent<Fenremex.TDD.UX.ux_Avatar>().dataSet = Avatars() },
+			{ "ux_AvatarItem", scene => scene.GetComponent<Fenremex.App.AvatarShop.Example.ux_AvatarItem>().imagesSet = Avatars() },
+			{ "ux_AvatarBuyDialoguePopup", scene => scene.GetComponent<Fenremex.App.AvatarShop.Example.ux_AvatarBuyDialoguePopup>().imagesSet = Avatars() },
+			{ "ux_AvatarItemProfile", scene => scene.GetComponent<Fenremex.App.AvatarShop.Example.ux_AvatarItemProfile>().imagesSet = Avatars() },
+			{ "ux_ProfileChildScreen", scene => scene.GetComponent<Fenremex.App.ProfileChild.ux_ProfileChildScreen>().imagesSet = Avatars() },
+			{ "ux_AnswerButton", scene => scene.GetComponent<Fenremex.TDD.UX.ux_AnswerButton>().mockAudio = Sounds(2) },
+			{ "ux_AudioButton", scene => scene.GetComponent<Fenremex.TDD.UX.ux_AudioButton>().dataList = Sounds(3) },
+			{ "ux_Buttons", scene => scene.GetComponent<Fenremex.TDD.UX.ux_Buttons>().dataSet = Buttons("Start", "Stop") },
 			{ "ux_BattleEndscreen", scene => scene.GetComponent<ux_BattleEndscreen>().imagesSet = ContentIcons.Icons("avatar_1", "avatar_2") },
 			{ "ux_AnswerResultFeedback", scene => scene.GetComponent<ux_AnswerResultFeedback>().testCaseURL = "/splash-battle/progress" },
 			{ "ux_SplashBattleHeader", scene => scene.GetComponent<ux_SplashBattleHeader>().testCaseURL = "/splash-battle/progress" },
@@ -147,10 +160,25 @@ namespace Fenremex.Start {
 			UserAvatarModelSet set = ScriptableObject.CreateInstance<UserAvatarModelSet>();
 			set.avatarItems = new[] {
 				new Fenremex.App.User.UserAvatarModel { avatar_id = "1", avatar_url = "/img/avatar-1.png", sprite = Resources.Load<Sprite>("avatar_1") },
-				new Fenremex.App.User.UserAvatarModel { avatar_id = "2", avatar_url = "/img/avatar-2.png", sprite = Resources.Load<Sprite>("avatar_2") }
+				new Fenremex.App.User.UserAvatarModel { avatar_id = "2", avatar_url = "/img/avatar-2.png", sprite = Resources.Load<Sprite>("avatar_2") },
+				new Fenremex.App.User.UserAvatarModel { avatar_id = "3", avatar_url = "/img/avatar-3.png", sprite = Resources.Load<Sprite>("avatar_3") }
 			};
 			// Loaded as the asset would be: its lookup is built when it is enabled.
 			return UnityEngine.Object.Instantiate(set);
+		}
+
+		private static AudioModelSet Sounds(int count) {
+			AudioModelSet set = ScriptableObject.CreateInstance<AudioModelSet>();
+			for (int i = 1; i <= count; i++) {
+				set.audioItems.Add(new Fenremex.App.UI.AudioModel { audio_url = "/audio/sound-" + i + ".mp3", clip = Resources.Load<AudioClip>("sound_" + i) });
+			}
+			return set;
+		}
+
+		private static ButtonWithOptionalIconModelSet Buttons(params string[] labels) {
+			ButtonWithOptionalIconModelSet set = ScriptableObject.CreateInstance<ButtonWithOptionalIconModelSet>();
+			foreach (string label in labels) set.buttonItems.Add(new Fenremex.App.UI.ButtonWithOptionalIconModel(label, Resources.Load<Sprite>("icon_" + label)));
+			return set;
 		}
 
 		/// <summary>
