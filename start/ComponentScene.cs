@@ -46,6 +46,8 @@ namespace Fenremex.Start {
 			{ "ux_MissionListItem/prefab_MissionListItem", new[] { typeof(Fenremex.App.Mission.MissionItem), typeof(MissionItemLayout) } },
 			{ "ux_UserTile/UserTile", new[] { typeof(Fenremex.App.UserTile.UserTile) } },
 			{ "ux_AvatarShopGrid/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
+			{ "ux_ScreenHUD/hudScreen", new[] { typeof(Fenremex.App.UI.ScreenHUD_UI) } },
+			{ "ux_AddingAll/list/itemPrefab", new[] { typeof(Fenremex.App.UI.ButtonWithOptionalIcon), typeof(Fenremex.App.UI.GenericButton) } },
 			{ "ux_AvatarInventoryGrid/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
 		};
 
@@ -65,6 +67,9 @@ namespace Fenremex.Start {
 			{ "ux_ChoiceQuestionPanel/choiceQuestion", "BasicTextAnswerQuestionScreen/textAnswers" },
 			{ "ux_SplashBattleHeader/header", "SplashBattleMissionPlayer/missionHeader" },
 			{ "ux_ChangeAvatarScreen/changeAvatarScreen", "StudentWorkflow.avatarChangeScreen" },
+			{ "ux_SettingsScreen/screen", "LoginWorkflow.settingsScreen" },
+			{ "ux_ThreeWayQ/proxy", "QuestionScreensWorkflow.laneSwitcherScreen" },
+			{ "ux_StudentWorkflow/workflow", "AppWorkflowManager.studentWorkflowBuilder" },
 		};
 
 		/// <summary>
@@ -80,6 +85,8 @@ namespace Fenremex.Start {
 			{ "ux_ProfileChildScreen", scene => scene.GetComponent<Fenremex.App.ProfileChild.ux_ProfileChildScreen>().imagesSet = Avatars() },
 			{ "ux_AnswerButton", scene => scene.GetComponent<Fenremex.TDD.UX.ux_AnswerButton>().mockAudio = Sounds(2) },
 			{ "ux_AudioButton", scene => scene.GetComponent<Fenremex.TDD.UX.ux_AudioButton>().dataList = Sounds(3) },
+			{ "ux_AddingAll", scene => scene.GetComponent<Fenremex.TDD.UX.ux_AddingAll>().sceneFile = SceneList() },
+			{ "ux_SQLiteExample", scene => Label(scene.GetComponent<Fenremex.TDD.UX.ux_SQLiteExample>().addRemoveButton, "add") },
 			{ "ux_Buttons", scene => scene.GetComponent<Fenremex.TDD.UX.ux_Buttons>().dataSet = Buttons("Start", "Stop") },
 			{ "ux_BattleEndscreen", scene => scene.GetComponent<ux_BattleEndscreen>().imagesSet = ContentIcons.Icons("avatar_1", "avatar_2") },
 			{ "ux_AnswerResultFeedback", scene => scene.GetComponent<ux_AnswerResultFeedback>().testCaseURL = "/splash-battle/progress" },
@@ -165,6 +172,26 @@ namespace Fenremex.Start {
 			};
 			// Loaded as the asset would be: its lookup is built when it is enabled.
 			return UnityEngine.Object.Instantiate(set);
+		}
+
+		/// <summary>
+		/// The maker's list of the component scenes, as the scene-list scene reads it.
+		/// </summary>
+		private static TestableItemList SceneList() {
+			IEnumerable<string> names = typeof(TDDInitializer).Assembly.GetTypes().Where(t => t.Name.StartsWith("ux_") && typeof(Component).IsAssignableFrom(t)).Select(t => t.Name).OrderBy(n => n);
+			SimpleJson.JsonArray scenes = new SimpleJson.JsonArray();
+			scenes.AddRange(names.Select(n => "Assets/Scenes/" + n + ".unity"));
+			SimpleJson.JsonObject json = new SimpleJson.JsonObject();
+			json["scenes"] = scenes;
+			TestableItemList list = ScriptableObject.CreateInstance<TestableItemList>();
+			list.testCases = new[] { new TestableItem { title = "Scenes", jsonData = json.ToString() } };
+			return list;
+		}
+
+		private static void Label(Button button, string text) {
+			Text label = new GameObject("Text").AddComponent<Text>();
+			label.transform.SetParent(button.transform, false);
+			label.text = text;
 		}
 
 		private static AudioModelSet Sounds(int count) {

@@ -32,9 +32,7 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness()) {
 				GameObject harness = ComponentScene.Build("ux_SQLiteExample");
 				ux_SQLiteExample example = harness.GetComponent<ux_SQLiteExample>();
-				Text label = new GameObject("Text").AddComponent<Text>();
-				label.transform.SetParent(example.addRemoveButton.transform, false);
-				label.text = "add";
+				Text label = example.addRemoveButton.GetComponentInChildren<Text>();
 				h.RunUntil(() => example.savedEntriesText.text.StartsWith("SavedUsers: Entries "));
 				Assert.DoesNotContain("user_id=20,", example.savedEntriesText.text);
 
