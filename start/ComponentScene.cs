@@ -4,20 +4,26 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
+using Fenremex.App.AvatarShop.Example;
+using Fenremex.App.Catapult;
 using Fenremex.App.IAP;
+using Fenremex.App.UI;
+using Fenremex.App.User;
 using Fenremex.Core.i18n;
 using Fenremex.Core.IOC;
 using Fenremex.Core.Network;
 using Fenremex.TDD;
 using Fenremex.TDD.Modules;
+using Fenremex.TDD.UX;
 using Fenremex.TheApp.Modules;
 
 namespace Fenremex.Start {
 
 	/// <summary>
-	/// Does the part of one of the maker's component scenes (ux_*): TDDInitializer with its cameras
-	/// and canvas, the event system, the default launch config it loads from Resources with the module prefabs such
-	/// scenes inject, the case navigator prefab, and the scene's own object.
+	/// Does the part of one of the maker's component scenes (ux_*): TDDInitializer with its camera,
+	/// canvas and games bridge, the event system, the default launch config it loads from Resources
+	/// with the module prefabs such scenes inject, the case navigator prefab, and the scene's own
+	/// object with what its scene holds.
 	/// </summary>
 	public static class ComponentScene {
 
@@ -46,8 +52,8 @@ namespace Fenremex.Start {
 			{ "ux_MissionListItem/prefab_MissionListItem", new[] { typeof(Fenremex.App.Mission.MissionItem), typeof(MissionItemLayout) } },
 			{ "ux_UserTile/UserTile", new[] { typeof(Fenremex.App.UserTile.UserTile) } },
 			{ "ux_AvatarShopGrid/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
-			{ "ux_ScreenHUD/hudScreen", new[] { typeof(Fenremex.App.UI.ScreenHUD_UI) } },
-			{ "ux_AddingAll/list/itemPrefab", new[] { typeof(Fenremex.App.UI.ButtonWithOptionalIcon), typeof(Fenremex.App.UI.GenericButton) } },
+			{ "ux_ScreenHUD/hudScreen", new[] { typeof(ScreenHUD_UI) } },
+			{ "ux_AddingAll/list/itemPrefab", new[] { typeof(ButtonWithOptionalIcon), typeof(GenericButton) } },
 			{ "ux_AvatarInventoryGrid/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
 		};
 
@@ -76,27 +82,27 @@ namespace Fenremex.Start {
 		/// What a scene's inspector sets on its object: the assets it holds and its test-case urls.
 		/// </summary>
 		public static readonly Dictionary<string, Action<GameObject>> SceneValues = new Dictionary<string, Action<GameObject>> {
-			{ "ux_BattleItem", scene => scene.GetComponent<Fenremex.TDD.UX.ux_BattleItem>().dataSet = Avatars() },
-			{ "ux_UserTile", scene => scene.GetComponent<Fenremex.TDD.UX.ux_UserTile>().avatars = Avatars() },
-			{ "ux_Avatar", scene => scene.GetComponent<Fenremex.TDD.UX.ux_Avatar>().dataSet = Avatars() },
-			{ "ux_AvatarItem", scene => scene.GetComponent<Fenremex.App.AvatarShop.Example.ux_AvatarItem>().imagesSet = Avatars() },
-			{ "ux_AvatarBuyDialoguePopup", scene => scene.GetComponent<Fenremex.App.AvatarShop.Example.ux_AvatarBuyDialoguePopup>().imagesSet = Avatars() },
-			{ "ux_AvatarItemProfile", scene => scene.GetComponent<Fenremex.App.AvatarShop.Example.ux_AvatarItemProfile>().imagesSet = Avatars() },
+			{ "ux_BattleItem", scene => scene.GetComponent<ux_BattleItem>().dataSet = Avatars() },
+			{ "ux_UserTile", scene => scene.GetComponent<ux_UserTile>().avatars = Avatars() },
+			{ "ux_Avatar", scene => scene.GetComponent<ux_Avatar>().dataSet = Avatars() },
+			{ "ux_AvatarItem", scene => scene.GetComponent<ux_AvatarItem>().imagesSet = Avatars() },
+			{ "ux_AvatarBuyDialoguePopup", scene => scene.GetComponent<ux_AvatarBuyDialoguePopup>().imagesSet = Avatars() },
+			{ "ux_AvatarItemProfile", scene => scene.GetComponent<ux_AvatarItemProfile>().imagesSet = Avatars() },
 			{ "ux_ProfileChildScreen", scene => scene.GetComponent<Fenremex.App.ProfileChild.ux_ProfileChildScreen>().imagesSet = Avatars() },
-			{ "ux_AnswerButton", scene => scene.GetComponent<Fenremex.TDD.UX.ux_AnswerButton>().mockAudio = Sounds(2) },
-			{ "ux_AudioButton", scene => scene.GetComponent<Fenremex.TDD.UX.ux_AudioButton>().dataList = Sounds(3) },
-			{ "ux_AddingAll", scene => scene.GetComponent<Fenremex.TDD.UX.ux_AddingAll>().sceneFile = SceneList() },
-			{ "ux_SQLiteExample", scene => Label(scene.GetComponent<Fenremex.TDD.UX.ux_SQLiteExample>().addRemoveButton, "add") },
-			{ "ux_Buttons", scene => scene.GetComponent<Fenremex.TDD.UX.ux_Buttons>().dataSet = Buttons("Start", "Stop") },
+			{ "ux_AnswerButton", scene => scene.GetComponent<ux_AnswerButton>().mockAudio = Sounds(2) },
+			{ "ux_AudioButton", scene => scene.GetComponent<ux_AudioButton>().dataList = Sounds(3) },
+			{ "ux_AddingAll", scene => scene.GetComponent<ux_AddingAll>().sceneFile = SceneList() },
+			{ "ux_SQLiteExample", scene => Label(scene.GetComponent<ux_SQLiteExample>().addRemoveButton, "add") },
+			{ "ux_Buttons", scene => scene.GetComponent<ux_Buttons>().dataSet = Buttons("Start", "Stop") },
 			{ "ux_BattleEndscreen", scene => scene.GetComponent<ux_BattleEndscreen>().imagesSet = ContentIcons.Icons("avatar_1", "avatar_2") },
 			{ "ux_AnswerResultFeedback", scene => scene.GetComponent<ux_AnswerResultFeedback>().testCaseURL = "/splash-battle/progress" },
 			{ "ux_SplashBattleHeader", scene => scene.GetComponent<ux_SplashBattleHeader>().testCaseURL = "/splash-battle/progress" },
 			{ "ux_ChoiceQuestionPanel", scene => scene.GetComponent<ux_ChoiceQuestionPanel>().testCaseURL = "/mission/question-type/select" },
 			{ "ux_MissionPlaylist", scene => scene.GetComponent<ux_MissionPlaylist>().testCaseUrl = "/mission/playlist" },
 			{ "ux_ProgressExample", scene => scene.GetComponent<ux_ProgressExample>().TestCaseUrl = "/mission/progress" },
-			{ "ux_BoardsTester", scene => scene.GetComponent<ux_BoardsTester>().controller = Display<Fenremex.App.Catapult.BoardsDisplayTypeController>(scene, MinigameScenes.Boards(MinigameScenes.Dent())) },
-			{ "ux_CansTester", scene => scene.GetComponent<ux_CansTester>().controller = Display<Fenremex.App.Catapult.CansDisplayTypeController>(scene, MinigameScenes.Cans(MinigameScenes.Dent())) },
-			{ "ux_PanelsTester", scene => scene.GetComponent<ux_PanelsTester>().controller = Display<Fenremex.App.Catapult.PanelsDisplayTypeController>(scene, MinigameScenes.Panels(MinigameScenes.Dent())) },
+			{ "ux_BoardsTester", scene => scene.GetComponent<ux_BoardsTester>().controller = Display<BoardsDisplayTypeController>(scene, MinigameScenes.Boards(MinigameScenes.Dent())) },
+			{ "ux_CansTester", scene => scene.GetComponent<ux_CansTester>().controller = Display<CansDisplayTypeController>(scene, MinigameScenes.Cans(MinigameScenes.Dent())) },
+			{ "ux_PanelsTester", scene => scene.GetComponent<ux_PanelsTester>().controller = Display<PanelsDisplayTypeController>(scene, MinigameScenes.Panels(MinigameScenes.Dent())) },
 		};
 
 		public static GameObject Build(string name) {
@@ -159,16 +165,16 @@ namespace Fenremex.Start {
 		private static T Display<T>(GameObject scene, GameObject prefab) where T : Component {
 			UnityEngine.Object.Destroy(scene.transform.Find("controller").gameObject);
 			GameObject display = UnityEngine.Object.Instantiate(prefab, scene.transform, false);
-			display.GetComponentInChildren<Fenremex.App.Catapult.CatapultWorldCamera>(true).enabled = false;
+			display.GetComponentInChildren<CatapultWorldCamera>(true).enabled = false;
 			return display.GetComponent<T>();
 		}
 
 		private static UserAvatarModelSet Avatars() {
 			UserAvatarModelSet set = ScriptableObject.CreateInstance<UserAvatarModelSet>();
 			set.avatarItems = new[] {
-				new Fenremex.App.User.UserAvatarModel { avatar_id = "1", avatar_url = "/img/avatar-1.png", sprite = Resources.Load<Sprite>("avatar_1") },
-				new Fenremex.App.User.UserAvatarModel { avatar_id = "2", avatar_url = "/img/avatar-2.png", sprite = Resources.Load<Sprite>("avatar_2") },
-				new Fenremex.App.User.UserAvatarModel { avatar_id = "3", avatar_url = "/img/avatar-3.png", sprite = Resources.Load<Sprite>("avatar_3") }
+				new UserAvatarModel { avatar_id = "1", avatar_url = "/img/avatar-1.png", sprite = Resources.Load<Sprite>("avatar_1") },
+				new UserAvatarModel { avatar_id = "2", avatar_url = "/img/avatar-2.png", sprite = Resources.Load<Sprite>("avatar_2") },
+				new UserAvatarModel { avatar_id = "3", avatar_url = "/img/avatar-3.png", sprite = Resources.Load<Sprite>("avatar_3") }
 			};
 			// Loaded as the asset would be: its lookup is built when it is enabled.
 			return UnityEngine.Object.Instantiate(set);
@@ -197,14 +203,14 @@ namespace Fenremex.Start {
 		private static AudioModelSet Sounds(int count) {
 			AudioModelSet set = ScriptableObject.CreateInstance<AudioModelSet>();
 			for (int i = 1; i <= count; i++) {
-				set.audioItems.Add(new Fenremex.App.UI.AudioModel { audio_url = "/audio/sound-" + i + ".mp3", clip = Resources.Load<AudioClip>("sound_" + i) });
+				set.audioItems.Add(new AudioModel { audio_url = "/audio/sound-" + i + ".mp3", clip = Resources.Load<AudioClip>("sound_" + i) });
 			}
 			return set;
 		}
 
 		private static ButtonWithOptionalIconModelSet Buttons(params string[] labels) {
 			ButtonWithOptionalIconModelSet set = ScriptableObject.CreateInstance<ButtonWithOptionalIconModelSet>();
-			foreach (string label in labels) set.buttonItems.Add(new Fenremex.App.UI.ButtonWithOptionalIconModel(label, Resources.Load<Sprite>("icon_" + label)));
+			foreach (string label in labels) set.buttonItems.Add(new ButtonWithOptionalIconModel(label, Resources.Load<Sprite>("icon_" + label)));
 			return set;
 		}
 
