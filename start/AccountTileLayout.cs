@@ -8,15 +8,8 @@ namespace Fenremex.Start {
 	/// </summary>
 	public class AccountTileLayout : MonoBehaviour {
 		void Awake() {
-			Hold("LoginToWebAccount");
-			Hold("Logout");
-		}
-
-		void Hold(string button) {
-			Transform held = transform.Find(button);
-			GameObject holder = new GameObject(button + "Holder");
-			holder.transform.SetParent(transform, false);
-			held.SetParent(holder.transform, false);
+			Holders.Hold(transform, "LoginToWebAccount", "Holder");
+			Holders.Hold(transform, "Logout", "Holder");
 		}
 	}
 }

@@ -12,17 +12,10 @@ namespace Fenremex.Start {
 	/// </summary>
 	public class MissionItemLayout : MonoBehaviour {
 		void Awake() {
-			Hold("progressBar");
-			Hold("missionStatusIcon");
+			Holders.Hold(transform, "progressBar", "Frame");
+			Holders.Hold(transform, "missionStatusIcon", "Frame");
 			MissionItem item = GetComponent<MissionItem>();
 			item.layoutGroup = item.layoutGroupRectTransform.gameObject.AddComponent<VerticalLayoutGroup>();
-		}
-
-		void Hold(string child) {
-			Transform held = transform.Find(child);
-			GameObject frame = new GameObject(child + "Frame");
-			frame.transform.SetParent(transform, false);
-			held.SetParent(frame.transform, false);
 		}
 	}
 }

@@ -8,15 +8,8 @@ namespace Fenremex.Start {
 	/// </summary>
 	public class ShopScreenLayout : MonoBehaviour {
 		void Awake() {
-			Hold("avatarGrid");
-			Hold("goodieGrid");
-		}
-
-		void Hold(string grid) {
-			Transform child = transform.Find(grid);
-			GameObject holder = new GameObject(grid + "Holder");
-			holder.transform.SetParent(transform, false);
-			child.SetParent(holder.transform, false);
+			Holders.Hold(transform, "avatarGrid", "Holder");
+			Holders.Hold(transform, "goodieGrid", "Holder");
 		}
 	}
 }
