@@ -64,16 +64,25 @@ namespace Fenremex.Tests {
 		}
 
 		/// <summary>
-		/// Confirms the device's country once the first launch's splash is gone, presses Login on
-		/// the landing page and submits the name and password on the login screen.
+		/// Confirms the device's country when the first launch asks for it, presses Login on the
+		/// landing page and submits the name and password on the login screen.
 		/// </summary>
 		public void LogIn(string username, string password) {
 			ScreenHUD hud = ObjectGraph.main.Get<ScreenHUD>();
-			RunUntil(() => Top<SettingsScreen>() != null && GameObject.Find("LoadingSplash(Clone)") == null && !hud.isInTransition);
-			Press(Top<SettingsScreen>(), "okButton");
-			RunUntil(() => Top<LandingScreen>() != null && !hud.isInTransition);
+			RunUntil(() => (Top<SettingsScreen>() != null || Top<LandingScreen>() != null) && GameObject.Find("LoadingSplash(Clone)") == null && !hud.isInTransition);
+			if (Top<SettingsScreen>() != null) {
+				Press(Top<SettingsScreen>(), "okButton");
+				RunUntil(() => Top<LandingScreen>() != null && !hud.isInTransition);
+			}
 			Press(Top<LandingScreen>(), "loginButton");
 			RunUntil(() => Top<LoginScreen>() != null && !hud.isInTransition);
+			Submit(username, password);
+		}
+
+		/// <summary>
+		/// Fills in the login screen on top and presses its button.
+		/// </summary>
+		public void Submit(string username, string password) {
 			Transform screen = Top<LoginScreen>().transform;
 			screen.Find("UserName").GetComponent<InputField>().text = username;
 			screen.Find("Password").GetComponent<InputField>().text = password;

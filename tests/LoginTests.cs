@@ -48,20 +48,6 @@ namespace Fenremex.Tests {
 			return h.Boot();
 		}
 
-		private static void LogIn(Harness h, string username, string password) {
-			h.RunUntil(() => OnTop<LandingScreen>() && !HUD.isInTransition);
-			NavStack.Peek(0).Resolve<LandingScreen>().transform.Find("loginButton").GetComponent<ActionButton>().WhenClicked();
-			h.RunUntil(() => OnTop<LoginScreen>() && !HUD.isInTransition);
-			Submit(username, password);
-		}
-
-		private static void Submit(string username, string password) {
-			Transform screen = NavStack.Peek(0).Resolve<LoginScreen>().transform;
-			screen.Find("UserName").GetComponent<InputField>().text = username;
-			screen.Find("Password").GetComponent<InputField>().text = password;
-			screen.Find("LoginButton").GetComponent<ActionButton>().WhenClicked();
-		}
-
 		/// <summary>
 		/// Opens the profile from the student home's menu and presses its logout.
 		/// </summary>
@@ -140,13 +126,13 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void AWrongPasswordShowsTheServersMessageAndTheRightOneStartsTheStudentWorkflow() {
 			using (Harness h = BootInTheNetherlands()) {
-				LogIn(h, "kid", "wrong-pass");
+				h.LogIn("kid", "wrong-pass");
 				Transform explanation = NavStack.Peek(0).Resolve<LoginScreen>().transform.Find("Explanation");
 				h.RunUntil(() => explanation.gameObject.activeSelf && !HUD.isInTransition);
 				Assert.Equal("Invalid username and password combination", explanation.GetComponent<Text>().text);
 				Assert.True(OnTop<LoginScreen>());
 
-				Submit("kid", "kid-pass");
+				h.Submit("kid", "kid-pass");
 				h.RunUntil(StudentHomeShows(h));
 				Assert.Equal("101", LoggedInUser.id);
 			}
@@ -155,7 +141,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void TheNextLaunchResumesTheSavedUserWithItsToken() {
 			using (Harness h = BootInTheNetherlands()) {
-				LogIn(h, "kid", "kid-pass");
+				h.LogIn("kid", "kid-pass");
 				h.RunUntil(StudentHomeShows(h));
 				Relaunch(h);
 				h.RunUntil(() => StudentHomeShows(h)() && LoggedInUser != null);
@@ -182,13 +168,13 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void LoggingOutListsTheSavedUsersWhoseTilesSignInOrAreRemoved() {
 			using (Harness h = BootInTheNetherlands()) {
-				LogIn(h, "kid", "kid-pass");
+				h.LogIn("kid", "kid-pass");
 				h.RunUntil(StudentHomeShows(h));
 				LogOut(h);
 				Assert.Null(LoggedInUser);
 				NavStack.Peek(0).Resolve<UserTilesScreen>().transform.Find("NewLoginButton").GetComponent<ActionButton>().WhenClicked();
 				h.RunUntil(() => OnTop<LoginScreen>() && !HUD.isInTransition);
-				Submit("sam", "sam-pass");
+				h.Submit("sam", "sam-pass");
 				h.RunUntil(StudentHomeShows(h));
 
 				LogOut(h);
@@ -210,7 +196,7 @@ namespace Fenremex.Tests {
 		public void AnExpiredAccessTokenIsRefreshedAndTheNewOneKeptForTheNextLaunch() {
 			using (Harness h = BootInTheNetherlands()) {
 				h.Server.Store.TokenSeconds = 1;
-				LogIn(h, "kid", "kid-pass");
+				h.LogIn("kid", "kid-pass");
 				h.RunUntil(StudentHomeShows(h));
 				h.Server.Store.TokenSeconds = 3600;
 				System.Threading.Thread.Sleep(1100);
@@ -227,7 +213,7 @@ namespace Fenremex.Tests {
 		public void ARefusedRefreshTokenSignsTheUserOutAndItsTileAsksForThePassword() {
 			using (Harness h = BootInTheNetherlands()) {
 				h.Server.Store.TokenSeconds = 1;
-				LogIn(h, "kid", "kid-pass");
+				h.LogIn("kid", "kid-pass");
 				h.RunUntil(StudentHomeShows(h));
 				BaseUser kid = LoggedInUser;
 				h.Server.Store.Refresh(kid.token.refresh_token);
@@ -246,7 +232,7 @@ namespace Fenremex.Tests {
 		[Fact]
 		public void AClosedSchoolShowsTheClosedScreenAtLoginAndAtTheNextLaunch() {
 			using (Harness h = BootInTheNetherlands()) {
-				LogIn(h, "closed", "closed-pass");
+				h.LogIn("closed", "closed-pass");
 				h.RunUntil(() => OnTop<SIDKClosedScreen>() && !HUD.isInTransition);
 				Assert.False(LoggedInUser.can_play);
 
