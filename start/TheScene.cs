@@ -39,6 +39,7 @@ namespace Fenremex.Start {
 			{ "AppWorkflowManager.appUpdateBuilder", new[] { typeof(UpdateAppScreen) } },
 			{ "AppWorkflowManager.notificationPopUpBuilder", new[] { typeof(NotificationMessageContainer), typeof(NotificationPopUp) } },
 			{ "AppWorkflowManager.loadingSplashBuilder", new[] { typeof(LoadingSplash) } },
+			{ "ScreenHUD_UI/errorMessagePanel", new[] { typeof(ErrorMessagePanelLayout) } },
 			// login
 			{ "LoginWorkflow.landingScreen", new[] { typeof(LandingScreen) } },
 			{ "LoginWorkflow.loginScreen", new[] { typeof(LoginScreen) } },

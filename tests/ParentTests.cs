@@ -167,6 +167,25 @@ namespace Fenremex.Tests {
 			}
 		}
 
+		[Fact]
+		public void ARegistrationTheServerRefusesAfterAPaidPurchaseShowsTheSupportMessageWithOnlyStop() {
+			using (Harness h = new Harness().Boot()) {
+				OpenSignup(h);
+				FillSignup(h, "ouder@example.org");
+				h.RunUntil(() => Top<BuyChildSubscription>() != null && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+				h.Server.Store.Products.ForEach(p => p.name += " (oud)");
+
+				StandInStore.PayNextPurchase();
+				PressBuy(Top<BuyChildSubscription>());
+				ErrorMessagePanel error = h.App.startupTarget.GetComponentInChildren<ErrorMessagePanel>(true);
+				h.RunUntil(() => error.GetComponent<Animator>().GetInteger("State") == 1);
+				Assert.Equal("CHILD_REGISTRATION_FAILED", error.messageText.text);
+				Assert.True(Child(error, "abort").activeInHierarchy);
+				Assert.False(Child(error, "retry").activeInHierarchy);
+				Assert.Empty(h.Server.Store.UserByLogin("ouder@example.org").children);
+			}
+		}
+
 		private static NavigationStackV2 Nav {
 			get { return ObjectGraph.main.Get<NavigationStackV2>(); }
 		}
