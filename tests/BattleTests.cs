@@ -15,9 +15,7 @@ using Xunit;
 
 using Fenremex.App;
 using Fenremex.App.LiveBattle;
-using Fenremex.App.Login;
 using Fenremex.App.Mission;
-using Fenremex.App.Settings;
 using Fenremex.App.SplashBattle;
 using Fenremex.App.UI;
 using Fenremex.Core.IOC;
@@ -225,10 +223,6 @@ namespace Fenremex.Tests {
 
 		static bool Shown(string root) {
 			return GameObject.Find(root + "(Clone)") != null;
-		}
-
-		static StudentWorkflow Workflow() {
-			return GameObject.Find("StudentWorkflow(Clone)").GetComponent<StudentWorkflow>();
 		}
 
 		static bool Top<T>() {
