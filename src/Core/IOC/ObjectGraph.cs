@@ -266,7 +266,7 @@ namespace Fenremex.Core.IOC {
 		/// A named binding is its own step, so a provider may take the named binding of its type.
 		/// </summary>
 		private void Enter(Type type, string name = null) {
-			string step = name == null ? type.FullName : type.FullName + " '" + name + "'";
+			string step = Step(type, name);
 			if (making.Contains(step)) {
 				IEnumerable<string> loop = making.Skip(making.IndexOf(step)).Concat(new string[] { step });
 				throw new IOCException("circular dependency: " + string.Join(" -> ", loop.ToArray()));
@@ -275,7 +275,11 @@ namespace Fenremex.Core.IOC {
 		}
 
 		private void Leave(Type type, string name = null) {
-			making.Remove(name == null ? type.FullName : type.FullName + " '" + name + "'");
+			making.Remove(Step(type, name));
+		}
+
+		private static string Step(Type type, string name) {
+			return name == null ? type.FullName : type.FullName + " '" + name + "'";
 		}
 
 		private static object Invoke(Func<object> call) {
