@@ -90,7 +90,7 @@ namespace Fenremex.Start {
 			{ "QuestionScreensWorkflow.defaultQuestionScreen", new[] { typeof(Fenremex.App.Mission.DefaultQuestionScreen) } },
 			{ "QuestionScreensWorkflow.calculatorQuestionScreen", new[] { typeof(Fenremex.App.Calculator.AdaptiveMathCalculatorScreen), typeof(Fenremex.App.Calculator.ButtonsController) } },
 			{ "AdaptiveMathCalculatorScreen/answer/standard_input", new[] { typeof(Fenremex.App.Calculator.StandardAnswerInputController) } },
-			{ "AdaptiveMathCalculatorScreen/answer/division_input", new[] { typeof(Fenremex.App.Calculator.DivisionAnswerInputController) } },
+			{ "AdaptiveMathCalculatorScreen/answer/division_input", new[] { typeof(Fenremex.App.Calculator.DivisionAnswerInputController), typeof(DivisionAnswerInputLayout) } },
 			{ "AdaptiveMathCalculatorScreen/answer/remainder_input", new[] { typeof(Fenremex.App.Calculator.RemainderAnswerInputController) } },
 			{ "AdaptiveMathCalculatorScreen/question/question_field_standard", new[] { typeof(Fenremex.App.Calculator.StandardQuestionFieldController) } },
 			{ "AdaptiveMathCalculatorScreen/question/question_field_division", new[] { typeof(Fenremex.App.Calculator.DivisionQuestionFieldController) } },
@@ -240,6 +240,7 @@ namespace Fenremex.Start {
 			app.backgroundStuff = Stuff("Background");
 			app.animationStuff = Stuff("Animation");
 			app.mainStuff = Stuff("Main");
+			app.mainStuff.camera.tag = "MainCamera";
 			app.startupTarget = Target(app.mainStuff.canvas, "StartupTarget");
 			app.HUD_Target = Target(app.mainStuff.canvas, "HUDTarget");
 			app.startupModules = ScriptableObject.CreateInstance<ModuleModelSet>();

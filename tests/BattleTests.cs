@@ -47,13 +47,14 @@ namespace Fenremex.Tests {
 					LiveRoom room = h.Server.Store.Rooms["r1"];
 					User kid = h.Server.Store.UserByLogin("kid");
 					int coins = kid.total_coins;
+					h.RunUntil(() => room.subState == "leader_board");
 					Join(r1);
 
 					h.RunUntil(() => { heard.Answer(); return room.round == 2; }, 90);
 
-					Assert.Equal(5, kid.practice.Count);
+					Assert.Equal(4, kid.practice.Count);
 					Assert.True(kid.total_coins > coins);
-					Assert.Equal(new[] { "5", "10", "15", "20" }, heard.coinsShown.ToArray());
+					Assert.Equal(new[] { "5", "10", "15" }, heard.coinsShown.ToArray());
 					Assert.Equal(1, heard.battleEnds);
 					Assert.Contains(sam.Seen, m => (string)m["type"] == "LiveBattlePlayer_Answer" && (string)m["id"] == "player-101");
 				}
@@ -162,7 +163,10 @@ namespace Fenremex.Tests {
 
 				BattleEndScreen end = GameObject.Find("BattleResultScreen(Clone)").GetComponentInChildren<BattleEndScreen>();
 				Transform next = end.transform.Find("nextModal/nextButton");
-				h.RunUntil(() => end.balloonHolder.childCount > 0 && next.gameObject.activeInHierarchy);
+				SplashBattleHeader header = end.transform.parent.GetComponentInChildren<SplashBattleHeader>();
+				h.RunUntil(() => next.gameObject.activeInHierarchy && Label(header.awayPanel, "playerXP") == "353");
+				Assert.Equal(4, end.balloonHolder.childCount);
+				Assert.Equal("267", Label(header.homePanel, "playerXP"));
 				next.GetComponent<ActionButton>().WhenClicked();
 
 				h.RunUntil(() => h.Server.Store.Duels["101/303"].status == "challenge" && !Top<BattleResultScreen>());

@@ -131,6 +131,7 @@ namespace Fenremex.Tests {
 				h.RunUntil(() => explanation.gameObject.activeSelf && !HUD.isInTransition);
 				Assert.Equal("Invalid username and password combination", explanation.GetComponent<Text>().text);
 				Assert.True(OnTop<LoginScreen>());
+				Assert.Same(h.App.mainStuff.camera, Camera.main);
 
 				h.Submit("kid", "kid-pass");
 				h.RunUntil(StudentHomeShows(h));

@@ -183,6 +183,10 @@ namespace Fenremex.Tests {
 				Assert.True(Child(error, "abort").activeInHierarchy);
 				Assert.False(Child(error, "retry").activeInHierarchy);
 				Assert.Empty(h.Server.Store.UserByLogin("ouder@example.org").children);
+
+				Child(error, "abort").GetComponent<ActionButton>().WhenClicked();
+				h.RunUntil(() => !((Component)ObjectGraph.main.Get<IScreenHUD_UI>()).gameObject.activeSelf);
+				Assert.NotNull(Top<BuyChildSubscription>());
 			}
 		}
 

@@ -141,6 +141,7 @@ namespace Fenremex.Tests {
 					+ " 'can_display_question_text': true, 'question': '18 : 3',"
 					+ " 'answers': [{'id': 'b1', 'answer': '6', 'is_correct': true}]}");
 				q.Show("q1");
+				Assert.False(q.Shown<DivisionAnswerInputController>(c => true).transform.Find("leftWhole/inputField_left").gameObject.activeInHierarchy);
 				q.Tap<ActionButton>(b => b.name == "btn_1");
 				q.Tap<ActionButton>(b => b.name == "btn_clear");
 				q.Tap<ActionButton>(b => b.name == "btn_3");
@@ -309,6 +310,7 @@ namespace Fenremex.Tests {
 					q.Tap<ActionButtonIcon>(b => b.name == "ActiveToolButtonContainer");
 					q.Tap<ActionButtonIcon>(b => b.name == "BucketToolButton");
 					BucketTool bucket = q.Shown<BucketTool>(t => true);
+					Assert.False(game.brushTool.gameObject.activeInHierarchy || game.eraserTool.gameObject.activeInHierarchy);
 					bucket.OnPointerClick(new PointerEventData(EventSystem.current) { position = bucket.transform.position });
 					Assert.Equal((Color32)game.color, ((Texture2D)game.drawingCanvas.texture).GetPixels32()[middle]);
 					q.Tap<ActionButtonIcon>(b => b.name == "NextButton");

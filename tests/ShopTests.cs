@@ -52,13 +52,13 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				ShopScreen shop = SignInAndOpenShop(h);
 				AvatarBuyDialoguePopup popup = OpenBuyDialogue(h, shop, "50");
-				Assert.Equal("Are you sure you want to buy this avatar?", Text(popup, "lblDescription"));
+				Assert.Equal("Are you sure you want to buy this avatar?", Text(popup, "holderBody/lblDescription"));
 
-				popup.transform.Find("holderBottomButton/btnGoProfile").GetComponent<ActionButton>().WhenClicked();
+				popup.transform.Find("holderBody/holderBottomButton/btnGoProfile").GetComponent<ActionButton>().WhenClicked();
 				h.RunUntil(() => AvatarTiles(shop).Length == 3);
 				Assert.Equal(new[] { "100", "500", "Level 9" }, AvatarTiles(shop).Select(Shows));
 				Assert.Equal("100", Text(shop, "coinsCounter/txtCoinAmount"));
-				Assert.Equal("Gekocht!", Text(popup, "lblDescription"));
+				Assert.Equal("Gekocht!", Text(popup, "holderBody/lblDescription"));
 				User kid = h.Server.Store.UserByLogin("kid");
 				Assert.Equal(100, kid.total_coins);
 				Assert.Contains("2", kid.avatars);
@@ -70,13 +70,18 @@ namespace Fenremex.Tests {
 			using (Harness h = new Harness().Boot()) {
 				ShopScreen shop = SignInAndOpenShop(h);
 				AvatarBuyDialoguePopup popup = OpenBuyDialogue(h, shop, "500");
-				Assert.Equal("You don't have enough coins yet to buy this avatar.", Text(popup, "lblDescription"));
-				Assert.False(popup.transform.Find("holderBottomButton/btnGoProfile").gameObject.activeInHierarchy);
+				Assert.Equal("You don't have enough coins yet to buy this avatar.", Text(popup, "holderBody/lblDescription"));
+				Assert.False(popup.transform.Find("holderBody/holderBottomButton/btnGoProfile").gameObject.activeInHierarchy);
+				Assert.True(popup.transform.Find("holderBody/holderProgress/progressBar").gameObject.activeInHierarchy);
+				popup.transform.Find("holderBody/btnClose").GetComponent<CommandButton>().WhenClicked();
+				h.RunUntil(() => !popup.holderBody.activeSelf);
+				Assert.DoesNotContain(popup.GetComponentsInChildren<Graphic>(), g => g.gameObject != popup.gameObject);
 
 				popup = OpenBuyDialogue(h, shop, "100");
+				Assert.False(popup.transform.Find("holderBody/holderProgress/progressBar").gameObject.activeInHierarchy);
 				User kid = h.Server.Store.UserByLogin("kid");
 				kid.total_coins = 20;
-				popup.transform.Find("holderBottomButton/btnGoProfile").GetComponent<ActionButton>().WhenClicked();
+				popup.transform.Find("holderBody/holderBottomButton/btnGoProfile").GetComponent<ActionButton>().WhenClicked();
 				ErrorMessagePanel error = ((Component)ObjectGraph.main.Get<IScreenHUD_UI>()).GetComponentInChildren<ErrorMessagePanel>(true);
 				h.RunUntil(() => error.GetComponent<Animator>().GetInteger("State") == 1);
 				Assert.EndsWith("402", error.messageText.text);

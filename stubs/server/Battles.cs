@@ -127,6 +127,7 @@ namespace Fenremex.Server {
 			if (connection.playerId == null) Bind(store, socket, connection, null);
 			if (action == "client_ready") {
 				if (room.subState == "initial") StartQuestion(room, 0);
+				else if (room.subState == "leader_board") NextQuestion(room, socket);
 				connection.Send(Timer(room));
 				connection.Send(new JsonObject {
 					["type"] = "LiveBattleRoom_StartClient",

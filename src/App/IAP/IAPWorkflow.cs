@@ -58,6 +58,13 @@ namespace Fenremex.App.IAP
 			navStack.Push(buyChildSubscriptionScreen).Build().SetTrigger("WipeInFromRight");
 		}
 
+		[Subscribe(IAPSignals.cmd_ChildAccount_Create_Errored)]
+		public void WhenChildAccountCreateErrored(string[] errorArray)
+		{
+			screenHUD.EndTransaction("da39a3ee5e6b4b0d3255bfef95601890afd80709");
+			bus.Publish("cmd://screen-hud/abort");
+		}
+
 		public void OnWorkflowComplete()
 		{
 			bus.UnRegister(transDelegate);

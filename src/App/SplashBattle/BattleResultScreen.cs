@@ -43,6 +43,7 @@ namespace Fenremex.App.SplashBattle
             yield return new WaitForEndOfFrame();
 
             missionHeader.ApplyModel_Avatar(battleState);
+            endScreen.ApplyModel(null, null);
 
             // When both answer sets are known, answers are replayed one by one; otherwise the
             // winner is shown directly.
@@ -54,8 +55,6 @@ namespace Fenremex.App.SplashBattle
             {
                 missionHeader.ApplyModel_Winner(battleState);
             }
-
-            endScreen.ApplyModel(null, null);
         }
 
         /// <summary>
@@ -66,6 +65,8 @@ namespace Fenremex.App.SplashBattle
            // Only reached when IsResultsAvailableForMeAndGhost is true, so results is not null
            // here.
            int questionsLength = battleState.battle.your_answer_stats.results.Length;
+           battleState.SetHomePlayer(battleState.homePlayer);
+           battleState.WeHaveOpponentResults();
            for(int i = 0; i < questionsLength; i++)
             {
                 bus.Publish("cmd://splash-battle/mock/me-and-ghost", i);
