@@ -8,8 +8,12 @@ namespace Fenremex.Start {
 	/// </summary>
 	public class AccountTileLayout : MonoBehaviour {
 		void Awake() {
-			Holders.Hold(transform, "LoginToWebAccount", "Holder");
-			Holders.Hold(transform, "Logout", "Holder");
+			Hold(transform);
+		}
+
+		internal static void Hold(Transform tile) {
+			Holders.Hold(tile, "LoginToWebAccount", "Holder");
+			Holders.Hold(tile, "Logout", "Holder");
 		}
 	}
 }

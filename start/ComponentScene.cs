@@ -55,6 +55,9 @@ namespace Fenremex.Start {
 			{ "ux_ScreenHUD/hudScreen", new[] { typeof(ScreenHUD_UI) } },
 			{ "ux_AddingAll/list/itemPrefab", new[] { typeof(ButtonWithOptionalIcon), typeof(GenericButton) } },
 			{ "ux_AvatarInventoryGrid/avatarGrid/avatarListBuilder/itemPrefab", new[] { typeof(Fenremex.App.AvatarShop.AvatarItemComponent.AvatarItem) } },
+			{ "ux_LevelUp/levelUp", new[] { typeof(Fenremex.App.LevelUp.LevelUp), typeof(AnimationEvents) } },
+			{ "ux_LRUDataStructure/ImageListBuilder/itemPrefab", new[] { typeof(Image) } },
+			{ "ux_LRUDataStructure_Audio/AudioListBuilder/itemPrefab", new[] { typeof(AudioButton) } },
 		};
 
 		/// <summary>
@@ -79,7 +82,8 @@ namespace Fenremex.Start {
 		};
 
 		/// <summary>
-		/// What a scene's inspector sets on its object: the assets it holds and its test-case urls.
+		/// What a scene's inspector sets on its object: the assets it holds and its test-case urls;
+		/// and the prefab parts beside it that its scene holds in place, before it wakes.
 		/// </summary>
 		public static readonly Dictionary<string, Action<GameObject>> SceneValues = new Dictionary<string, Action<GameObject>> {
 			{ "ux_BattleItem", scene => scene.GetComponent<ux_BattleItem>().dataSet = Avatars() },
@@ -103,6 +107,8 @@ namespace Fenremex.Start {
 			{ "ux_BoardsTester", scene => scene.GetComponent<ux_BoardsTester>().controller = Display<BoardsDisplayTypeController>(scene, MinigameScenes.Boards(MinigameScenes.Dent())) },
 			{ "ux_CansTester", scene => scene.GetComponent<ux_CansTester>().controller = Display<CansDisplayTypeController>(scene, MinigameScenes.Cans(MinigameScenes.Dent())) },
 			{ "ux_PanelsTester", scene => scene.GetComponent<ux_PanelsTester>().controller = Display<PanelsDisplayTypeController>(scene, MinigameScenes.Panels(MinigameScenes.Dent())) },
+			{ "ux_ParentAccountTile", scene => AccountTileLayout.Hold(scene.transform.Find("ParentAccountTile")) },
+			{ "ux_LiveBattleRoom", scene => UnityEngine.Object.Instantiate(Placeholder.Make(TheScene.ScreenRoots["LiveBattleMissionPlayer.roomScreen"]), scene.transform, false) },
 		};
 
 		public static GameObject Build(string name) {

@@ -9,16 +9,25 @@ namespace Fenremex.TDD
     /// </summary>
     public class RectTransformsProvider : MonoBehaviour
     {
-        public RectTransformItem[] slots;
+        private RectTransformItem[] _slots;
 
         /// <summary>
-        /// Binds in Start, not Awake, because the slots are filled in after AddComponent.
+        /// Binds as the slots are set, right after AddComponent, so that the scene's objects that
+        /// wake after it find them in their own Awake.
         /// </summary>
-        void Start()
+        public RectTransformItem[] slots
         {
-            foreach (RectTransformItem slot in slots)
+            get
             {
-                ObjectGraph.main.Bind(slot.name, slot.target);
+                return _slots;
+            }
+            set
+            {
+                _slots = value;
+                foreach (RectTransformItem slot in value)
+                {
+                    ObjectGraph.main.Bind(slot.name, slot.target);
+                }
             }
         }
     }

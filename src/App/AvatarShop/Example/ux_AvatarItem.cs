@@ -16,7 +16,7 @@ namespace Fenremex.App.AvatarShop.Example {
         protected override void AfterAwake() {
 
             // Needs at least one entry in imagesSet.avatarItems.
-            avatarItem.ApplyModel(new AvatarItemModel { Sprite = imagesSet.avatarItems[0].sprite,HasCoins = true, IsClickable = false, cost = 40000, formatted_cost = "40.000", id = "1", image_url = "image_url", required_level = "1", status = "available", type = "AvatarItem" });
+            avatarItem.ApplyModel(new AvatarItemModel { Sprite = imagesSet.avatarItems[0].sprite, ButtonModel = new UI.ButtonModel(), HasCoins = true, IsClickable = false, cost = 40000, formatted_cost = "40.000", id = "1", image_url = "image_url", required_level = "1", status = "available", type = "AvatarItem" });
         }
     }
 }
