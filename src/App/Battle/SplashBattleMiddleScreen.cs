@@ -10,7 +10,7 @@ namespace Fenremex.App.Battle
 	public class SplashBattleMiddleScreen : MonoBehaviourV2
 	{
 		[Inject]
-		i18n.Babel babel;
+		Fenremex.Core.i18n.Babel babel;
 
 		[InjectComponent("continueButton")]
 		ActionButton continueButton;

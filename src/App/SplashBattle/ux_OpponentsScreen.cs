@@ -21,7 +21,7 @@ namespace Fenremex.App.SplashBattle
 		Builder.ListBuilder battleItemsList;
 
 		[Inject]
-		i18n.Babel babel;
+		Fenremex.Core.i18n.Babel babel;
 
 		public void ApplyModel(List<BattleItemModel> battleItems, BattleItemStatus status)
 		{
