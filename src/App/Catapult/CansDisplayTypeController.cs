@@ -16,6 +16,7 @@ namespace Fenremex.App.Catapult
   {
     public List<Text> canTexts = new List<Text>();
     private List<CanCatapultTarget> _targets;
+    private List<Color> _originalTextColors;
     
     private List<ICatapultTarget> _iTargets;
     public List<ICatapultTarget> Targets 
@@ -36,6 +37,7 @@ namespace Fenremex.App.Catapult
       _targets = GetComponentsInChildren<CanCatapultTarget>().ToList();
       _iTargets = _targets.Cast<ICatapultTarget>().ToList();
       canTexts = GetComponentsInChildren<Text>().ToList();
+      _originalTextColors = canTexts.Select(t => t.color).ToList();
     }
 
     public void ApplyModel(ChoiceQuestionModel model)
@@ -50,6 +52,7 @@ namespace Fenremex.App.Catapult
 
         // Set Answer Text
         canTexts[i].text = answer.model.text;
+        canTexts[i].color = _originalTextColors[i];
 
         // Set whether or not it's the correct answer
         _targets[i].SetModel(answer);
