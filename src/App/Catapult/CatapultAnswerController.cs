@@ -46,9 +46,11 @@ namespace Fenremex.App.Catapult
         return;
       }      
 
-      // Creating a new list drops the references to arrows from the last hit, which ClearArrows
-      // can then no longer remove.
-      greenArrowList = new List<GameObject>();
+      // The list is created once and kept, so arrows from earlier hits stay reachable for ClearArrows.
+      if (greenArrowList == null)
+      {
+        greenArrowList = new List<GameObject>();
+      }
 
       if (!answerTarget.model.is_correct)
       {
