@@ -29,6 +29,7 @@ namespace Fenremex.App.Catapult
             OtherLocalAnchor = ConnectedTo.transform.InverseTransformPoint (OtherGlobalAnchor);
 
             Jointlength = Vector3.Distance(MyGlobalAnchor, OtherGlobalAnchor);
+            myJoint.autoConfigureConnectedAnchor = false;
             myJoint.anchor = MyLocalAnchor;
             myJoint.connectedAnchor = OtherLocalAnchor;
             SoftJointLimit limit = myJoint.linearLimit;
