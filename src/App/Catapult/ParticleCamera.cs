@@ -23,7 +23,7 @@ namespace Fenremex.App.Catapult
 
             StartCoroutine(RenderParticles());
 
-            gameObject.SetActive(false); // We don't want to render anything through this camera
+            GetComponent<Camera>().enabled = false; // We don't want to render anything through this camera
 		}
 
         IEnumerator RenderParticles()
