@@ -203,7 +203,7 @@ namespace Fenremex.App.DidYouKnow
 
         public void ApplyModel(DYKContentWrapper wrapper)
         {
-            // GetCriteria can return null, and then the calls below throw.
+            // GetCriteria decides which parts of the panel show.
             DYKCriteria criteria = GetCriteria(wrapper);
             ContentModel model = wrapper.ContentModel;
 
@@ -214,7 +214,7 @@ namespace Fenremex.App.DidYouKnow
 
         /// <summary>
         /// Decides what shows. Only the lane chooser on a correct answer shows the special button;
-        /// with no fact content, only that case returns criteria.
+        /// with no fact content, other cases show only the next button.
         /// </summary>
         private DYKCriteria GetCriteria(DYKContentWrapper wrapper)
         {
@@ -273,7 +273,7 @@ namespace Fenremex.App.DidYouKnow
             }
             // Reached when there is no text and no audio URL, unless the lane chooser follows a
             // correct answer.
-            return null;
+            return new DYKCriteria(wrapper.LaneChooserModel, false, true, btnNextTxt, false, btnSkipTxt);
         }
 
         private bool IsExistDYK(DYKContentWrapper wrapper){
