@@ -76,9 +76,10 @@ namespace Fenremex.App.IAP
         {
             logger.Debug("----------- OnApiError {0}:{1}", resCode, resObj);
 
-            // Assumes "form_errors" exists; an error without it fails the cast or lookup before
-            // anything is published.
-            ParentAccountFormErrors formErrors = SimpleJson.SimpleJSON.DeserializeObject<ParentAccountFormErrors>((JsonObject)resObj["form_errors"]);
+            // An error without "form_errors" is published with empty form errors.
+            object formErrorsObj = null;
+            JsonObject errorsJson = (resObj != null && resObj.TryGetValue("form_errors", out formErrorsObj)) ? formErrorsObj as JsonObject : null;
+            ParentAccountFormErrors formErrors = SimpleJson.SimpleJSON.DeserializeObject<ParentAccountFormErrors>(errorsJson ?? new JsonObject());
             
             this.bus.Publish(
                 IAPSignals.cmd_Signup_Accounts_Errored,
