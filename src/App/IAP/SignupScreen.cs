@@ -199,9 +199,13 @@ namespace Fenremex.App.IAP
         {
             HideError();
 
-            // The grade is matched by its shown caption text; with no match, grade is null and
-            // reading grade.id throws.
-            var grade = gradeInfo.Find(x => x.grade == dropDown.captionText.text);
+            // The grade is matched by its shown caption text; with no match, nothing is
+            // submitted.
+            var grade = gradeInfo == null ? null : gradeInfo.Find(x => x.grade == dropDown.captionText.text);
+            if (grade == null)
+            {
+                return;
+            }
 
             ParentAccountFormData parentAccount = new ParentAccountFormData(username.text, email.text, password.text);
             ChildAccountFormData childAccount = new ChildAccountFormData
