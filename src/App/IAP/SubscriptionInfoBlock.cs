@@ -83,6 +83,7 @@ namespace Fenremex.App.IAP
 
             // Handle toggle events.
             acceptTermsToggle.onValueChanged.AddListener(OnToggleValueChanged);
+            ValidateForm();
 
             StartCoroutine(TermsAndConditionsFill());
         }
