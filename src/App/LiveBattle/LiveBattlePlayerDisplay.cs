@@ -140,6 +140,9 @@ namespace Fenremex.App.LiveBattle
         {
             if(!isGameStillOn)
             {
+                stateImage.gameObject.SetActive(true);
+                thinkingBot.gameObject.SetActive(false);
+                thinkingHuman.gameObject.SetActive(false);
                 stateImage.sprite = coin;
                 stateImage.color = Color.white;
             }
