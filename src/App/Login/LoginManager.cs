@@ -89,7 +89,7 @@ namespace Fenremex.App.Login
         [Subscribe("cmd://user/logout")]
 		public void WhenUserLogout()
         {
-			logger.Debug("User logout: {0}", currentUser.id);
+			logger.Debug("User logout: {0}", currentUser == null ? null : (object)currentUser.id);
 			WhenLocaleChanged (false);
 
             user_manager.RemoveLoggedinUser();
@@ -137,6 +137,7 @@ namespace Fenremex.App.Login
 
 		public void LoginUser(string username, string password){
 			currentUser = null;
+			is_guest_user = false;
 
             auth.LoginWithUsernameAndPassword (username, password, OnApiSuccess, OnApiError);
 		}
