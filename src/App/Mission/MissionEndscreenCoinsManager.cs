@@ -39,6 +39,7 @@ namespace Fenremex.App.Mission
 		private	UpdateScoreAnimatedHelper	TextScoreAnimated;
 
 		private int msg_index;
+		private int shownScore;
 
 		[Inject]
 		private ITimelineManager timeline;
@@ -80,20 +81,22 @@ namespace Fenremex.App.Mission
 		public void ShowCustomMessages()
 		{
 			msg_index = 0;
+			shownScore = Score;
 
 		    if (MessageCallback.Count > 0)
 			    this.timeline.Add (MessageCallback.ToArray(), 1, 200);
 		}
 
 		/// <summary>
-		/// Each call reveals one message and counts from Score to Score plus that bonus; Score
-		/// itself is never raised, so with bonuses of 5 and 3 the counter runs 10 to 15, then 10 to
-		/// 13.
+		/// Each call reveals one message and counts from the running total up by that bonus; Score
+		/// itself is never raised, so with bonuses of 5 and 3 the counter runs 10 to 15, then 15 to
+		/// 18.
 		/// </summary>
 		private void ShowMessage()
 		{
 			MessageList[msg_index].SetActive( true );
-			TextScoreAnimated.UpdateScore(Score, Score+BonusList[msg_index].coins);
+			TextScoreAnimated.UpdateScore(shownScore, shownScore+BonusList[msg_index].coins);
+			shownScore += BonusList[msg_index].coins;
 			msg_index++;
 		}
 
