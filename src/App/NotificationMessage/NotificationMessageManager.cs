@@ -135,10 +135,10 @@ namespace Fenremex.App.NotificationMessage
         [Subscribe("cmd://push-notifications/handled")]
         public void OnNotificationHandled()
         {
-            if (messageManager != null)
+            if (splashBattle != null)
             {
                 // Cleared so a later opponents-list update does not open a battle.
-                messageManager.wasTapped = false;
+                splashBattle.wasTapped = false;
             }
             isHandling = false;
             messageManager = null;
