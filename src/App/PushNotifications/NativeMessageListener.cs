@@ -99,7 +99,9 @@ namespace Fenremex.App.PushNotifications
 
         void ReceivedMessageWithToken(string messageToken)
         {
+#if UNITY_ANDROID && !UNITY_EDITOR
             GCM.NotifyAndroidMessageReceived (messageToken);
+#endif
         }
     }
 
