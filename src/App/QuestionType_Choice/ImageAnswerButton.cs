@@ -145,6 +145,7 @@ namespace Fenremex.App.QuestionType_Choice{
         }
 
         public void SetFontSize(int size){
+            answerText.resizeTextForBestFit = false;
             answerText.fontSize = size;
         }
     }
