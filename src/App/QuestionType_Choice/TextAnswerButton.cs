@@ -39,11 +39,8 @@ namespace Fenremex.App.QuestionType_Choice {
             selected = false;
             answerText.color = textDefault;
             answerText.text = model.text;
-            // Once hidden, the audio holder is never shown again by this method, even if a later
-            // model has a clip.
-            if (model.audio_url_clip == null) {
-                audioButtonHolder.gameObject.SetActive (false);
-            }
+            // The audio holder is shown only when the model has a clip.
+            audioButtonHolder.gameObject.SetActive (model.audio_url_clip != null);
 
             audioButton.ApplyModel(new AudioModel() {
                 clip = model.audio_url_clip,
