@@ -85,9 +85,10 @@ namespace Fenremex.App.QuestionType_ColoringPicture {
 			prevDragData = dragData;
 			dragData = eventData;
 
-			// The old queue is dropped, so stamps not yet drawn from the previous drag event are
-			// lost.
-			points = new Stack<Vector2> ();
+			// Stamps not yet drawn from earlier drag events stay queued, so none are lost.
+			if (points == null) {
+				points = new Stack<Vector2> ();
+			}
 			points.Push (dragData.position);
 
 			// Fills the gap between the two positions with points spaced by the brush radius, so
@@ -108,7 +109,7 @@ namespace Fenremex.App.QuestionType_ColoringPicture {
 		/// finish.
 		/// </summary>
 		protected virtual void LateUpdate() {
-			if (isDrawing) {
+			if (points != null) {
 				if (points.Count > 0) {
 					Vector2 pt = DrawingUtilities.ConvertScreenToPixelCoordinates (
 						points.Pop (), dragData.enterEventCamera, rectTransform, texWidth, texHeight);
