@@ -192,7 +192,7 @@ namespace Fenremex.Tests {
 					+ " 'can_display_question_text': true, 'question': 'Sleep de woorden naar de goede plek.',"
 					+ " 'exercise': 'Tien [gedeeld] door <b>twee</b> is [vijf].',"
 					+ " 'answers': [{'id': 'a1', 'answer': 'keer', 'is_correct': false}, {'id': 'a2', 'answer': '', 'is_correct': false}]}";
-				Questions q = new Questions(h, "{'id': 'q1'," + question, "{'id': 'q2'," + question);
+				Questions q = new Questions(h, "{'id': 'q1'," + question, "{'id': 'q2'," + question, "{'id': 'q3'," + question);
 				q.Show("q1");
 				Assert.Equal(3, h.App.mainStuff.target.GetComponentsInChildren<DragItem>().Count(d => d.model != null));
 				q.Drag(d => d.model.model.text == "vijf", d => d.model.drop_target && d.model.model.text == "vijf");
@@ -207,6 +207,19 @@ namespace Fenremex.Tests {
 				q.Drag(d => d.model.model.text == "vijf", d => d.model.drop_target && d.model.model.text == "vijf");
 				q.Tap<ActionButtonIcon>(b => b.name == "CheckButton");
 				q.AssertAnswered("q2", false);
+
+				// A word taken out of a gap and dropped nowhere, then dropped on a filled gap, sends
+				// that gap's word back to its place, not to the gap it was first taken from.
+				q.Show("q3");
+				Func<string, Func<DragItem, bool>> word = text => d => d.model.model.text == text;
+				q.Drag(word("keer"), d => d.model.drop_target && d.model.model.text == "gedeeld");
+				q.Drag(word("keer"), (IDropHandler)null);
+				q.Drag(word("gedeeld"), d => d.model.drop_target && d.model.model.text == "gedeeld");
+				q.Drag(word("vijf"), d => d.model.drop_target && d.model.model.text == "vijf");
+				q.Drag(word("keer"), q.Shown(word("vijf")));
+				q.Drag(word("vijf"), q.Shown(word("keer")));
+				q.Tap<ActionButtonIcon>(b => b.name == "CheckButton");
+				q.AssertAnswered("q3", true);
 			}
 		}
 
@@ -486,12 +499,18 @@ namespace Fenremex.Tests {
 		}
 
 		public void Drag(Func<DragItem, bool> which, Func<DropItem, bool> onto) {
+			Drag(which, Shown<DropItem>(d => d.model != null && onto(d)));
+		}
+
+		/// <summary>
+		/// Drags the shown tile and lets go over a target, a tile already in a target, or nothing.
+		/// </summary>
+		public void Drag(Func<DragItem, bool> which, IDropHandler target) {
 			DragItem item = Shown<DragItem>(d => d.model != null && which(d));
-			DropItem target = Shown<DropItem>(d => d.model != null && onto(d));
 			PointerEventData pointer = new PointerEventData(EventSystem.current) { pointerDrag = item.gameObject };
 			item.OnPointerDown(pointer);
 			item.OnBeginDrag(pointer);
-			target.OnDrop(pointer);
+			if (target != null) target.OnDrop(pointer);
 			item.OnPointerUp(pointer);
 			item.OnEndDrag(pointer);
 			Frames(3);

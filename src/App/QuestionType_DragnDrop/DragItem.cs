@@ -129,6 +129,7 @@ namespace Fenremex.App.QuestionType_DragnDrop {
                 logger.Debug("Pull back ghost");
                 PullBack();
                 ResetState();
+                lastDropped = null;
             } else {
                 lastDropped = dropped;
             }
