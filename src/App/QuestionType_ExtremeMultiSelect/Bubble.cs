@@ -134,6 +134,11 @@ namespace Fenremex.App.QuestionType_ExtremeMultiSelect
         if (answered == false)
         {
           answered = true;
+          if (clearedMyOccupier == false)
+          {
+            bus.Publish("cmd://extreme-multiselect/clear-occupier", occupiedIndex);
+            clearedMyOccupier = true;
+          }
           model.UserAnswered();
           bus.Publish("cmd://extreme-multiselect/answer", model);
           wiggling = false;
