@@ -172,10 +172,10 @@ public class BubblePopperQuestionManager: MonoBehaviourV2, Fenremex.App.Mission.
 		if (model == null) yield return null;
 		while (state == State.running) {
             if (spawning) {
-                // A column is taken only when no occupiedXUnits entry equals it. Cleared entries
-                // read as 0, so column 0 looks taken whenever any slot is empty.
+                // A column is taken only when some occupiedXUnits entry equals its index plus one.
+                // Cleared entries read as 0, so they never mark a column as taken.
                 int randomUnit = UnityEngine.Random.Range(0, maxUnit);
-                if (Array.Exists(occupiedXUnits, x => x == randomUnit) == false)
+                if (Array.Exists(occupiedXUnits, x => x == randomUnit + 1) == false)
                 {
                     // Picks a random answer. Inactive answers just skip this tick, so the
                     // effective rate drops as answers run out.
@@ -185,7 +185,7 @@ public class BubblePopperQuestionManager: MonoBehaviourV2, Fenremex.App.Mission.
                         // rises into view.
                         SpawnBubble(bubble, bUnits.UnitsToCanvas(new UnitVec2(randomUnit, -1)), randomUnit);
                         bubble.OnSpawn();
-                        occupiedXUnits[randomUnit] = randomUnit;
+                        occupiedXUnits[randomUnit] = randomUnit + 1;
                     }
                 }
             }
@@ -211,6 +211,7 @@ public class BubblePopperQuestionManager: MonoBehaviourV2, Fenremex.App.Mission.
         string sfx = "sfx://bubblepopper/erupt-" + UnityEngine.Random.Range(1, eruptClipAmount + 1);
         bus.Publish("cmd://audio-sfx/play", sfx);
 
+        bubbleList.RemoveAll(b => b == null);
         bubbleList.Add(bubble);
         // Re-tweaks the font layout across every spawned bubble, so text sizing stays consistent
         // between them.
