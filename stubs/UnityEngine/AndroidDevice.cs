@@ -1,4 +1,4 @@
-// Part of the engine stand-in: the Android phone behind AndroidJavaObject. It answers the Java calls src makes: the current activity, its display (rotation 0) and configuration (portrait), the input method service, the keystore plug-in (keys kept as files under the run folder) and the push plug-in (PushPlugin).
+// Part of the engine stand-in: the Android phone behind AndroidJavaObject. It answers the Java calls src makes: the current activity, its window, display (rotation 0) and configuration (portrait), the input method service, the keystore plug-in (keys kept as files under the run folder) and the push plug-in (PushPlugin).
 using System;
 using System.IO;
 using System.Linq;
@@ -12,6 +12,9 @@ namespace UnityEngine {
 		private const string Resources = "resources";
 		private const string Configuration = "configuration";
 		private const string InputMethodManager = "input method manager";
+		private const string Window = "window";
+		private const string DecorView = "decor view";
+		private const string WindowToken = "window token";
 
 		private const int Rotation0 = 0;
 		private const int OrientationPortrait = 1;
@@ -24,6 +27,12 @@ namespace UnityEngine {
 				return null;
 			case Activity + ".getResources":
 				return new AndroidJavaObject(Resources);
+			case Activity + ".getWindow":
+				return new AndroidJavaObject(Window);
+			case Window + ".getDecorView":
+				return new AndroidJavaObject(DecorView);
+			case DecorView + ".getWindowToken":
+				return new AndroidJavaObject(WindowToken);
 			case Activity + ".runOnUiThread":
 				((AndroidJavaRunnable)args[0])();
 				return null;
@@ -35,6 +44,8 @@ namespace UnityEngine {
 				return Rotation0;
 			case InputMethodManager + ".toggleSoftInput":
 				return null;
+			case InputMethodManager + ".hideSoftInputFromWindow":
+				return false;
 			}
 			switch (method) {
 			case "getSecurityKey":

@@ -53,7 +53,10 @@ namespace Fenremex.App.QuestionType_Open
             }
             else
             {
-                manager.Call("toggleSoftInput", 0, HIDE_IMPLICIT_ONLY);
+                AndroidJavaObject window = activity.Call<AndroidJavaObject>("getWindow");
+                AndroidJavaObject decorView = window.Call<AndroidJavaObject>("getDecorView");
+                AndroidJavaObject token = decorView.Call<AndroidJavaObject>("getWindowToken");
+                manager.Call<bool>("hideSoftInputFromWindow", token, HIDE_IMPLICIT_ONLY);
             }
         }
     }
