@@ -21,6 +21,7 @@ namespace Fenremex.App.ThreeWayQ
 	    var v = transform.position;
 
 	    v.Set(_posStart.x, _posStart.y, Target.transform.position.z);
+	    transform.position = v;
 
         Debug.Log("_posStart=" + _posStart);
     }
