@@ -68,8 +68,8 @@ namespace Fenremex.App.ThreeWayQ {
            while (elapsedTime < fadeTime)
            {
                
-               // The last value set is just above 0, since the loop ends before elapsedTime
-               // reaches fadeTime.
+               // The loop's last value is just above 0, since it ends before elapsedTime
+               // reaches fadeTime; the speed is set to 0 after it.
                animator.speed = Mathf.Lerp(startingSpeed, endSpeed, (elapsedTime / fadeTime));
                elapsedTime += Time.deltaTime;
 
@@ -77,6 +77,7 @@ namespace Fenremex.App.ThreeWayQ {
            }
            
 
+           animator.speed = endSpeed;
            elapsedTime = 0;
 
            while (elapsedTime < pauseTime)
@@ -89,12 +90,13 @@ namespace Fenremex.App.ThreeWayQ {
          
            while (elapsedTime < fadeTime)
            {
-               // The speed ends just below 1, because this loop also exits before the ratio
-               // reaches 1.
+               // The loop's last value is just below 1, because it also exits before the ratio
+               // reaches 1; the speed is set to 1 after it.
                animator.speed = Mathf.Lerp(endSpeed, startingSpeed, (elapsedTime / fadeTime));
                elapsedTime += Time.deltaTime;
                yield return new WaitForEndOfFrame();
            }
+           animator.speed = startingSpeed;
            
                     
        }
