@@ -43,11 +43,11 @@ namespace Fenremex.App.UI
             if(model.icon != null)
             {
                 _icon.sprite = model.icon;
+                _icon.gameObject.SetActive(true);
             }
             else
             {
-                // The icon object is hidden but never shown again here, so reusing this button
-                // with an icon leaves it hidden.
+                // The icon object is hidden here and shown again when a later model has an icon.
                 _icon.gameObject.SetActive(false);
             }
 
