@@ -99,13 +99,14 @@ namespace Fenremex.App.UI
                 }
 
                 var groupWidth = GetGroupWidth(group);
-                accumWidth += groupWidth;
+                var groupSpan = groupWidth + horizontalHolderSpacing * (group.Count - 1);
+                accumWidth += (accumWidth > 0 ? horizontalHolderSpacing : 0) + groupSpan;
 
                 var isCurrentLineOverflowing = IsCurrentLineOverflowing(accumWidth, parentWidth);
                 if (isCurrentLineOverflowing)
                 {
                     // The overflowing group starts the new line, so its width seeds the new total.
-                    accumWidth = groupWidth;
+                    accumWidth = groupSpan;
                     li = PopulateNewHolder();
                 }
 
@@ -128,7 +129,7 @@ namespace Fenremex.App.UI
             if (!_shouldCheckForDimensionsChange)
                 return;
 
-            float currentAssignedContainerWidth = assignedContainer.sizeDelta.x;
+            float currentAssignedContainerWidth = GetNonZeroParentWidth(assignedContainer);
             // Rebuilds only when the width differs from the one last laid out, preventing loops
             // from unchanged sizes.
             if (currentAssignedContainerWidth != lastParentWidth)
