@@ -108,7 +108,7 @@ namespace Fenremex.App.UI
             for (int i = 0; i < animator_collection.Count; i++)
             {
                 Animator ani = animator_collection[i];
-                ani.SetTrigger("PointerDown");
+                if (ani != null) ani.SetTrigger("PointerDown");
             }
 
             // Passing false plays the animation but skips the TouchDown event.
@@ -163,7 +163,7 @@ namespace Fenremex.App.UI
             for (int i = 0; i < animator_collection.Count; i++)
             {
                 Animator ani = animator_collection[i];
-                ani.SetTrigger(animatorTriggerName);
+                if (ani != null) ani.SetTrigger(animatorTriggerName);
             }
             
             if (!isWithTouchUpCheck)
