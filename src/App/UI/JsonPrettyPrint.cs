@@ -26,7 +26,7 @@ namespace Fenremex.App.UI
             prettyJson.AppendLine("{");
             foreach (var keyValuePair in jsonObj)
             {
-                prettyJson.AppendFormat("  {0}: {1}\n", keyValuePair.Key, keyValuePair.Value.ToString());
+                prettyJson.AppendFormat("  {0}: {1}\n", keyValuePair.Key, keyValuePair.Value ?? "null");
             }
             prettyJson.AppendLine("}");
 
