@@ -48,7 +48,7 @@ namespace Fenremex.App
         public bool androidTesting;
         public string supportEmail
         {
-            get { return model.support_email; }
+            get { return model != null ? model.support_email : null; }
         }
         [Subscribe("model://current/locale")]
         public void WhenLocaleChanged(FenremexLocale locale)
