@@ -9,7 +9,7 @@ namespace Fenremex.TDD
     /// <summary>
     /// Test harness for the slide container, shown from a prepared wrapper.
     /// </summary>
-    public class ux_DidYouKnowSlideContainer : ComponentTester<App.Arcade.ContentModel>
+    public class ux_DidYouKnowSlideContainer : ComponentTester<DYKContentWrapper>
     {
         public AudioClip clip;
 
