@@ -60,8 +60,8 @@ namespace Fenremex.App.Mission
         {
             get
             {
-                // Also true when the cursor has moved past the last node, where currentItem would
-                // throw.
+                // True only once the cursor has moved past the last node, where currentItem would
+                // throw; on the last question it is still false, so that question gets prepared.
                 return QuestionIndex >= NumberOfQuestions;
             }
         }
@@ -243,8 +243,8 @@ namespace Fenremex.App.Mission
             }
 
 
-            // At the last question the caches are flushed instead of advancing, so the cursor
-            // stays on the final item.
+            // Past the last question the caches are flushed instead of advancing, so the cursor
+            // stays where it is.
             if (IsEnd)
             {
                 Flush();
