@@ -12,9 +12,10 @@ namespace Fenremex.Core.ZeroQ {
 	/// The message bus. Registering an object subscribes its [Subscribe] methods to their
 	/// topics; publishing calls every subscriber of the topic in registration order, then those
 	/// that subscribed while it was being delivered (a handler may create the object that handles
-	/// the same message); an object that registers again while it is delivered is not called twice. A "model://" topic keeps its last payload, and an object that subscribes
-	/// to it later is handed that payload when it registers. A subscriber that is unregistered or
-	/// destroyed while a message is being delivered is not called for it afterwards.
+	/// the same message); an object that registers again while it is delivered is not called
+	/// twice. A "model://" topic keeps its last payload, and an object that subscribes to it later
+	/// is handed that payload when it registers. A subscriber that is unregistered or destroyed
+	/// while a message is being delivered is not called for it afterwards.
 	/// </summary>
 	public class Bus {
 		private const string ModelPrefix = "model://";
@@ -90,7 +91,7 @@ namespace Fenremex.Core.ZeroQ {
 			}
 			List<Subscription> list;
 			if (!topics.TryGetValue(evt, out list)) return;
-			HashSet<Subscription> reached = new HashSet<Subscription>();
+			List<Subscription> reached = new List<Subscription>();
 			Subscription[] pending = list.ToArray();
 			while (pending.Length > 0) {
 				foreach (Subscription subscription in pending) {
