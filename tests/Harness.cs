@@ -97,7 +97,7 @@ namespace Fenremex.Tests {
 			RunUntil(() => Top<StudentHomeScreen>() != null && ObjectGraph.main.Get<NavigationStackV2>().Count == 1 && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
 		}
 
-		private static T Top<T>() where T : Component {
+		internal static T Top<T>() where T : Component {
 			NavigationStackV2 navStack = ObjectGraph.main.Get<NavigationStackV2>();
 			return navStack.Count > 0 ? navStack.Peek(0).Resolve<T>() : null;
 		}

@@ -6,17 +6,14 @@ using Xunit;
 
 using Fenremex.App;
 using Fenremex.App.IAP;
-using Fenremex.App.Landing;
 using Fenremex.App.Login;
 using Fenremex.App.ParentHome;
 using Fenremex.App.ParentHome.Reporting;
 using Fenremex.App.ParentHome.UIManagers;
-using Fenremex.App.Settings;
 using Fenremex.App.SplashBattle;
 using Fenremex.App.UI;
 using Fenremex.App.User;
 using Fenremex.Core.IOC;
-using Fenremex.Core.i18n;
 using Fenremex.Core.Network;
 using Fenremex.Server;
 
@@ -190,12 +187,8 @@ namespace Fenremex.Tests {
 			}
 		}
 
-		private static NavigationStackV2 Nav {
-			get { return ObjectGraph.main.Get<NavigationStackV2>(); }
-		}
-
 		private static T Top<T>() where T : Component {
-			return Nav.Count > 0 ? Nav.Peek(0).Resolve<T>() : null;
+			return Harness.Top<T>();
 		}
 
 		private static BaseUser LoggedIn() {
