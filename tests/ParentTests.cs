@@ -64,6 +64,39 @@ namespace Fenremex.Tests {
 		}
 
 		[Fact]
+		public void LeavingTheSplashBattleHomeBeforeItExplainsItselfLeavesTheParentHomeFree() {
+			using (Harness h = new Harness().Boot()) {
+				h.LogIn("parent", "parent-pass");
+				OnParentHome(h);
+
+				Top<ParentHomeScreen>().GetComponent<ParentHomeSplashBattleButton>().btnSplashBattle.WhenClicked();
+				h.RunUntil(() => Top<SplashBattleGameHomeScreen>() != null && PlayerPrefs.GetInt("user_spashbattleinfo_201") == 1 && !ObjectGraph.main.Get<ScreenHUD>().isInTransition);
+				Input.SimulateKeyUp(KeyCode.Escape);
+				h.RunUntil(() => Top<ParentHomeScreen>() != null && !((Component)ObjectGraph.main.Get<IScreenHUD_UI>()).gameObject.activeSelf);
+			}
+		}
+
+		[Fact]
+		public void AStoppedOpponentsRequestIsAskedAgainOnTheNextVisit() {
+			using (Harness h = new Harness().Boot()) {
+				h.LogIn("parent", "parent-pass");
+				OnParentHome(h);
+				h.Server.Stop();
+
+				Top<ParentHomeScreen>().GetComponent<ParentHomeSplashBattleButton>().btnSplashBattle.WhenClicked();
+				ErrorMessagePanel error = ((Component)ObjectGraph.main.Get<IScreenHUD_UI>()).GetComponentInChildren<ErrorMessagePanel>(true);
+				ActionButton stop = error.GetComponentsInChildren<ActionButton>(true).First(b => b.name == "abort");
+				h.RunUntil(() => error.GetComponent<Animator>().GetInteger("State") == 1 && stop.gameObject.activeInHierarchy);
+				h.Server.Start(h.Server.Port);
+				stop.WhenClicked();
+				h.RunUntil(() => !((Component)ObjectGraph.main.Get<IScreenHUD_UI>()).gameObject.activeSelf);
+
+				Top<ParentHomeScreen>().GetComponent<ParentHomeSplashBattleButton>().btnSplashBattle.WhenClicked();
+				h.RunUntil(() => Top<SplashBattleGameHomeScreen>() != null && Top<SplashBattleGameHomeScreen>().moreInfoPopupScreen.Resolve<MoreInfoPopup>() != null);
+			}
+		}
+
+		[Fact]
 		public void TheAccountsOverviewLogsIntoTheWebOrAsAChildWhoseMembershipRuns() {
 			using (Harness h = new Harness().Boot()) {
 				h.LogIn("parent", "parent-pass");

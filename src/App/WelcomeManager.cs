@@ -139,7 +139,11 @@ namespace Fenremex.App
 
             if (Debug.isDebugBuild) return;
 
+#if UNITY_IPHONE
+            CheckAppUpdateImpl(model.ios_latest_build, model.ios_min_allowed_build, strAppStore);
+#else
             CheckAppUpdateImpl(model.android_latest_build, model.android_min_allowed_build, strPlayStore);
+#endif
         }
     }
 }

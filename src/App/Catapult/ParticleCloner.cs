@@ -21,12 +21,12 @@ namespace Fenremex.App.Catapult
             thisParticleSystem = GetComponent<ParticleSystem>();
             targetParticleSystem.randomSeed = thisParticleSystem.randomSeed;
 
-            thisParticleSystem.GetParticles(allParticles);
-            targetParticleSystem.GetParticles(allTargetParticles);
-
             // Buffers are sized to each system's maxParticles.
             System.Array.Resize(ref allParticles, thisParticleSystem.maxParticles);
             System.Array.Resize(ref allTargetParticles, targetParticleSystem.maxParticles);
+
+            thisParticleSystem.GetParticles(allParticles);
+            targetParticleSystem.GetParticles(allTargetParticles);
         }
 
         // Update is called once per frame

@@ -92,6 +92,7 @@ namespace Fenremex.App.LiveBattle
 			bus.Publish("model://live-battle/current-player-id", roomModel.current_player_id);
 			roomActions = modelizer.Modelize<RoomActions> (res ["actions"] as JsonObject);
 			answerHref = roomActions.answer.href;
+			TryStartRoomCallback ();
 		}
 		
 		/// <summary>

@@ -81,8 +81,8 @@ namespace Fenremex.App.Mission
         }
 
         /// <summary>
-        /// Close and pause share a spot: during the lane chooser only close shows, otherwise only
-        /// pause. The parents are switched so each button's frame goes with it.
+        /// Close and pause share a spot: during the lane chooser only pause shows, otherwise only
+        /// close. The parents are switched so each button's frame goes with it.
         /// </summary>
         private void ToggleClosePause(bool isClose)
         {

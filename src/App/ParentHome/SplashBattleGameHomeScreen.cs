@@ -61,6 +61,13 @@ namespace Fenremex.App.ParentHome
 			this.manager.GetOpponents ();	
 		}
 
+		protected override void OnDisable()
+		{
+			base.OnDisable ();
+			// Leaving stops the first-time info coroutine, so its transaction is ended here.
+			this.screenHUD.EndTransaction("77eeea906abf8b714a96d205f8f800b6");
+		}
+
 		[ZeroQ.Subscribe("model://current/user/changed")]
 		public void WhenCurrentUserChanged(BaseUser user)
 		{

@@ -21,13 +21,13 @@ public class ParticleCloner : MonoBehaviour
 		// Shares the seed so both systems produce matching randomness.
 		targetParticleSystem.randomSeed = thisParticleSystem.randomSeed;
 
-		thisParticleSystem.GetParticles(allParticles);
-		targetParticleSystem.GetParticles(allTargetParticles);
-
-		// The arrays start null and are sized to maxParticles only after GetParticles is called,
-		// so LateUpdate can fill them.
+		// The arrays start null and are sized to maxParticles before GetParticles is called,
+		// so GetParticles and LateUpdate can fill them.
 		System.Array.Resize(ref allParticles,thisParticleSystem.maxParticles);
 		System.Array.Resize(ref allTargetParticles,targetParticleSystem.maxParticles);
+
+		thisParticleSystem.GetParticles(allParticles);
+		targetParticleSystem.GetParticles(allTargetParticles);
 	}
 
 	void LateUpdate() 

@@ -69,8 +69,8 @@ namespace Fenremex.App.SplashBattle
 		}
 
 		/// <summary>
-		/// Stops requests from overlapping. It is reset only on success, so a failed request blocks
-		/// later calls.
+		/// Stops requests from overlapping. It is reset on success, or when the user stops a failed
+		/// request.
 		/// </summary>
 		bool inProgress;
 		public void GetOpponents()
@@ -78,7 +78,7 @@ namespace Fenremex.App.SplashBattle
 			if (inProgress)
 				return;
 			inProgress = true;
-			this.screenHUD.BeginTransaction("a6825126cb07520e13a2c2e2c0b3e659");
+			this.screenHUD.BeginTransaction("a6825126cb07520e13a2c2e2c0b3e659").OnAbort(() => this.inProgress = false);
 			GET(new GETRequest(){
 				transactionID = "GetOpponents_Transaction",
 					
